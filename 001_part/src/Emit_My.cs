@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class Emit_My : MonoBehaviour {
+	public float time;
+	float times = 0;
+	Vector3 startPosition;
+	Color startColor;
+	// Use this for initialization
+	void Start () {
+		startPosition = transform.localPosition;
+		startColor = transform.GetComponent<SkinnedMeshRenderer>().material.GetColor("_TintColor");
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// times is never updated, so once Time.time passes time this resets every frame and the
+		// fade restarts each frame.
+		if(times < Time.time - time)
+		{
+			transform.GetComponent<SkinnedMeshRenderer>().material.SetColor("_TintColor",startColor);
+			transform.localPosition = startPosition;
+			transform.localRotation = Quaternion.Euler(new Vector3(0,Random.Range(0,360),270));
+		}
+		// Eases the tint toward clear at a rate of about 3 per second.
+		transform.GetComponent<SkinnedMeshRenderer>().material.SetColor("_TintColor",Color.Lerp(transform.GetComponent<SkinnedMeshRenderer>().material.GetColor("_TintColor"),Color.clear,Time.deltaTime * 3));
+		transform.position += new Vector3(Time.deltaTime,0,0);
+	}
+}

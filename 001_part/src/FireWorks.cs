@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class FireWorks : MonoBehaviour {
+
+	public GameObject particle;
+	float time;
+	// Use this for initialization
+	void Start () {
+		time = Time.time;
+	}
+	
+	void FixedUpdate () {
+		transform.Translate(Vector3.up * Time.deltaTime * 15 + Random.insideUnitSphere * Random.Range(0,2),Space.World);
+		// time - Time.time is never positive, so Lerp clamps and minSize stays 0.
+		GetComponent<ParticleEmitter>().minSize = Mathf.Lerp(0,3,time - Time.time);
+		GetComponent<ParticleEmitter>().minSize = Mathf.Lerp(0,3,time - Time.time);
+		// Bursts after a random 1 to 1.5 s; only this component is destroyed, not the object.
+		if(Time.time - Random.Range(1.0f,1.5f) >time)
+		{
+			Instantiate(particle,transform.position,Quaternion.identity);
+			GetComponent<ParticleEmitter>().emit = false;
+			Destroy(this);
+		}
+	}
+}

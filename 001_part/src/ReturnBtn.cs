@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Places the return button and the fps display relative to the orthographic view, and leaves the
+/// map via the loading scene.
+/// </summary>
+public class ReturnBtn : MonoBehaviour {
+	public Camera camera;
+	public GameObject fps;
+	// Use this for initialization
+	void Start () {
+		Layout();
+	}
+	void Layout(){
+		float ratio = ((float)Screen.width / (float)Screen.height);
+		float screenHeight = camera.orthographicSize;
+		float screenWidth = ratio * screenHeight;
+	
+		Vector3 scoreLabelPos = gameObject.transform.position;
+		// Puts the button's x at the view's half-width, i.e. the right edge when the camera is
+		// centred on zero.
+		scoreLabelPos.x = screenWidth;
+		scoreLabelPos.y = screenHeight * 0.1f;
+		gameObject.transform.position = scoreLabelPos;
+		
+		scoreLabelPos = fps.transform.position;
+		scoreLabelPos.x = 1.197917f;
+		scoreLabelPos.y = -screenHeight * 0.8f;
+		fps.transform.position = scoreLabelPos;
+	}
+	
+	void ReturnFun() {
+		LoadingScript.levelName = "cj";
+		Application.LoadLevel("Loading");
+	}
+}

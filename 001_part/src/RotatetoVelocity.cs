@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class RotatetoVelocity : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+		// Looks up the player twice each frame; an object tagged Player with a Rigidbody must
+		// exist.
+		float angle = Vector3.Angle(GameObject.FindWithTag("Player").GetComponent<Rigidbody>().velocity,transform.right);
+		// Angle gives no sign, so it is negated when the velocity points below right.
+		if(GameObject.FindWithTag("Player").GetComponent<Rigidbody>().velocity.y < transform.right.y)
+			angle = -angle;
+
+		Quaternion temp = Quaternion.AngleAxis(angle,Vector3.forward);
+		transform.rotation = Quaternion.Lerp(transform.rotation,temp,Time.deltaTime * 5);
+	
+	}
+}

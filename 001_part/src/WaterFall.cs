@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class WaterFall : MonoBehaviour
+{
+    public Material[] waterFalls;
+    public float[] speeds;
+
+	void FixedUpdate () 
+    {
+        // More than one material requires at least three materials and four speeds; each speed is
+        // the seconds it takes to scroll one full texture.
+        if (waterFalls.Length > 1)
+        {
+            waterFalls[0].mainTextureOffset = new Vector2(0, Time.time/speeds[0]);
+            waterFalls[1].mainTextureOffset = new Vector2(0, Time.time/speeds[1]);
+            waterFalls[2].mainTextureOffset = new Vector2(Time.time/speeds[2], Time.time/speeds[3]);
+        }
+        else
+        {
+            waterFalls[0].mainTextureOffset = new Vector2(0, Time.time/speeds[0]);
+        }   
+    }
+}

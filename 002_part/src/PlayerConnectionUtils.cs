@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+public class PlayerConnectionUtils
+{
+	/// <summary>
+	/// Builds {"trade_id":"&lt;tradeid&gt;"} by concatenation; phone does not appear in the body.
+	/// </summary>
+	public static string GetCheckSMSPaymentString(string phone, string tradeid)
+	{
+		string result = "{\"trade_id\":\"" + tradeid + "\"}";
+
+		return result;
+	}
+}
