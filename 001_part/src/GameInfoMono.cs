@@ -66,7 +66,7 @@ public class GameInfoMono : MonoBehaviour {
 		layout();
 		GameObject fps = (GameObject)Instantiate(Resources.Load("FPS"));
 		
-		GameData.GetInstance().Save();
+		GameData.GetInstance().Save(null);
 		
 		diamondAnim = gemIcon.AddComponent<AnimBody>();
 		starAnim = starIcon.AddComponent<AnimBody>();

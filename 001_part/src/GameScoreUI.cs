@@ -128,7 +128,7 @@ public class GameScoreUI : MonoBehaviour
 		GameData.GetInstance().Save( null );
 		
 		// local customized string 
-		if( GameData.GetInstance().GetLang() == (int) GameData.Lang.CHINESE ){
+		if( GameData.GetInstance().GetLang() == GameData.LANG_CHN ){
 			// Both branches look the object up by its root path, so a scene without "/Extra Bonus
 			// Text" fails here before Layout runs.
 			GameObject.Find("/Extra Bonus Text").renderer.material.mainTexture = extraTex[0];
@@ -153,7 +153,7 @@ public class GameScoreUI : MonoBehaviour
 		
 		Vector3 pos = Vector3.zero;
 		
-		bool isChinese = GameData.GetInstance().GetLang() == (int) GameData.Lang.CHINESE ;
+		bool isChinese = GameData.GetInstance().GetLang() == GameData.LANG_CHN ;
 		
 		pos = diamondIcon.transform.position;
 		pos.x = camera.transform.position.x - cameraWidth * 0.4f;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zenlebex;
 
 public class GameState : MonoBehaviour {
 	

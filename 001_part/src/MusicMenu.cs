@@ -196,11 +196,22 @@ public class MusicMenu : MonoBehaviour
 	IEnumerator AboutLayerCloseAnim()
 	{
 		float duration = 1f;
+		CancelInvoke("setBgSceneDeactive");
+		opening.SetActiveRecursively(true);
 		// The panel rotates to 90 degrees and is deactivated only after the same duration, so the
 		// animation can finish.
 		iTween.RotateTo(AboutLayer,iTween.Hash("z", 90, "time", duration,"easetype", iTween.EaseType.easeInOutBack));
 		yield return new WaitForSeconds(duration);
 		AboutLayer.SetActiveRecursively(false);
+	}
+	
+	/// <summary>
+	/// Once the about panel has turned in, the title's background scene behind it is switched off;
+	/// AboutLayerCloseAnim switches it on again.
+	/// </summary>
+	void setBgSceneDeactive()
+	{
+		opening.SetActiveRecursively(false);
 	}
 	
 	void UpdateGameCenterButton()

@@ -310,9 +310,9 @@ public class AnimBody : MonoBehaviour {
                     } else {
                         // Each axis is eased with its own param component, so x, y and z can
                         // follow different curves.
-                        animPos.x = Utils.Lerp(moveStartPos.x, moveEndPos.x, EaseMotionEffect.Interpolate(progress, moveEaseType, moveEaseParam.x));
-                        animPos.y = Utils.Lerp(moveStartPos.y, moveEndPos.y, EaseMotionEffect.Interpolate(progress, moveEaseType, moveEaseParam.y));
-                        animPos.z = Utils.Lerp(moveStartPos.z, moveEndPos.z, EaseMotionEffect.Interpolate(progress, moveEaseType, moveEaseParam.z));
+                        animPos.x = Utils.Lerp(moveStartPos.x, moveEndPos.x, EaseMotionEffect.Interpolate(progress, moveEaseType, new float[] { moveEaseParam.x }));
+                        animPos.y = Utils.Lerp(moveStartPos.y, moveEndPos.y, EaseMotionEffect.Interpolate(progress, moveEaseType, new float[] { moveEaseParam.y }));
+                        animPos.z = Utils.Lerp(moveStartPos.z, moveEndPos.z, EaseMotionEffect.Interpolate(progress, moveEaseType, new float[] { moveEaseParam.z }));
                     }
                 }
             }
@@ -337,7 +337,7 @@ public class AnimBody : MonoBehaviour {
                 } else {
                     // The curve value comes from EaseMotionEffect.Interpolate; the scale is lerped
                     // between the start and end multipliers.
-                    animScale = Utils.Lerp(zoomStartScale, zoomEndScale, EaseMotionEffect.Interpolate(progress, zoomEaseType, zoomEaseParam));
+                    animScale = Utils.Lerp(zoomStartScale, zoomEndScale, EaseMotionEffect.Interpolate(progress, zoomEaseType, new float[] { zoomEaseParam }));
                 }
             }
             if ((animType & BodyAnimType.Fade) == BodyAnimType.Fade && fadeDuration > 0) {
@@ -362,7 +362,7 @@ public class AnimBody : MonoBehaviour {
                     if (fadeEaseType == EaseMotionEffect.Iterative) {
                         animAlpha = Mathf.Lerp(curAlpha, fadeEndAlpha, fadeElapse * fadeEaseParam);
                     } else {
-                        animAlpha = Utils.Lerp(fadeStartAlpha, fadeEndAlpha, EaseMotionEffect.Interpolate(progress, fadeEaseType, fadeEaseParam));
+                        animAlpha = Utils.Lerp(fadeStartAlpha, fadeEndAlpha, EaseMotionEffect.Interpolate(progress, fadeEaseType, new float[] { fadeEaseParam }));
                     }
                 }
             }
@@ -391,7 +391,7 @@ public class AnimBody : MonoBehaviour {
                         rotateElapse = -1; rotateDuration = 0;
                     }
                 } else {
-                    float angle = Utils.Lerp(rotateStartAngle, rotateEndAngle, EaseMotionEffect.Interpolate(progress, rotateEaseType, rotateEaseParam));
+                    float angle = Utils.Lerp(rotateStartAngle, rotateEndAngle, EaseMotionEffect.Interpolate(progress, rotateEaseType, new float[] { rotateEaseParam }));
                     animAngle = (rotateAxis == 0 ? new Vector3(angle, curAngle.y, curAngle.z) :
                                  rotateAxis == 1 ? new Vector3(curAngle.x, angle, curAngle.z) : 
                                  new Vector3(curAngle.x, curAngle.y, angle));
