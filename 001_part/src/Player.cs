@@ -423,6 +423,7 @@ public class Player : Character
 		hurtAttack.SetActiveRecursively(false);
 		GameState.starCount = 0;
 		GameState.gemCount = 0;
+		GameState.enemyScore = 0;
 		bJump2Attack = GameData.GetInstance().IsJumpAttackEquipped();
 	}
 	
@@ -633,6 +634,20 @@ public class Player : Character
 	public bool CurLevelIsOver() {
 		return curLevelIsOver;
 	}
+
+	/// <summary>
+	/// The player has passed EndTerrain: the run is recorded in the level, the next level opens, and the
+	/// result screen follows through Loading.
+	/// </summary>
+	void LevelOver() {
+		SetCurLevelIsOver(true);
+		GameData data = GameData.GetInstance();
+		data.GetCurLevelInfo().SetLastRecord(GameState.gameTime, GameState.gemCount, GameState.starCount, GameState.enemyScore);
+		data.CurQuestLevelComplete();
+		data.Save(null);
+		LoadingScript.levelName = "EndScene";
+		Application.LoadLevel("Loading");
+	}
 	
 	private void FindGameObject()
 	{
@@ -736,6 +751,9 @@ public class Player : Character
 		if(GameState.state == 1 || GameState.state == 2) {
 			anim.PlayIdle();
 			return;
+		}
+		if(!CurLevelIsOver() && transform.position.x >= endPoint.position.x) {
+			LevelOver();
 		}
 
 		switch (playStatus)
