@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -11,10 +12,8 @@ using Xunit;
 /// statics as they are when it loads.
 /// </summary>
 public abstract class GameTest : IDisposable {
-	static readonly Type[] gameStatics = {
-		typeof(GameData), typeof(GameState), typeof(GameSceneMenu), typeof(SoundManager), typeof(LoadingScript),
-		typeof(ShopMenu), typeof(StartMenu), typeof(iTween), typeof(StoreKitBinding), typeof(MobclixBinding)
-	};
+	// The game's statics as they are when it loads, taken before the first test and put back before each.
+	static readonly List<KeyValuePair<FieldInfo, object>> loadedStatics = new List<KeyValuePair<FieldInfo, object>>();
 	protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".prefs");
 
 	protected GameTest() {
@@ -23,7 +22,18 @@ public abstract class GameTest : IDisposable {
 		Host.language = SystemLanguage.English;
 		Host.SetScreen(480, 320);
 		PlayerPrefs.Reset(prefsFile);
-		foreach (Type t in gameStatics) t.TypeInitializer?.Invoke(null, null);
+		if (loadedStatics.Count == 0) {
+			foreach (Type t in typeof(GameData).Assembly.GetTypes()) {
+				if (t.IsGenericTypeDefinition) continue;
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly) loadedStatics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> s in loadedStatics) s.Key.SetValue(null, Copy(s.Value));
+	}
+
+	static object Copy(object value) {
+		return value is Array ? ((Array)value).Clone() : value;
 	}
 
 	public void Dispose() {

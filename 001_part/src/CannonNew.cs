@@ -129,7 +129,10 @@ public class CannonNew : MonoBehaviour {
 
 	void OnTriggerEnter(Collider col){
 		if(col.CompareTag("Player")){
-			// The player is not given a cannon reference here, unlike Cannon.
+			// As Cannon does: the player is handed this cannon and the landing trigger is armed.
+			col.GetComponent<Player>().cannon = null;
+			col.GetComponent<Player>().cannonNew = this;
+			GameObject.Find("ResetPlayerStatusTrigger").GetComponent<ResetPlayerStatus>().isFirst = true;
 			col.GetComponent<Player>().cannonPos=centrePoint.position;
 			col.GetComponent<Player>().inCannon=true;
 		}

@@ -512,7 +512,7 @@ public class FinalUIMono : MonoBehaviour {
 		{
 			// Escape leaves immediately, without the button sound or the press/release check.
 			LoadingScript.levelName = "cj";
-			Application.LoadLevel("loading");
+			Application.LoadLevel("Loading");
 		}
 		backglow.transform.RotateAround(backglow.transform.position,Vector3.forward,12.0f * Time.deltaTime);
 

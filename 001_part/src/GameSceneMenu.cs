@@ -410,15 +410,15 @@ public class GameSceneMenu : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Refreshes one card button. Here the texture index is the card value minus 1, so card 1 uses
-    /// texture 0, and a negative value hides the content.
+    /// Refreshes one card button. As in Layout, the texture index is the card value minus 201, so
+    /// card 201 uses texture 0, and a negative value hides the content.
     /// </summary>
     public void UpdateEquipCardBtn(int idx)
     {
         GameData gameData = GameData.GetInstance();
         if (gameData.GetEquippedCard(idx) >= 0)
         {
-            equipBtns[idx].transform.Find("Content").renderer.material.mainTexture = equipBtnTexs[gameData.GetEquippedCard(idx) - 1];
+            equipBtns[idx].transform.Find("Content").renderer.material.mainTexture = equipBtnTexs[gameData.GetEquippedCard(idx) - 201];
         }
         else
         {

@@ -73,6 +73,7 @@ public class LevelBehaviour : MonoBehaviour {
 								levelName = "Desert_0" + (level+15);
                             Debug.Log("levelname = " + levelName);
                             LoadingScript.levelName = levelName;
+                            LevelBtnAction.SetCurLevel(levelName);
                             GameState.level = level + 15;
                             Application.LoadLevel("Loading");
                         }
@@ -90,6 +91,7 @@ public class LevelBehaviour : MonoBehaviour {
 							}
 
                             LoadingScript.levelName = levelName;
+                            LevelBtnAction.SetCurLevel(levelName);
                             GameState.level = level;
                             Application.LoadLevel("Loading");
                         }

@@ -31,7 +31,7 @@ public class PauseMenu : MonoBehaviour
 		rightPart.SetActiveRecursively(false);
 		pause.SetActiveRecursively(false);
 		
-		this.pressedTime = Time.time;
+		this.pressedTime = Time.realtimeSinceStartup;
 	}
 	
 	IEnumerator Move()

@@ -110,6 +110,8 @@ public class Player : Character
 	[HideInInspector]
 	public Cannon cannon;
 	[HideInInspector]
+	public CannonNew cannonNew;
+	[HideInInspector]
 	public bool inCannon = false;
 	[HideInInspector]
 	public Vector3 cannonPos;
@@ -424,6 +426,7 @@ public class Player : Character
 		GameState.starCount = 0;
 		GameState.gemCount = 0;
 		GameState.enemyScore = 0;
+		GameState.state = 2;
 		bJump2Attack = GameData.GetInstance().IsJumpAttackEquipped();
 	}
 	
@@ -1425,7 +1428,9 @@ public class Player : Character
 		rigidbody.isKinematic = true;
 		// While the iron card is active, the cannon is given the robot style instead of the
 		// equipped costume.
-		if(statusInfos[2].enable) {
+		if(cannon == null) {
+			cannonNew.PlayJumpIn();
+		} else if(statusInfos[2].enable) {
 			cannon.PlayJumpIn((int)ClothShopSC.ECs_Style.Style_Technical);
 		} else {
 			cannon.PlayJumpIn(GameData.GetInstance().GetEquippedCloth());

@@ -62,9 +62,7 @@ public class RockMonster : Enemy
 			{
 				if (Mathf.Abs(thisTransform.position.x - target.position.x) > 10 )
 				{
-						// Only the flag and timer are reset here; the collider, layer, kinematic
-						// state and reborn animation are restored only by MonsterReborn.
-						isDead = false;
+						MonsterReborn();
 						dieTime = 0;
 				}
 			}

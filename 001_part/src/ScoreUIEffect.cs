@@ -262,7 +262,7 @@ public class ScoreUIEffect : MonoBehaviour {
         // Escape, the Android back key, returns through the loading scene to the level map.
         if(Input.GetKeyDown(KeyCode.Escape)) {
             LoadingScript.levelName = "LevelScene";
-            Application.LoadLevel("loading");
+            Application.LoadLevel("Loading");
         }
 	}
 }

@@ -9,7 +9,6 @@ using Newtonsoft.Json.Linq;
 
 public class BackgroundService : MonoBehaviour, WWWListener
 {
-	private System.Timers.Timer timer ;
 	private int secondsCount = -1;
 	private int totalTime = -1;
 	
@@ -181,11 +180,10 @@ public class BackgroundService : MonoBehaviour, WWWListener
 		try
 		{
 			
-			timer=new System.Timers.Timer(1000);
             secondsCount = 0;
             totalTime = 0;
-            timer.Elapsed+=new ElapsedEventHandler(HandleTimerElapsed);
-			timer.Start();	
+            // Unity's API is main-thread only: the checks run on the frame loop, once a second.
+            InvokeRepeating("HandleTimerElapsed", 1, 1);
 		}
 		catch (System.Exception ex)
 		{
@@ -193,7 +191,7 @@ public class BackgroundService : MonoBehaviour, WWWListener
 		}
 	}
 		
-	private void HandleTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
+	private void HandleTimerElapsed()
 	{   
         try
         {
@@ -211,8 +209,7 @@ public class BackgroundService : MonoBehaviour, WWWListener
             {
                 secondsCount = -1;
                 totalTime = -1;
-                timer.Stop();
-                timer = null;
+                CancelInvoke("HandleTimerElapsed");
 
                 tradeId = null;
                 PlayerPrefs.SetString("tradeId",null);
@@ -236,12 +233,11 @@ public class BackgroundService : MonoBehaviour, WWWListener
 	
 	public void OnApplicationQuit()
 	{
-		if (timer != null)
+		if (totalTime >= 0)
 		{
 			secondsCount = -1;
             totalTime = -1;
-            timer.Stop();
-            timer = null;
+            CancelInvoke("HandleTimerElapsed");
 		}
 		
 		if (tradeId != null)

@@ -129,7 +129,7 @@ public class LevelMenu : MonoBehaviour
             // Escape and the Return button both go to the same target scene through the loading
             // scene.
             LoadingScript.levelName = "cj";
-            Application.LoadLevel("loading");
+            Application.LoadLevel("Loading");
         }
         
         if (Input.GetMouseButtonDown(0)) {     

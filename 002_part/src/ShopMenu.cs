@@ -190,7 +190,7 @@ public class ShopMenu : UILayoutListener {
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			LoadingScript.levelName = "cj";
 
-			Application.LoadLevel("loading");
+			Application.LoadLevel("Loading");
 		}
 		
 		if (!topupInProcess) {

@@ -136,6 +136,7 @@ public class StartMenu : MonoBehaviour
         }
 
         bShowAbout = false;
+        AboutLayer.SetActiveRecursively(false); // shut until Info opens it, so Escape quits
 
         if (GameData.GetInstance().IsBgSoundEnable())
         {

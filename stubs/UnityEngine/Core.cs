@@ -127,7 +127,8 @@ namespace UnityEngine {
 			if (name.Contains("/")) {
 				string[] parts = name.TrimStart('/').Split(new char[] { '/' }, 2);
 				foreach (GameObject root in Host.world) {
-					if (root.name != parts[0] || root.transform.parent != null || root.destroyed) continue;
+					// A path from "/" starts at a root object; any other path may start below one.
+					if (root.name != parts[0] || (name[0] == '/' && root.transform.parent != null) || root.destroyed) continue;
 					Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
 					if (t != null && t.gameObject.live) return t.gameObject;
 				}

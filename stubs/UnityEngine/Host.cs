@@ -189,6 +189,17 @@ namespace UnityEngine {
 		}
 
 		static void EndOfFrame() {
+			DestroyPending();
+			if (pendingLevel != null) {
+				string name = pendingLevel;
+				pendingLevel = null;
+				foreach (GameObject go in world.ToArray())
+					if (go.transform.parent == null && !go.keptOnLoad) DestroyObject(go);
+				LoadNow(name);
+			}
+		}
+
+		static void DestroyPending() {
 			while (pendingDestroy.Count > 0) {
 				Object[] batch = pendingDestroy.ToArray();
 				pendingDestroy.Clear();
@@ -196,13 +207,6 @@ namespace UnityEngine {
 					if (o is GameObject) DestroyObject((GameObject)o);
 					else if (o is Component && !o.destroyed) DestroyComponent((Component)o);
 				}
-			}
-			if (pendingLevel != null) {
-				string name = pendingLevel;
-				pendingLevel = null;
-				foreach (GameObject go in world.ToArray())
-					if (go.transform.parent == null && !go.keptOnLoad) DestroyObject(go);
-				LoadNow(name);
 			}
 		}
 
@@ -214,6 +218,8 @@ namespace UnityEngine {
 			}
 			Application.loadedLevelName = name;
 			Build(build);
+			// What the scene's Awake destroyed goes with the load, before any Start, as in Unity.
+			DestroyPending();
 		}
 
 		static void DestroyComponent(Component c) {

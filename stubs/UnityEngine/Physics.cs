@@ -143,6 +143,9 @@ namespace UnityEngine
 		public float angularDrag = 0.05f;
 		public Vector3 centerOfMass = Vector3.zero;
 		public RigidbodyConstraints constraints = RigidbodyConstraints.None;
+		// The velocity change of the forces added since the last step: as in Unity, a force acts at the
+		// next physics step, so a velocity set after AddForce does not cancel it.
+		Vector3 pendingChange = Vector3.zero;
 
 		public void AddForce(Vector3 force)
 		{
@@ -154,10 +157,10 @@ namespace UnityEngine
 			if (isKinematic)
 				return;
 			switch (mode) {
-			case ForceMode.Force: velocity = velocity + force * (Time.fixedDeltaTime / mass); break;
-			case ForceMode.Acceleration: velocity = velocity + force * Time.fixedDeltaTime; break;
-			case ForceMode.Impulse: velocity = velocity + force / mass; break;
-			case ForceMode.VelocityChange: velocity = velocity + force; break;
+			case ForceMode.Force: pendingChange = pendingChange + force * (Time.fixedDeltaTime / mass); break;
+			case ForceMode.Acceleration: pendingChange = pendingChange + force * Time.fixedDeltaTime; break;
+			case ForceMode.Impulse: pendingChange = pendingChange + force / mass; break;
+			case ForceMode.VelocityChange: pendingChange = pendingChange + force; break;
 			}
 		}
 
@@ -165,6 +168,8 @@ namespace UnityEngine
 		{
 			if (isKinematic)
 				return;
+			velocity = velocity + pendingChange;
+			pendingChange = Vector3.zero;
 			Vector3 step = velocity * Time.fixedDeltaTime;
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) step.x = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) step.y = 0;
