@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable {
 		Host.platform = RuntimePlatform.WindowsEditor;
 		Host.language = SystemLanguage.English;
 		Host.SetScreen(480, 320);
+		UnityEngine.Random.seed = 1;
 		PlayerPrefs.Reset(prefsFile);
 		if (loadedStatics.Count == 0) {
 			foreach (Type t in typeof(GameData).Assembly.GetTypes()) {

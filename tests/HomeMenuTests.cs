@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,17 +13,6 @@ public class HomeMenuTests : GameTest {
 	Camera menuCam;
 
 	public HomeMenuTests() {
-		// GameTest re-invokes the game's type initializers, which .NET 10 does not run again: the statics
-		// these jobs read are set back here as the game starts with them.
-		BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-		typeof(GameData).GetField("instance", all).SetValue(null, null);
-		typeof(SoundManager).GetField("firstEnter", all).SetValue(null, true);
-		typeof(Utils).GetField("KCameraFovWidth", all).SetValue(null, -1f);
-		SoundManager.sfSound = SoundManager.bgSoundB = true;
-		LoadingScript.levelName = null;
-		GameState.level = 16;
-		GameState.levelComplete = new bool[3];
-		Application.quitCalled = false;
 		Host.RegisterScene("Loading", () => { });
 		Host.RegisterScene("cj", HomeScene);
 		Host.RegisterResource("Player/Samll/ComboSquirrel", () => {

@@ -5,8 +5,6 @@ using Xunit;
 public class LevelMapTests : GameTest {
 	const float Bound = 33.855f - 10f * 480 / 320;	// how far the camera may go either way on a 480x320 screen
 
-	public LevelMapTests() { SavingTests.ResetGameDataStatics(); }
-
 	static float LevelX(int i) { return -20f + 1.5f * i; }
 
 	static GameObject Part(string name, Transform parent, Vector3 local) {

@@ -15,9 +15,6 @@ public class LevelScreensTests : GameTest {
 	float endX = 30, progressEndX = 30;
 
 	public LevelScreensTests() {
-		// Statics GameTest does not reset.
-		RollingMonoNew.bShow = false;
-		MyInput.myInput = MyInput.InputState.NoChange;
 		Host.RegisterResource("Player/Samll/ComboSquirrel", () => {
 			GameObject model = new GameObject("ComboSquirrel");
 			foreach (string part in new[] { "squrrel_body_mo", "squrrel_head_mo", "squrrel_hair_mo", "squrrel_tail_mo", "squrrel_joint" })

@@ -1,20 +1,7 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class SavingTests : GameTest {
-	public SavingTests() { ResetGameDataStatics(); }
-
-	// GameTest re-invokes the game's type initializers, which .NET 10 does not run again: GameData's
-	// statics are set back here as a new start of the game has them.
-	internal static void ResetGameDataStatics() {
-		BindingFlags all = BindingFlags.Static | BindingFlags.NonPublic;
-		typeof(GameData).GetField("instance", all).SetValue(null, null);
-		typeof(GameData).GetField("equipppedCards", all).SetValue(null, new int[3]);
-		typeof(GameData).GetField("equipppedCardNames", all).SetValue(null, new string[3]);
-		typeof(Utils).GetField("KCameraFovWidth", all).SetValue(null, -1f);
-	}
-
 	[Fact]
 	public void LevelRecordIsPackedSavedAndReadBack() {
 		GameData data = GameData.GetInstance();

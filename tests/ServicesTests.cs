@@ -15,10 +15,6 @@ public class ServicesTests : GameTest, IDisposable {
 
 	public ServicesTests() {
 		WWW.serverOverride = server.Url;
-		AndroidJavaObject.calls.Clear();
-		typeof(AdManager).TypeInitializer.Invoke(null, null);
-		MobclixBinding.started = MobclixBinding.bannerCreated = MobclixBinding.bannerShown = false;
-		Gizmos.drawCount = 0;
 	}
 
 	public new void Dispose() {

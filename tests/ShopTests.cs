@@ -6,13 +6,6 @@ public class ShopTests : GameTest {
 	static readonly Vector2 buy = new Vector2(8, -6), topup = new Vector2(8, -8.5f);
 	static readonly Vector2 ret = new Vector2(13.07f, 8), cont = new Vector2(13.07f, 4);	// pinned to the right edge
 
-	public ShopTests() {
-		SavingTests.ResetGameDataStatics();
-		ShopMenu.bFromEndScene = false;
-		StoreKitBinding.paymentsAllowedForTests = false;
-		StoreKitBinding.purchaseRequestCount = 0;
-	}
-
 	static GameObject Part(string name, Transform parent, Vector2 pos) {
 		GameObject go = Make(name, parent);
 		go.transform.position = pos;

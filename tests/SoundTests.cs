@@ -1,19 +1,8 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Job 7: SoundManager, kept across scenes, music and effects as the settings say.</summary>
 public class SoundTests : GameTest {
-	public SoundTests() {
-		// As a new start of the game has them (GameTest's re-run of the type initializers does not happen on .NET 10).
-		SavingTests.ResetGameDataStatics();
-		BindingFlags all = BindingFlags.Static | BindingFlags.NonPublic;
-		typeof(SoundManager).GetField("firstEnter", all).SetValue(null, true);
-		typeof(SoundManager).GetField("music", all).SetValue(null, null);
-		SoundManager.soundMap = null;
-		SoundManager.sfSound = SoundManager.bgSoundB = true;
-	}
-
 	static void SceneWithSoundManager(string name) {
 		Host.RegisterScene(name, () => Make("Sound Manager").AddComponent<AudioSource>().gameObject.AddComponent<SoundManager>());
 	}

@@ -63,6 +63,10 @@ namespace UnityEngine {
 			Application.loadedLevelName = "";
 			Input.Reset();
 			Physics.Reset();
+			Application.quitCalled = false;
+			Application.openedUrls.Clear();
+			AndroidJavaObject.calls.Clear();
+			Gizmos.drawCount = 0;
 			frameCount = 0;
 		}
 
