@@ -322,6 +322,7 @@ public class LevelScreensTests : GameTest {
 		Assert.Equal(new[] { true, false, false }, Array.ConvertAll(hearts, h => h.renderer.enabled));
 		Assert.Equal(new[] { false, true, false }, Array.ConvertAll(halves, h => h.renderer.enabled));
 		Assert.Equal("X 3", GameObject.Find("/GUI/ProScore/Life").GetComponent<TextMesh>().text);
+		Assert.Equal("0120", Gu("ProScore/Num").GetComponent<TextMesh>().text);
 		float fps = float.Parse(GameObject.Find("FPS(Clone)").GetComponent<TextMesh>().text, System.Globalization.CultureInfo.InvariantCulture);
 		Assert.InRange(fps, 59f, 61f);
 
@@ -530,6 +531,23 @@ public class LevelScreensTests : GameTest {
 		Assert.Equal(time.ToString(), Shown(Get<GameObject[]>(ui, "timeDigit")));
 		Assert.Equal("300", Shown(Get<GameObject[]>(ui, "starDigit")));
 		NoErrors();
+	}
+
+	[Fact]
+	public void DeadSquirrelCarriedPastEndTerrainLeavesTheLevelOpen() {
+		GameState.duration = 1;
+		KnowTips();
+		LoadLevel();
+		Player player = Player();
+		TapEmpty();
+		RunUntil(() => player.isDead);
+		player.transform.position = new Vector3(endX + 5, 0, 0);
+		Host.Steps(30);
+		Assert.True(player.isDead);
+		Assert.False(player.CurLevelIsOver());
+		Assert.Equal(Level, Application.loadedLevelName);
+		Assert.Equal(2, FreshGameData().GetGameLevelInfo(0).GetStatus());
+		RollingMonoNew.bShow = false;
 	}
 
 	// ---- job 20 ----

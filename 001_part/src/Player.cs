@@ -755,7 +755,7 @@ public class Player : Character
 			anim.PlayIdle();
 			return;
 		}
-		if(!CurLevelIsOver() && transform.position.x >= endPoint.position.x) {
+		if(!isDead && !CurLevelIsOver() && transform.position.x >= endPoint.position.x) {
 			LevelOver();
 		}
 

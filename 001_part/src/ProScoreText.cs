@@ -27,8 +27,6 @@ public class ProScoreText : MonoBehaviour {
 	void Update () {
 		lifeTextmesh.text = "X " + player.life;
 		iCount = GameState.starCount;
-		// Overwrites starCount, so the number shown is GameState.level.
-		iCount = GameState.level;
 		
 		string str = iCount.ToString();
 		
