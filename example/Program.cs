@@ -5,9 +5,13 @@
 // screen; the shop, buying a card. Physics is not simulated, so in a level the host also plays physics'
 // part: the ground under the squirrel's wheels while they are over it, and the pickups' triggers when the
 // squirrel reaches them. The lines starting "host:" are the host's; the others are the scripts' own logs.
+// The game's web services are the stand-in server of stubs/Servers on this machine: WWW.serverOverride
+// points the game's addresses at it, and the home screen waits for the ad check's answer.
 // PlayerPrefs are kept in "game.prefs" in the current directory, so the next run starts from this one's
 // progress. Every phase has a frame budget; a phase that misses its goal says so and ends the session.
 using System;
+using System.IO;
+using System.Threading;
 using UnityEngine;
 
 static class Program
@@ -19,6 +23,9 @@ static class Program
 	static int Main()
 	{
 		Console.WriteLine("host: saved progress at start: " + SavedProgress());
+		using StandInServer server = new StandInServer();
+		WWW.serverOverride = server.Url;
+		Console.SetOut(log);
 		Scenes.RegisterAll(name => Console.WriteLine("host: ==== scene \"" + name + "\" loads ===="));
 		Host.Start("cj");
 		bool done = HomeMenu() && LevelMap() && PlayLevel() && ResultScreen() && ShopAndHome();
@@ -33,6 +40,11 @@ static class Program
 	static bool HomeMenu()
 	{
 		Run(0.5f);
+		// The ad check's answer comes over HTTP in real time: frames wait for it as a device's would.
+		for (int i = 0; i < 5 * FramesPerSecond && !log.Seen("Ad Response: "); i++) {
+			Thread.Sleep(1000 / FramesPerSecond);
+			Frame();
+		}
 		Console.WriteLine("host: tap Play on the home menu");
 		Tap(MenuScreenPoint("/Menu Camera/Button Play"));
 		return Until("the level map", 2f, () => Scene == "LevelScene");
@@ -182,6 +194,15 @@ static class Program
 	{
 		return GameObject.Find(path).GetComponent<TextMesh>().text;
 	}
+
+	/// <summary>The console, keeping what is written to it so the host can wait for a line of the scripts' log.</summary>
+	sealed class Log : StringWriter
+	{
+		readonly TextWriter console = Console.Out;
+		public override void WriteLine(string line) { base.WriteLine(line); console.WriteLine(line); }
+		public bool Seen(string text) { return ToString().Contains(text); }
+	}
+	static readonly Log log = new Log();
 
 	// ---- the saved progress, as PlayerPrefs hold it
 

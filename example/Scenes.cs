@@ -14,11 +14,25 @@ public static class Scenes
 	public static readonly string[] Pickups = { "Pine Nut", "Gem 1", "Gem 2", "Gem 3", "Gem 4", "Gem 5" };
 	/// <summary>Where a level's ground starts and ends, and where its EndTerrain stands (world x).</summary>
 	public const float GroundStart = -10f, GroundEnd = 70f, LevelEndX = 60f;
+	/// <summary>Where the in-level GUI and the game-complete screen stand (world x): their hit tests add 5000.</summary>
+	public const float GuiX = -5000f;
 
 	static readonly string[] squirrelParts = {
 		"squrrel_body_mo", "squrrel_head_mo", "squrrel_hair_mo", "squrrel_tail_mo", "squrrel_joint",
 		"squrrel_body_clown_mo", "squrrel_hat_clown_mo", "squrrel_candy_clown_mo", "squrrel_india_mo",
 		"squrrel_body_robot_mo", "squrrel_head_robot_mo", "squrrel_light_robot_mo", "squrrel_tail_robot_mo"
+	};
+
+	static readonly string[] sounds = {
+		"startScene", "greenBg1", "greenBg2", "desertBg1", "desertBg2", "score", "jump", "secondjump", "round", "eat",
+		"eatStar", "spring", "stop", "landing", "killMonster", "dapaoShoot", "robotDead", "ghostDisplay", "robotshoot",
+		"Daoguang1", "robotSound", "bomb", "button", "buy", "hurt"
+	};
+
+	static readonly string[] suitTextures = {
+		"flying squirre_body", "flying squirre_tail", "flying squirre_body_clown", "flying squirre_hat_clown",
+		"flying squirre_candy_clown", "flying squirre_body_india", "flying squirre_1_head_india", "flying squirre_hat_india",
+		"squrrel_body_robot", "squrrel_head_robot", "squrrel_light_robot", "squrrel_tail_robot"
 	};
 
 	static readonly string[] itemNamesEn = {
@@ -56,7 +70,7 @@ public static class Scenes
 		RegisterResources();
 	}
 
-	/// <summary>The Resources entries the scenes load: the squirrel model, HUD and score prefabs, first-play tips.</summary>
+	/// <summary>The Resources entries the scenes load: the squirrel model, HUD and score prefabs, first-play tips, the lucky wheel, blank art.</summary>
 	public static void RegisterResources()
 	{
 		Host.RegisterResource("Player/Samll/ComboSquirrel", () => {
@@ -81,9 +95,48 @@ public static class Scenes
 			}
 		}
 		Host.RegisterResource("GameComponent/TipMask", () => Shown("TipMask", null, 0, 0));
+		GameObject[] prizes = new GameObject[4];
+		string[] prizeNames = { "Half Blood", "Full Blood", "Invincible", "Unlucky" };
+		for (int i = 0; i < prizes.Length; i++) {
+			string name = "Prize " + prizeNames[i];
+			prizes[i] = Prefab(name, () => Shown(name, null, 0, 0));
+		}
+		Host.RegisterResource("GameComponent/RollingPrefab", () => Wheel(prizes));
+
+		// Blank art: a clip for each sound and a texture for each image that a script loads.
+		foreach (string sound in sounds) Host.RegisterResource("Sound/" + sound, () => new AudioClip());
+		List<string> textures = new List<string> { "lock_1" };
+		foreach (string suit in suitTextures) textures.Add("Player/Samll/" + suit);
+		for (int i = 0; i < 10; i++) {
+			if (i < 3) {
+				textures.Add("Player/Samll/head/flying squirre head" + i);
+				textures.Add("Player/Big/newSquirrel/head0/flying squirre head" + i);
+				textures.Add("Player/Big/newSquirrel/head1/flying squirre head" + i);
+			}
+			foreach (string digits in new string[] { "gameui/", "scoreui/besttime/", "scoreui/star/", "scoreui/score/" })
+				textures.Add(digits + i);
+		}
+		foreach (string texture in textures) Host.RegisterResource(texture, () => new Texture2D());
 	}
 
-	// ---- the home screen "cj": the menu camera with its buttons and about panel, the squirrel, the sound
+	/// <summary>"GameComponent/RollingPrefab": the lucky wheel with its pointer, plane, gift group and mask; the same prize prefabs in both languages.</summary>
+	static GameObject Wheel(GameObject[] prizes)
+	{
+		GameObject wheel = Make("RollingPrefab");
+		wheel.tag = "EndGUI";
+		RollingMonoNew rolling = wheel.AddComponent<RollingMonoNew>();
+		rolling.toppin = Make("Toppin", wheel.transform, -2, 2);
+		rolling.rollingplane = Shown("Rolling Plane", wheel.transform, 0, 0);
+		rolling.giftGroup = Make("Gift Group", wheel.transform);
+		rolling.mask = Shown("Mask", wheel.transform, 0, 0);
+		rolling.halfBloodPrefab = rolling.enHalfBloodPrefab = prizes[0];
+		rolling.fullBloddPrefab = rolling.enFullBloodPrefab = prizes[1];
+		rolling.wudiPrefab = rolling.enWudiPrefab = prizes[2];
+		rolling.unLuckyPrefab = rolling.enUnLuckPrefab = prizes[3];
+		return wheel;
+	}
+
+	// ---- the home screen "cj": the menu camera with its buttons and about panel, the squirrel, the sound, the ads
 
 	public static void Home()
 	{
@@ -119,7 +172,14 @@ public static class Scenes
 		menu.tex = Blank<Texture>(12);
 		menu.creditEn = new string[] { "Producer", "Artist", "Animator", "Level design", "Programmer", "Tester" };
 		menu.creditCn = new string[] { "制作", "美术", "动画", "关卡", "程序", "测试" };
-		Make("Opening Menu").AddComponent<OpeningMenu>();
+		Make("Opening Menu").AddComponent<OpeningMenu>().backgroundService = Prefab("BackgroundService", () => {
+			GameObject service = Make("BackgroundService");
+			service.AddComponent<BackgroundService>();
+			return service;
+		});
+		GameObject ads = Make("AdManager");
+		ads.AddComponent<AdManager>();
+		ads.AddComponent<MobclixAdapter>();
 		GameObject sound = Make("SoundManager");
 		sound.AddComponent<AudioSource>();
 		sound.AddComponent<SoundManager>();
@@ -236,7 +296,8 @@ public static class Scenes
 		mainCamera.AddComponent<Camera>();
 		CameraTrack track = mainCamera.AddComponent<CameraTrack>();
 		mainCamera.AddComponent<CameraPauseEffect>();
-		Camera guiCamera = OrthoCamera("GUI Camera", 0, 0, -10);
+		Shown("Mask", mainCamera.transform, 0, 0, 1).AddComponent<CameraTranstion>();
+		Camera guiCamera = OrthoCamera("GUI Camera", GuiX, 0, -10);
 
 		Make("StartPoint", null, 0, 1, 0).tag = "StartPoint";
 		Make("EndTerrain", null, LevelEndX, 0, 0).tag = "EndPointForProgress";
@@ -244,7 +305,7 @@ public static class Scenes
 		ground.layer = 8;
 		ground.AddComponent<BoxCollider>().size = new Vector3(GroundEnd - GroundStart, 2, 4);
 
-		GameObject keysObject = Make("VirtualKeys", null, 0, 0, 0);
+		GameObject keysObject = Make("VirtualKeys", null, GuiX, 0, 0);
 		keysObject.tag = "VirtualKeys";
 		VirtualKeys keys = keysObject.AddComponent<VirtualKeys>();
 		keys.GUICamera = guiCamera;
@@ -269,6 +330,7 @@ public static class Scenes
 	{
 		GameObject go = Make(PlayerPath.TrimStart('/'), null, 0, 1, 0);
 		go.tag = "Player";
+		go.layer = 9;
 		go.AddComponent<CapsuleCollider>();
 		Player player = go.AddComponent<Player>();
 		AnimCtrl anim = go.AddComponent<AnimCtrl>();
@@ -289,7 +351,16 @@ public static class Scenes
 		player.small = Make("Small", t, 0, 0).transform;
 		player.big = Make("Big", t, 0, 0).transform;
 		GameObject hurt = Make("HurtCollider", t, 0, 0);
-		for (int i = 0; i < 3; i++) Make("" + i, hurt.transform, 0, 0).AddComponent<RaycastCollider>();
+		for (int i = 0; i < 3; i++) {
+			GameObject hit = Make("" + i, hurt.transform, 0, 0);
+			hit.tag = "HurtHit";
+			hit.AddComponent<RaycastCollider>();
+		}
+		player.attackedStar = Prefab("Attacked Star", () => {
+			GameObject star = Shown("Attacked Star", null, 0, 0);
+			star.AddComponent<BoxCollider>();
+			return star;
+		});
 		player.hurtAttack = Make("HurtAttack", t, 0, 0);
 		player.stopCube = Make("StopCube", t, 0.75f, 0.75f);
 		player.expressionNormal = Blank<Texture>(7);
@@ -310,6 +381,15 @@ public static class Scenes
 		pm.hunluanBall = Emitter("HunluanBall", particles.transform);
 		pm.wudiZhao = new ParticleEmitter[] { Emitter("WudiZhao", particles.transform) };
 		pm.xishou = Emitter("Xishou", particles.transform);
+		GameObject magnet = Make("Magnet", t, 0, 0);
+		magnet.AddComponent<BoxCollider>().size = new Vector3(8, 8, 8);
+		magnet.collider.isTrigger = true;
+		magnet.AddComponent<MagnetTrigger>();
+		pm.magMove = magnet.AddComponent<MagnetMove>();
+		pm.magMove.magnetArray = new ParticleEmitter[] { Emitter("Magnet A", magnet.transform), Emitter("Magnet B", magnet.transform) };
+		pm.magMove.startParticle = Emitter("Magnet Start", magnet.transform);
+		pm.magMove.centreParticle = Emitter("Magnet Centre", magnet.transform);
+		pm.magMove.endParticle = Emitter("Magnet End", magnet.transform);
 		player.particleManager = pm;
 		return player;
 	}
@@ -317,14 +397,17 @@ public static class Scenes
 	/// <summary>"/GUI": the in-level menu, the card buttons and their clocks, the HUD with its progress bar.</summary>
 	public static void Gui(Camera guiCamera)
 	{
-		GameObject gui = Make("GUI", null, 0, 0, 0);
+		GameObject gui = Make("GUI", null, GuiX, 0, 0);
 		Transform g = gui.transform;
 		GameSceneMenu menu = gui.AddComponent<GameSceneMenu>();
 		menu.camera = guiCamera;
 		menu.pauseBtn = Button("PauseBtn", g, 0, 0);
 		menu.pauselayer = Make("PauseLayer", g, 0, 0);
-		foreach (string b in new string[] { "HomeBtn", "LevelBtn", "ReplayBtn", "ResumeBtn" })
-			Button(b, menu.pauselayer.transform, 0, 0);
+		string[] pauseButtons = { "HomeBtn", "LevelBtn", "ReplayBtn", "ResumeBtn" };
+		for (int i = 0; i < pauseButtons.Length; i++) Button(pauseButtons[i], menu.pauselayer.transform, -6 + 4 * i, 0);
+		GameObject pausePlane = Shown("PausePlane", g, 0, 0, 1);
+		menu.effect = pausePlane.AddComponent<PauseEffect>();
+		menu.effect.pausePlane = pausePlane;
 		menu.leftupPart = Shown("LeftUpPart", g, 0, 0);
 		menu.rightupPart = Shown("RightUpPart", g, 0, 0);
 		menu.arrowPart = Shown("ArrowPart", g, 0, -8);
@@ -418,7 +501,7 @@ public static class Scenes
 
 	public static void Final()
 	{
-		GameObject root = Make("FinalUI", null, 0, 0, -10);
+		GameObject root = Make("FinalUI", null, GuiX, 0, -10);
 		Camera cam = root.AddComponent<Camera>();
 		cam.orthographic = true;
 		cam.orthographicSize = 10;

@@ -1,7 +1,7 @@
 // Stand-in for the game's two web services (not theirs): the ad check that AdManager asks
 // (http://www.adcheck.example/cia.php) and the SMS top-up server that BackgroundService posts to
 // (http://payments.example:8094/topup/smspay and /topup/smspayquery). A plain HTTP server on
-// 127.0.0.1 at a free port, for tests: point WWW.serverOverride at Url and the game's addresses are
+// 127.0.0.1 at a free port, for tests and the host program: point WWW.serverOverride at Url and the game's addresses are
 // re-pointed here. The ad check answers adAnswer ("ad=0" unless a test sets it). Every top-up is
 // unpaid (status 0) until a test calls Pay for its trade id.
 using System;
