@@ -41,4 +41,35 @@ public class SoundTests : GameTest {
 		Assert.False(source.enabled);
 		NoErrors();
 	}
+
+	// The music of each screen, on the host's own scenes: the home screen's, each level's track by its
+	// index, the result screen's; with music off the clip is set and nothing plays.
+	[Fact]
+	public void EachScreenStartsItsMusicAndMusicOffIsSilent() {
+		Scenes.RegisterAll(null);
+		GameData data = GameData.GetInstance();
+		Host.Start("cj");
+		Host.Step();
+		AudioSource source = GameObject.Find("SoundManager").GetComponent<AudioSource>();
+		System.Action<string, string> plays = (scene, clip) => {
+			if (scene != null) {
+				Application.LoadLevel(scene);
+				Host.Steps(2);
+			}
+			Assert.Same(Resources.Load("Sound/" + clip), source.clip);
+			Assert.True(source.isPlaying);
+		};
+		plays(null, "startScene");
+		data.SetCurLevelIndex(0);
+		plays(data.GetCurLevelInfo().GetLevelName(), "greenBg1");
+		data.SetCurLevelIndex(1);
+		plays(data.GetCurLevelInfo().GetLevelName(), "greenBg2");
+		plays("EndScene", "score");
+		SoundManager.SetBackSound(false);	// as the sound menu's toggle does
+		Application.LoadLevel(data.GetCurLevelInfo().GetLevelName());
+		Host.Steps(2);
+		Assert.Same(Resources.Load("Sound/greenBg2"), source.clip);
+		Assert.False(source.isPlaying);
+		NoErrors();
+	}
 }

@@ -356,6 +356,7 @@ public class GameScoreUI : MonoBehaviour
 	
 	void Start()
 	{		
+		SoundManager.PlayScoreSound();
 		// The Game Center total is only pushed on iPhone, when the player is logged in and this
 		// level set a new best.
 		if( Application.platform == RuntimePlatform.IPhonePlayer )

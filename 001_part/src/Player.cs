@@ -428,6 +428,7 @@ public class Player : Character
 		GameState.enemyScore = 0;
 		GameState.state = 2;
 		bJump2Attack = GameData.GetInstance().IsJumpAttackEquipped();
+		SoundManager.PlayBgSound();
 	}
 	
 	public bool ExecuteEquipCard(int idxInArray, int equipIdx)

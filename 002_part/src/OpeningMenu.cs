@@ -208,7 +208,7 @@ public class OpeningMenu : MonoBehaviour {
 	}
 	
 	void Start () {
-	
+		SoundManager.PlayStartSceneMusic();
 	}
 	
 	void Update () {

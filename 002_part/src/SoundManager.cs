@@ -52,6 +52,7 @@ public class SoundManager : MonoBehaviour {
 		if(firstEnter)
 		{		
 			DontDestroyOnLoad(gameObject);
+			music = GetComponent<AudioSource>();
 			firstEnter = false;
 		}
 		else
@@ -68,7 +69,8 @@ public class SoundManager : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		// All static play methods use this AudioSource, which is only assigned here.
+		// All static play methods use this AudioSource, which the kept instance also takes in Awake, so
+		// the scene's own scripts can start its music in their Start.
 		music = GetComponent<AudioSource>();
 
 		bool bBg = GameData.GetInstance().IsBgSoundEnable();
@@ -96,6 +98,7 @@ public class SoundManager : MonoBehaviour {
 	
 	public static void PlayStartSceneMusic() 
 	{
+		if(music == null) return;
 		if(startScene == null) 
 		{
 			startScene = (AudioClip)Resources.Load("Sound/startScene");
@@ -112,6 +115,7 @@ public class SoundManager : MonoBehaviour {
 	
 	public static void PlayBgSound() 
 	{
+		if(music == null) return;
 		// Levels 0-14 use green tracks and later levels use desert tracks, with even and odd
 		// levels alternating. For example, 3 gives greenBg2 and 16 gives desertBg1.
 		int	idx = GameData.GetInstance().GetCurLevelIdx();
@@ -149,6 +153,7 @@ public class SoundManager : MonoBehaviour {
 	
 	public static void PlayScoreSound() 
 	{
+		if(music == null) return;
 		if(score == null) 
 		{
 			score = (AudioClip)Resources.Load("Sound/score");
