@@ -166,7 +166,7 @@ public class ShopTests : GameTest {
 		data.SetDiamond(10);
 		Host.platform = RuntimePlatform.IPhonePlayer;	// the platform with the top-up button
 		ShopMenu.bFromEndScene = true;
-		ShopMenu shop = BuildShop();
+		BuildShop();
 		Tap(topup);	// the device allows no payments: nothing happens
 		Assert.Equal(0, StoreKitBinding.purchaseRequestCount);
 
@@ -176,10 +176,13 @@ public class ShopTests : GameTest {
 		Assert.True(GameObject.Find("/Topup Suite/Topup Mask").active);
 		Tap(ret);	// the shop waits for the store
 		Assert.Equal("", Application.loadedLevelName);
+		Host.Run(1f);	// the store answers unpaid: the shop opens again, no gems
+		Assert.True(GameObject.Find("/Inventory").GetComponent<ScrollGridLayout>().enabled);
 		Assert.Equal(10, data.GetDiamond());
 
-		shop.OnTopupResult(true);	// as the store's answer would, when paid
-		Host.Run(2f);
+		StoreKitBinding.nextAnswerPaidForTests = true;
+		Tap(topup);
+		Host.Run(3f);	// paid
 		Assert.Equal(1210, data.GetDiamond());
 		Assert.Equal("1210", Text("Diamand Total"));
 		Assert.Equal(1210, FreshGameData().GetDiamond());

@@ -100,6 +100,11 @@ public class ShopMenu : UILayoutListener {
 			btns[2].SetId(KMenuTopup);
 			btns[2].SetHitRect(Utils.CreateRect(btns[2].transform.position, 4, 1.5f));
 
+			// the store's answer to a top-up comes back through the StoreKit plug-in's events.
+			StoreKitManager.purchaseSuccessful += OnPurchaseSuccessful;
+			StoreKitManager.purchaseFailed += OnPurchaseFailed;
+			StoreKitManager.purchaseCancelled += OnPurchaseFailed;
+
 			if (topupSuite != null) {
 				topupMask = topupSuite.transform.Find("Topup Mask").GetComponent<AnimBody>();
 				topupNotice = topupSuite.transform.Find("Topup Notice").GetComponent<AnimBody>();
@@ -281,6 +286,20 @@ public class ShopMenu : UILayoutListener {
 		} else {
 			scrollbar.active = false;
 		}
+	}
+	
+	void OnDestroy() {
+		StoreKitManager.purchaseSuccessful -= OnPurchaseSuccessful;
+		StoreKitManager.purchaseFailed -= OnPurchaseFailed;
+		StoreKitManager.purchaseCancelled -= OnPurchaseFailed;
+	}
+	
+	void OnPurchaseSuccessful(string productIdentifier) {
+		OnTopupResult(true);
+	}
+	
+	void OnPurchaseFailed(string error) {
+		OnTopupResult(false);
 	}
 	
 	public void OnTopupResult(bool success) {
