@@ -103,7 +103,6 @@ public class ShopMenu : UILayoutListener {
 			// the store's answer to a top-up comes back through the StoreKit plug-in's events.
 			StoreKitManager.purchaseSuccessful += OnPurchaseSuccessful;
 			StoreKitManager.purchaseFailed += OnPurchaseFailed;
-			StoreKitManager.purchaseCancelled += OnPurchaseFailed;
 
 			if (topupSuite != null) {
 				topupMask = topupSuite.transform.Find("Topup Mask").GetComponent<AnimBody>();
@@ -291,7 +290,6 @@ public class ShopMenu : UILayoutListener {
 	void OnDestroy() {
 		StoreKitManager.purchaseSuccessful -= OnPurchaseSuccessful;
 		StoreKitManager.purchaseFailed -= OnPurchaseFailed;
-		StoreKitManager.purchaseCancelled -= OnPurchaseFailed;
 	}
 	
 	void OnPurchaseSuccessful(string productIdentifier) {

@@ -39,7 +39,6 @@ public class StoreKitManager : MonoBehaviour
 {
 	public static event Action<string> purchaseSuccessful;	// the product identifier
 	public static event Action<string> purchaseFailed;	// the error
-	public static event Action<string> purchaseCancelled = null;	// the error; the stand-in's store never cancels
 
 	void Answer()
 	{
