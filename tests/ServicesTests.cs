@@ -241,6 +241,16 @@ public class ServicesTests : GameTest, IDisposable {
 		Assert.Equal(2, server.Requests.Count(r => r.request == "POST /topup/smspayquery"));
 		Assert.Null(PlayerPrefs.GetString("tradeId", "none"));
 		Assert.Equal(150, GameData.GetInstance().GetDiamond());
+
+		// A second top-up is checked afresh; paid while checks are on their way, it is credited once, and saved.
+		bs.OnPaymentCommit(Payment);
+		StepUntilDone(bs);
+		server.Pay("trade-2");
+		Host.Run(6f);
+		StepUntilDone(bs);
+		Assert.Equal(250, GameData.GetInstance().GetDiamond());
+		Assert.Equal(250, PlayerPrefs.GetInt("Diamond"));
+		Assert.Equal(2, ActivityCalls("onUMengTopupEvent").Length);
 		NoErrors();
 	}
 
@@ -261,6 +271,14 @@ public class ServicesTests : GameTest, IDisposable {
 		StepUntilDone(bs);
 		Assert.Equal(("POST /topup/smspayquery", "{\"trade_id\":\"trade-1\"}"), server.Requests.Last());
 		Assert.Equal(gems + 100, data.GetDiamond());
+
+		// Credited once: on the next start the gems read back and the trade is not checked again.
+		bs.OnApplicationQuit();
+		Host.Reset();
+		Assert.Equal(gems + 100, FreshGameData().GetDiamond());
+		StepUntilDone(MakeBackgroundService(false));
+		Assert.Single(server.Requests, r => r.request == "POST /topup/smspayquery");
+		Assert.Equal(gems + 100, GameData.GetInstance().GetDiamond());
 		NoErrors();
 	}
 

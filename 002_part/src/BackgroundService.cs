@@ -143,9 +143,11 @@ public class BackgroundService : MonoBehaviour, WWWListener
 					int status = int.Parse(data.Property("status").Value.ToString());
 			
 					
-					if (status == 1) 
+					if (status == 1 && !paymentIsOK) 
 					{
 						paymentIsOK = true;
+						tradeId = null;
+						PlayerPrefs.SetString("tradeId",null);
 						
 						//友盟归零统计充值数额和个数
 						AndroidPlugin.CallAndroidFunction(
@@ -153,6 +155,7 @@ public class BackgroundService : MonoBehaviour, WWWListener
 						//友盟归零统计充值数额和个数完毕
 						
 						GameData.GetInstance().SetDiamond(GameData.GetInstance().GetDiamond()+diamonds);
+						GameData.GetInstance().Save(null);
 						
 						if (GameObject.Find("Shop Menu")!=null)
 						{
@@ -180,6 +183,7 @@ public class BackgroundService : MonoBehaviour, WWWListener
 		try
 		{
 			
+            paymentIsOK = false;
             secondsCount = 0;
             totalTime = 0;
             // Unity's API is main-thread only: the checks run on the frame loop, once a second.
