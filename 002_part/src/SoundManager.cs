@@ -52,6 +52,8 @@ public class SoundManager : MonoBehaviour {
 		if(firstEnter)
 		{		
 			DontDestroyOnLoad(gameObject);
+			// All static play methods use the kept instance's AudioSource. It is taken here, before
+			// any Start, so the scene's own scripts can start its music in their Start.
 			music = GetComponent<AudioSource>();
 			firstEnter = false;
 		}
@@ -69,10 +71,6 @@ public class SoundManager : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		// All static play methods use this AudioSource, which the kept instance also takes in Awake, so
-		// the scene's own scripts can start its music in their Start.
-		music = GetComponent<AudioSource>();
-
 		bool bBg = GameData.GetInstance().IsBgSoundEnable();
 		bool bSf = GameData.GetInstance().IsSfxSoundEnable();
 		
