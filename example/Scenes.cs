@@ -325,7 +325,7 @@ public static class Scenes
 		for (int i = 1; i <= 5; i++) Pickup("Gem " + i, "Gold", 24 + 4 * i, 1f);
 	}
 
-	/// <summary>"/kwySquirrel": the player with its wheels, body parts, hurt colliders and particles.</summary>
+	/// <summary>"/kwySquirrel": the player with its wheels, body parts, models, blinking eyes, stop cube, hurt colliders and particles.</summary>
 	public static Player Squirrel()
 	{
 		GameObject go = Make(PlayerPath.TrimStart('/'), null, 0, 1, 0);
@@ -333,11 +333,13 @@ public static class Scenes
 		go.layer = 9;
 		go.AddComponent<CapsuleCollider>();
 		Player player = go.AddComponent<Player>();
+		go.rigidbody.mass = 10;
 		AnimCtrl anim = go.AddComponent<AnimCtrl>();
 		Transform t = go.transform;
 
 		player.characterproperty = new CharacterProperty();
 		player.characterproperty.speed = 0;
+		player.characterproperty.jumpSpeed = 20;
 		player.characterproperty.direction = Vector3.right;
 		player.characterproperty.flySpeed = 15;
 		player.characterproperty.flyupSpeed = 5;
@@ -350,6 +352,11 @@ public static class Scenes
 		player.probePoint = new Transform[] { Make("Probe Front", t, 0.5f, 0).transform, Make("Probe Back", t, -0.5f, 0).transform };
 		player.small = Make("Small", t, 0, 0).transform;
 		player.big = Make("Big", t, 0, 0).transform;
+		CtrlPlayer models = go.AddComponent<CtrlPlayer>();
+		models.small = player.small.gameObject;
+		models.big = player.big.gameObject;
+		GameObject model = (GameObject)Resources.Load("Player/Samll/ComboSquirrel");
+		go.AddComponent<EyeAnim>().eye = new Material[] { model.transform.Find("squrrel_head_mo").renderer.material };
 		GameObject hurt = Make("HurtCollider", t, 0, 0);
 		for (int i = 0; i < 3; i++) {
 			GameObject hit = Make("" + i, hurt.transform, 0, 0);
@@ -363,6 +370,8 @@ public static class Scenes
 		});
 		player.hurtAttack = Make("HurtAttack", t, 0, 0);
 		player.stopCube = Make("StopCube", t, 0.75f, 0.75f);
+		player.stopCube.AddComponent<BoxCollider>().isTrigger = true;
+		player.stopCube.AddComponent<StopPlayer>().player = player;
 		player.expressionNormal = Blank<Texture>(7);
 		player.groundLayers.value = 1 << 8;
 		anim.flyAnim = Make("FlyAnim", t, 0, 0).AddComponent<Animation>();
@@ -394,7 +403,7 @@ public static class Scenes
 		return player;
 	}
 
-	/// <summary>"/GUI": the in-level menu, the card buttons and their clocks, the HUD with its progress bar.</summary>
+	/// <summary>"/GUI": the in-level menu, the arrow pad with its knob, the card buttons and their clocks, the HUD with its progress bar.</summary>
 	public static void Gui(Camera guiCamera)
 	{
 		GameObject gui = Make("GUI", null, GuiX, 0, 0);
@@ -411,6 +420,10 @@ public static class Scenes
 		menu.leftupPart = Shown("LeftUpPart", g, 0, 0);
 		menu.rightupPart = Shown("RightUpPart", g, 0, 0);
 		menu.arrowPart = Shown("ArrowPart", g, 0, -8);
+		DisplayButtonEffect pad = menu.arrowPart.AddComponent<DisplayButtonEffect>();
+		pad.button = Shown("Knob", menu.arrowPart.transform, 0, 0).transform;
+		pad.selfCamera = guiCamera;
+		pad.limit = 1.5f;
 		menu.jumpBtn = Shown("JumpBtn", g, 0, -8);
 		menu.equipBtns = new GameObject[3];
 		for (int i = 0; i < 3; i++) {

@@ -28,9 +28,9 @@ public class HostScenesTests : GameTest {
 		Assert.Equal(scene, Application.loadedLevelName);
 	}
 	static Player Squirrel() { return GameObject.Find(Scenes.PlayerPath).GetComponent<Player>(); }
-	// Physics' part: the squirrel's wheels stand on the level's ground.
-	static void Ground() {
-		foreach (WheelCollider wheel in Squirrel().GetComponentsInChildren<WheelCollider>()) Host.SetGround(wheel, GameObject.Find("Ground").collider);
+	// Physics' part: the squirrel's wheels stand on the level's ground, or are off it.
+	static void Ground(bool on = true) {
+		foreach (WheelCollider wheel in Squirrel().GetComponentsInChildren<WheelCollider>()) Host.SetGround(wheel, on ? GameObject.Find("Ground").collider : null);
 	}
 
 	[Fact]
@@ -62,8 +62,23 @@ public class HostScenesTests : GameTest {
 		Assert.False(GameSceneMenu.bShowTips);
 		Assert.Equal(1, data.iTipKnowPressed);
 
-		// A tap starts the run; the finger lifted from the first card button draws the magnet.
+		// A tap starts the run; Space lifts the squirrel off the ground, and it comes down and lands.
 		Tap(new Vector3(240, 160, 0));
+		float groundY = Squirrel().transform.position.y, top = groundY;
+		Host.Key(KeyCode.Space, true);
+		Host.Step();
+		Host.Key(KeyCode.Space, false);
+		Ground(false);
+		for (float y = groundY; y >= groundY && Time.time < 60; y = Squirrel().transform.position.y) {
+			top = Mathf.Max(top, y);
+			Host.Step();
+		}
+		Ground();
+		Host.Step();
+		Assert.True(top > groundY + 1, "the jump rose to " + top + " from " + groundY);
+		Assert.Equal(0, Squirrel().jumpCount);
+
+		// The finger lifted from the first card button draws the magnet.
 		Vector3 card = OnScreen(GameObject.Find("/GUI/EquipCard1").transform.position, Scenes.GuiX);
 		Host.Touches(new Touch(1, card, Vector2.zero, TouchPhase.Ended));
 		Host.Step();
