@@ -478,6 +478,28 @@ public class LevelScreensTests : GameTest {
 		NoErrors();
 	}
 
+	// PauseUILeftEffect slides each image 10 units right in its own parent, even under a scaled, offset one.
+	[Fact]
+	public void PauseLeftImagesSlideTenUnitsRightInTheirParent() {
+		PauseUILeftEffect effect = null;
+		Host.Build(() => {
+			GameObject root = Make("Left");
+			root.transform.position = new Vector3(-5000, 2, 0);
+			root.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+			effect = root.AddComponent<PauseUILeftEffect>();
+			effect.Image1 = Child("I1", root, -20, 1);
+			effect.Image2 = Child("I2", root, -20, 2);
+			effect.Image3 = Child("I3", root, -20, 3);
+			effect.Image4 = Child("I4", root, -20, 4);
+		});
+		Host.Step();
+		effect.MoveLeftPart();
+		Host.Run(2.2f);
+		Assert.Equal(new Vector3(-10, 1, 0), effect.Image1.transform.localPosition);
+		Assert.Equal(new Vector3(-10, 4, 0), effect.Image4.transform.localPosition);
+		NoErrors();
+	}
+
 	// GameSceneMenu's card buttons: Layout and UpdateEquipCardBtn pick the same texture for a card.
 	[Fact]
 	public void CardButtonsShowTheTextureOfTheirCard() {
@@ -493,6 +515,8 @@ public class LevelScreensTests : GameTest {
 		content[1].material.mainTexture = null;
 		menu.UpdateEquipCardBtn(1);
 		Assert.Same(menu.equipBtnTexs[2], content[1].material.mainTexture);
+		menu.UpdateEquipCardBtn(2);
+		Assert.False(content[2].enabled);
 		NoErrors();
 	}
 

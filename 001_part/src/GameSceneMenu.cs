@@ -411,12 +411,12 @@ public class GameSceneMenu : MonoBehaviour {
 
     /// <summary>
     /// Refreshes one card button. As in Layout, the texture index is the card value minus 201, so
-    /// card 201 uses texture 0, and a negative value hides the content.
+    /// card 201 uses texture 0, and a value of 0 or less hides the content.
     /// </summary>
     public void UpdateEquipCardBtn(int idx)
     {
         GameData gameData = GameData.GetInstance();
-        if (gameData.GetEquippedCard(idx) >= 0)
+        if (gameData.GetEquippedCard(idx) > 0)
         {
             equipBtns[idx].transform.Find("Content").renderer.material.mainTexture = equipBtnTexs[gameData.GetEquippedCard(idx) - 201];
         }

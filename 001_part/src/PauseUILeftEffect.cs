@@ -24,41 +24,41 @@ public class PauseUILeftEffect : MonoBehaviour
 	{
 		bComplete = false;
 
-		// Shift 10 local units right, read the world x there, then put the image back; the world x
+		// Shift 10 local units right, read the local x there, then put the image back; that x
 		// becomes the slide target, so the image rests where it sits now until a move starts.
 		Vector3 pos1 = Image1.transform.localPosition;
 		pos1.x += 10;
 		Image1.transform.localPosition = pos1;
-		posx1 = Image1.transform.position.x;
+		posx1 = Image1.transform.localPosition.x;
 		pos1.x -= 10;
 		Image1.transform.localPosition = pos1;
 
 		Vector3 pos2 = Image2.transform.localPosition;
 		pos2.x += 10;
 		Image2.transform.localPosition = pos2;
-		posx2 = Image2.transform.position.x;
+		posx2 = Image2.transform.localPosition.x;
 		pos2.x -= 10;
 		Image2.transform.localPosition = pos2;
 
 		Vector3 pos3 = Image3.transform.localPosition;
 		pos3.x += 10;
 		Image3.transform.localPosition = pos3;
-		posx3 = Image3.transform.position.x;
+		posx3 = Image3.transform.localPosition.x;
 		pos3.x -= 10;
 		Image3.transform.localPosition = pos3;
 
 		Vector3 pos4 = Image4.transform.localPosition;
 		pos4.x += 10;
 		Image4.transform.localPosition = pos4;
-		posx4 = Image4.transform.position.x;
+		posx4 = Image4.transform.localPosition.x;
 		pos4.x -= 10;
 		Image4.transform.localPosition = pos4;
 	}
 
 	public void MoveLeftPart()
 	{
-		// Targets mix a world x with local y and z, so the result depends on how MiniItween reads
-		// the vector; delays step by 0.2s so the images arrive staggered.
+		// Local targets, as MiniItween moves the local position; delays step by 0.2s so the images
+		// arrive staggered.
 		MiniItween.MoveTo(Image1, new Vector3(posx1, Image1.transform.localPosition.y, Image1.transform.localPosition.z), 0.5f, 1);
 		MiniItween.MoveTo(Image2, new Vector3(posx2, Image2.transform.localPosition.y, Image2.transform.localPosition.z), 0.5f, 1.2f);
 		MiniItween.MoveTo(Image3, new Vector3(posx3, Image3.transform.localPosition.y, Image3.transform.localPosition.z), 0.5f, 1.4f);
