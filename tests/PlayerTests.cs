@@ -430,10 +430,12 @@ public class PlayerTests : GameTest {
 		data.AddEquippedCard(205, "jump");
 		data.AddEquippedCard(208, "big");
 		for (int i = 0; i < 3; i++) Assert.True(p.ExecuteEquipCard(i, data.GetEquippedCard(i)));
-		Assert.Equal(24f, cp.speed);
+		Assert.Equal(50f, cp.speed);
 		Assert.Equal(20f * 1.45f, cp.jumpSpeed);
 		Assert.Equal(Vector3.one * 2, p.transform.localScale);
-		Host.Run(1f);
+		Host.Run(0.3f);
+		Assert.True(p.Winging);
+		Host.Run(1.2f);
 		Assert.Equal(24f, cp.normalMaxspeed, 0);
 		Assert.True(l.Clock(0).active && l.Clock(1).active && l.Clock(2).active);
 		Host.Run(9.1f);

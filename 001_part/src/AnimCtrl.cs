@@ -706,7 +706,7 @@ public class AnimCtrl : MonoBehaviour
 
         animation_my.PlayQueued(jumpdown.name);
         // Stops the trail particles once one pass of the long jump clip has played.
-        StartCoroutine(stopParticle(longjump.length));
+        StartCoroutine(stopParticle(longjump.length / longjump.speed));
 		
 	}
 	

@@ -318,11 +318,10 @@ public class Character : MonoBehaviour
 	{
 		if(characterproperty.direction.x == 1)
 		{
-			// Lerping raw Euler angles can take the long way round when an angle wraps past 360.
-			transform.eulerAngles = Vector3.Lerp(transform.eulerAngles,Vector3.zero ,Time.deltaTime * 10f);
+			transform.rotation = Quaternion.Lerp(transform.rotation,Quaternion.identity ,Time.deltaTime * 10f);
 		}else
 		{
-			transform.eulerAngles = Vector3.Lerp(transform.eulerAngles, new Vector3(0,175f,0),Time.deltaTime * 10f);
+			transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(0,175f,0),Time.deltaTime * 10f);
 		}
 	}
 	

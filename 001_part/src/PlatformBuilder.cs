@@ -153,9 +153,7 @@ public class PlatformBuilder : MonoBehaviour {
                 break;
 
             case 1:
-                // Difficulties 1 and 2 check z but only advance along x, so the loop ends only if
-                // the start already meets the z condition.
-                while (curPoint.z + islandMinDis + 20 < endPoint.z)
+                while (curPoint.x + islandMinDis + 20 < endPoint.x)
                 {
                     GameObject temp = (GameObject)Instantiate(island.gameObject);
                     temp.transform.position = curPoint + Vector3.right * Random.Range(islandMinDis, playerJumpDis)
@@ -165,7 +163,7 @@ public class PlatformBuilder : MonoBehaviour {
                 break;
 
             case 2:     //高级难度，生成方法。
-                while (curPoint.z + islandMinDis + playerJumpDis < endPoint.z)
+                while (curPoint.x + islandMinDis + playerJumpDis < endPoint.x)
                 {
                     GameObject temp = (GameObject)Instantiate(island.gameObject);
                     temp.transform.position = curPoint + Vector3.right * Random.Range(islandMinDis, playerJumpDis+20)

@@ -30,7 +30,7 @@ public class PlatformVelocity : MonoBehaviour
 
     void Start()
     {
-        if (!isStatic)
+        if (!isStatic && startPointTran != null)
         {
             startPoint = startPointTran.position;
             endPoint = endPointTran.position;
@@ -61,9 +61,8 @@ public class PlatformVelocity : MonoBehaviour
         if (!isStatic && startPointTran != null)
         {
             tempTime += Time.deltaTime;
-            // Moves from start to end and back; multiplying by timeScale makes the speed respond
-            // to slow motion twice.
-            transform.position = startPoint + (endPoint - startPoint) * Mathf.PingPong(tempTime * Time.timeScale * speed, 1f);
+            // Moves from start to end and back.
+            transform.position = startPoint + (endPoint - startPoint) * Mathf.PingPong(tempTime * speed, 1f);
         }
 
         if (!isStatic || startPointTran == null)

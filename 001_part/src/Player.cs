@@ -479,8 +479,8 @@ public class Player : Character
 		{
 			Winging = true;
 			characterproperty.normalMaxspeed = 50f;
-			// Keeps the current facing. If direction.x is negative, the speed becomes -24.
-			characterproperty.speed = 24f * Mathf.Sign(characterproperty.direction.x);
+			// Keeps the current facing. If direction.x is negative, the speed becomes -50.
+			characterproperty.speed = 50f * Mathf.Sign(characterproperty.direction.x);
 			wingTime = Time.time;
 			speedCard = true;
 			statusInfos[0].enable = true;
