@@ -41,9 +41,9 @@ public class EffectTests : FoeTest {
 
 	[Fact]
 	public void TextureOffsetScriptsScrollOverTime() {
-		UVAnimation_my sheet = null;
+		UVAnimation_my sheet = null, ten = null;
 		DLeffect dl = null;
-		WaterFall fall = null;
+		WaterFall fall = null, pair = null;
 		ChangeOffset scroll = null;
 		Host.Build(() => {
 			GameObject a = Make("sheet");
@@ -51,12 +51,19 @@ public class EffectTests : FoeTest {
 			sheet = a.AddComponent<UVAnimation_my>();
 			sheet.XTile = 4;
 			sheet.YTile = 2;
+			GameObject c = Make("ten");
+			c.AddComponent<MeshRenderer>();
+			ten = c.AddComponent<UVAnimation_my>();
+			ten.XTile = 10;
 			GameObject b = Make("dl");
 			b.AddComponent<MeshRenderer>();
 			dl = b.AddComponent<DLeffect>();
 			fall = Make("fall").AddComponent<WaterFall>();
 			fall.waterFalls = new[] { new Material(), new Material(), new Material() };
 			fall.speeds = new[] { 2f, 4f, 8f, 10f };
+			pair = Make("pair").AddComponent<WaterFall>();
+			pair.waterFalls = new[] { new Material(), new Material() };
+			pair.speeds = new[] { 2f, 4f };
 			scroll = Make("scroll").AddComponent<ChangeOffset>();
 			scroll.selfMaterial = new Material();
 		});
@@ -69,12 +76,14 @@ public class EffectTests : FoeTest {
 			// One sprite-sheet frame per fixed step: four across, then the next row, then back to the first.
 			int k = Mathf.RoundToInt(Time.fixedTime / Time.fixedDeltaTime);
 			Assert.Equal(new Vector2(k % 4 * 0.25f, k / 4 % 2 * 0.5f), sheetMat.mainTextureOffset);
+			Assert.Equal(k % 10 * 0.1f, ten.renderer.material.mainTextureOffset.x, 4);
 			flip[dl.index] = dl.renderer.material.mainTextureOffset;
 		}
-		Assert.Equal(new[] { Vector2.zero, new Vector2(0.5f, 0), new Vector2(0.5f, 0), new Vector2(0.5f, 0.5f) }, flip);
+		Assert.Equal(new[] { Vector2.zero, new Vector2(0.5f, 0), new Vector2(0, 0.5f), new Vector2(0.5f, 0.5f) }, flip);
 		Host.Run(1f);
 		float t = Time.time;
 		Assert.Equal(t / 2, fall.waterFalls[0].mainTextureOffset.y, 1);
+		Assert.Equal(t / 4, pair.waterFalls[1].mainTextureOffset.y, 1);
 		Assert.Equal(new Vector2(t / 8, t / 10), fall.waterFalls[2].mainTextureOffset);
 		Assert.Equal(t, scroll.selfMaterial.mainTextureOffset.y, 1);
 		NoErrors();
@@ -180,11 +189,13 @@ public class EffectTests : FoeTest {
 		Assert.True(streak == null, "a streak lives 0.3 s");
 		Assert.InRange(streaks.transform.childCount, 2, 4);
 		Assert.Equal(2, sparks.transform.childCount);
-		// Past its time the wisp starts over every frame.
-		Assert.True(wisp.transform.position.x < 0.05f && wisp.renderer.material.GetColor("_TintColor").a > 0.9f);
+		// Each time it is past its time the wisp starts over, then fades and drifts again.
+		Assert.InRange(wisp.transform.position.x, 0.1f, 0.2f);
+		Assert.True(wisp.renderer.material.GetColor("_TintColor").a < 0.7f);
 		player.rigidbody.velocity = new Vector3(0, -10, 0);
 		Host.Run(1f);
-		Assert.True(arrow.transform.eulerAngles.z > 270, "tilts down with a falling player");
+		// The arrow turns to face straight down, as the falling player moves.
+		Assert.InRange(arrow.transform.eulerAngles.z, 270f, 275f);
 		Assert.Null(firework.GetComponent<FireWorks>());
 		Assert.False(firework.particleEmitter.emit);
 		Assert.NotNull(GameObject.Find("burst(Clone)"));

@@ -21,10 +21,9 @@ public class DLeffect : MonoBehaviour
 			index = index > 2 ? 0 : index + 1;
 
 			Vector2 offset = Vector2.zero;
-			offset.x = index * 0.5f;
-			// Resulting offsets: 0→(0,0), 1→(0.5,0), 2→(0.5,0), 3→(0.5,0.5); the clamps cap x at
-			// 0.5.
-			offset.y = index > 1 ? (index % 2) * 0.5f : 0;
+			offset.x = (index % 2) * 0.5f;
+			// Resulting offsets: 0→(0,0), 1→(0.5,0), 2→(0,0.5), 3→(0.5,0.5).
+			offset.y = index > 1 ? 0.5f : 0;
 			offset.x = Mathf.Clamp (offset.x, 0, 0.5f);
 			offset.y = Mathf.Clamp (offset.y, 0, 0.5f);
 			dlMaterial.mainTextureOffset = offset;

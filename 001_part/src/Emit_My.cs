@@ -13,10 +13,9 @@ public class Emit_My : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// times is never updated, so once Time.time passes time this resets every frame and the
-		// fade restarts each frame.
 		if(times < Time.time - time)
 		{
+			times = Time.time;
 			transform.GetComponent<SkinnedMeshRenderer>().material.SetColor("_TintColor",startColor);
 			transform.localPosition = startPosition;
 			transform.localRotation = Quaternion.Euler(new Vector3(0,Random.Range(0,360),270));

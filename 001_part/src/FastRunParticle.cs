@@ -23,6 +23,7 @@ public class FastRunParticle : MonoBehaviour
 	
 
 	void DestroySelf(){
+		Destroy (GetComponent<MeshRenderer>().material);
 		Destroy (gameObject);
 
 	}

@@ -11,9 +11,8 @@ public class FireWorks : MonoBehaviour {
 	
 	void FixedUpdate () {
 		transform.Translate(Vector3.up * Time.deltaTime * 15 + Random.insideUnitSphere * Random.Range(0,2),Space.World);
-		// time - Time.time is never positive, so Lerp clamps and minSize stays 0.
-		GetComponent<ParticleEmitter>().minSize = Mathf.Lerp(0,3,time - Time.time);
-		GetComponent<ParticleEmitter>().minSize = Mathf.Lerp(0,3,time - Time.time);
+		GetComponent<ParticleEmitter>().minSize = Mathf.Lerp(0,3,Time.time - time);
+		GetComponent<ParticleEmitter>().maxSize = Mathf.Lerp(0,3,Time.time - time);
 		// Bursts after a random 1 to 1.5 s; only this component is destroyed, not the object.
 		if(Time.time - Random.Range(1.0f,1.5f) >time)
 		{

@@ -12,9 +12,9 @@ public class RotatetoVelocity : MonoBehaviour {
 	
 		// Looks up the player twice each frame; an object tagged Player with a Rigidbody must
 		// exist.
-		float angle = Vector3.Angle(GameObject.FindWithTag("Player").GetComponent<Rigidbody>().velocity,transform.right);
+		float angle = Vector3.Angle(GameObject.FindWithTag("Player").GetComponent<Rigidbody>().velocity,Vector3.right);
 		// Angle gives no sign, so it is negated when the velocity points below right.
-		if(GameObject.FindWithTag("Player").GetComponent<Rigidbody>().velocity.y < transform.right.y)
+		if(GameObject.FindWithTag("Player").GetComponent<Rigidbody>().velocity.y < Vector3.right.y)
 			angle = -angle;
 
 		Quaternion temp = Quaternion.AngleAxis(angle,Vector3.forward);

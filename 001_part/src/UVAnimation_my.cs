@@ -67,12 +67,12 @@ public class UVAnimation_my : MonoBehaviour
         // Advances one frame per fixed step; for example XTile = 4 gives x offsets 0, 0.25, 0.5,
         // 0.75.
         offset.x += xoffset;
-        // The exact float comparison only matches when repeated additions of 1/XTile sum exactly
-        // to 1.
-        if (offset.x == 1)
+        // Repeated additions of 1/XTile need not sum exactly to 1, so the row ends half a step
+        // early.
+        if (offset.x > 1 - xoffset / 2)
         {
             offset.y += yoffset;
-            offset.y = (offset.y == 1) ? 0 : offset.y;
+            offset.y = (offset.y > 1 - yoffset / 2) ? 0 : offset.y;
             offset.x = 0;
         }
         selfMaterial.mainTextureOffset = offset;

@@ -7,13 +7,14 @@ public class WaterFall : MonoBehaviour
 
 	void FixedUpdate () 
     {
-        // More than one material requires at least three materials and four speeds; each speed is
-        // the seconds it takes to scroll one full texture.
+        // Two materials need two speeds, three need four; each speed is the seconds it takes to scroll
+        // one full texture.
         if (waterFalls.Length > 1)
         {
             waterFalls[0].mainTextureOffset = new Vector2(0, Time.time/speeds[0]);
             waterFalls[1].mainTextureOffset = new Vector2(0, Time.time/speeds[1]);
-            waterFalls[2].mainTextureOffset = new Vector2(Time.time/speeds[2], Time.time/speeds[3]);
+            if (waterFalls.Length > 2)
+                waterFalls[2].mainTextureOffset = new Vector2(Time.time/speeds[2], Time.time/speeds[3]);
         }
         else
         {
