@@ -121,14 +121,14 @@ public class HomeMenuTests : GameTest {
 		Assert.Equal(-1.5f, menu.sfxBtn.transform.position.y, 2);
 		AudioSource music = GameObject.Find("SoundManager").GetComponent<AudioSource>();
 		Tap(menuCam, menu.musicBtn);
-		Assert.False(music.enabled);
+		Assert.False(music.isPlaying);
 		Assert.Same(menu.tex[9], menu.musicBtn.renderer.material.mainTexture);
 		Assert.False(FreshGameData().IsBgSoundEnable());
 		Tap(menuCam, menu.sfxBtn);
 		Assert.False(SoundManager.sfSound);
 		Assert.False(FreshGameData().IsSfxSoundEnable());
 		Tap(menuCam, menu.musicBtn);
-		Assert.True(music.enabled);
+		Assert.True(SoundManager.bgSoundB);
 		Assert.True(FreshGameData().IsBgSoundEnable());
 
 		// Info swings the about panel in; the menu under it is shut; Back, then Escape, close it.
@@ -232,7 +232,7 @@ public class HomeMenuTests : GameTest {
 		Assert.Equal(0.6f, menu.SfxButton.transform.position.y, 2);
 		Assert.True(menu.BgSoundButton.renderer.enabled && menu.SfxButton.renderer.enabled);
 		menu.gameObject.SendMessage("SetBgMusic");
-		Assert.False(GameObject.Find("SoundManager").GetComponent<AudioSource>().enabled);
+		Assert.False(GameObject.Find("SoundManager").GetComponent<AudioSource>().isPlaying);
 		menu.gameObject.SendMessage("SetFxMusic");
 		Assert.True(SoundManager.sfSound);
 

@@ -21,6 +21,12 @@ public class SavingTests : GameTest {
 		Assert.Equal(12, read.GetBestDiamondNum());
 		Assert.Equal(2, next.GetGameLevelInfo(1).GetStatus());
 		Assert.Equal(0, next.GetGameLevelInfo(2).GetStatus());
+
+		// A save that can't be written (its folder is missing) keeps the progress in memory.
+		PlayerPrefs.Reset(System.IO.Path.Combine(prefsFile + ".missing", "game.prefs"));
+		next.Save(null);
+		Assert.Equal(1850, next.GetGameLevelInfo(0).GetBestScore());
+		Assert.Equal(2, next.GetGameLevelInfo(1).GetStatus());
 	}
 
 	[Fact]

@@ -242,9 +242,12 @@ public class ServicesTests : GameTest, IDisposable {
 		Assert.Null(PlayerPrefs.GetString("tradeId", "none"));
 		Assert.Equal(150, GameData.GetInstance().GetDiamond());
 
-		// A second top-up is checked afresh; paid while checks are on their way, it is credited once, and saved.
-		bs.OnPaymentCommit(Payment);
+		// A second top-up, 128 bytes or longer, is posted as is and checked afresh; paid while checks are on
+		// their way, it is credited once, and saved.
+		string longPayment = Payment.Replace("}", ",\"note\":\"" + new string('x', 100) + "\"}");
+		bs.OnPaymentCommit(longPayment);
 		StepUntilDone(bs);
+		Assert.Equal(("POST /topup/smspay", longPayment), server.Requests.Last());
 		server.Pay("trade-2");
 		Host.Run(6f);
 		StepUntilDone(bs);

@@ -38,7 +38,9 @@ public class SoundTests : GameTest {
 		Assert.Equal(2, source.playCount);
 
 		SoundManager.SetBackSound(false);
-		Assert.False(source.enabled);
+		Assert.False(source.isPlaying);
+		SoundManager.PlaySound("button");	// music off, effects on: the effect still plays
+		Assert.Equal(3, source.playCount);
 		NoErrors();
 	}
 

@@ -531,9 +531,9 @@ public class GameData
 				}
 			}
 		}
-		catch (Exception)
+		catch (Exception e)
 		{
-			Initialize();
+			Debug.Log("Save failed: " + e.Message);
 		}
 	}
 	

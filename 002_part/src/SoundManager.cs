@@ -79,12 +79,12 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Effects also play through this source, so disabling it silences effects even when sfSound is
-	/// true.
+	/// Effects also play through this source, so the music is stopped rather than the source
+	/// disabled, and effects go on when sfSound is true.
 	/// </summary>
 	public static void  SetBackSound(bool b){
 		bgSoundB = b;
-		music.enabled = b;
+		if(b) music.Play(); else music.Stop();
 	} 
 	
 	/// <summary>

@@ -99,11 +99,7 @@ public class Utils
 
 	public static void SaveTextLinesToFile(string path, string[] text)
 	{    
-		// Write errors are swallowed, so a failed save is silent.
-		try {
-	        System.IO.File.WriteAllLines(path, text);
-	    }
-    	catch (System.Exception) {}
+		System.IO.File.WriteAllLines(path, text);
 	}
 
     public static int HitTest(Vector2 pos, Rect[] regions)

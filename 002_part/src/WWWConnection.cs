@@ -19,27 +19,12 @@ public class WWWConnection
 	/// </summary>
 	public static IEnumerator DoPostConnection(string url, string content, WWWListener listener, int wwwType)
 	{
-		byte[] allData = null;
 		byte[] contentB = new byte[1];
 		WWW www = null;
 
 		if (content != null)
 		{
-			MemoryStream memStream = new MemoryStream();
-			using (BinaryWriter binWriter = new BinaryWriter(memStream))
-			{
-				binWriter.Write(content);
-			}
-
-			// BinaryWriter.Write(string) puts a length prefix before the UTF-8 text. When the text
-			// is under 128 bytes that prefix is one byte, and the copy below skips it so only the
-			// text is posted.
-			allData = memStream.GetBuffer();
-			contentB = new byte[(allData.Length - 1)];
-			for (int i = 1; i < allData.Length; i++)
-			{
-				contentB[i - 1] = allData[i];
-			}
+			contentB = Encoding.UTF8.GetBytes(content);
 
 			MemoryStream read_stream = new MemoryStream(contentB);
 			StreamReader sr = new StreamReader(read_stream, Encoding.ASCII);

@@ -21,7 +21,7 @@ public sealed class StandInServer : IDisposable
 	// The gems a new trade is for: the "value" every check of it answers.
 	public int tradeGems = 100;
 
-	// Every request: "METHOD /path?query" and the posted text (trailing NUL bytes dropped).
+	// Every request: "METHOD /path?query" and the posted text.
 	readonly List<(string request, string body)> requests = new List<(string, string)>();
 	// trade id -> paid
 	readonly Dictionary<string, bool> trades = new Dictionary<string, bool>();
@@ -57,7 +57,7 @@ public sealed class StandInServer : IDisposable
 			try { context = await listener.GetContextAsync(); } catch (Exception) { return; }
 			HttpListenerRequest request = context.Request;
 			string body;
-			using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd().TrimEnd('\0');
+			using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
 			lock (requests) requests.Add((request.HttpMethod + " " + request.Url.PathAndQuery, body));
 			string path = request.Url.AbsolutePath, answer;
 			int status = 200;

@@ -87,6 +87,9 @@ namespace UnityEngine {
 			lastPlayed = clip;
 			playCount++;
 		}
+		public void Stop() {
+			playing = false;
+		}
 		public void PlayOneShot(AudioClip clip, float volumeScale) {
 			if (!enabled || clip == null) return;
 			lastPlayed = clip;
