@@ -110,7 +110,13 @@ public class LevelMapTests : GameTest {
 		Assert.Equal(0, lockedIcon.localPosition.x, 3);
 		Assert.Equal("1850", BubbleText("Score"));
 
-		Tap(Screen(GameObject.Find("/Main Camera/Button Start").transform.position));
+		// Pressed while it fades in, Start still ends its fade.
+		AnimBody start = GameObject.Find("/Main Camera/Button Start").GetComponent<AnimBody>();
+		start.Fade(0, 1, 0.3f, EaseMotionEffect.Linear, 0, WrapMode.ClampForever);
+		Host.Mouse(Screen(start.transform.position), true);
+		Host.Run(0.5f);
+		Assert.Equal(1f, start.GetAlpha());
+		Tap(Screen(start.transform.position));
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.Equal("Desert_029", LoadingScript.levelName);
 		Assert.Equal(9, FreshGameData().GetCurLevelIdx());
@@ -140,11 +146,26 @@ public class LevelMapTests : GameTest {
 		Assert.Equal(1, next.GetGameLevelInfo(0).GetStatus());
 		for (int i = 1; i < 30; i++) Assert.Equal(2, next.GetGameLevelInfo(i).GetStatus());
 
+		// A freeze (slow motion at 0) ends after its half second; a focus at -30 degrees comes to rest.
+		CameraEffect effect = Camera.main.GetComponent<CameraEffect>();
+		effect.SlowMotion(0.5f, 0);
+		effect.Focus(1, new Vector3(0, 0, 0), new Vector3(0, 0, -30));
+		Host.Run(2f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(330f, Camera.main.transform.eulerAngles.z, 3);
+
 		// Escape goes home through the loading scene, as the Return button does.
 		Host.Key(KeyCode.Escape, true);
 		Host.Step();
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.Equal("cj", LoadingScript.levelName);
+
+		// A saved level past the last one: the map eases to the last level and shows its bubble.
+		GameData.GetInstance().SetCurLevelIndex(30);
+		BuildMap();
+		Host.Run(2.5f);
+		Assert.Equal(Bound, CameraX(), 3);
+		Assert.EndsWith("30", BubbleText("Level"));
 		NoErrors();
 	}
 }

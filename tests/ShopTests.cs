@@ -194,4 +194,50 @@ public class ShopTests : GameTest {
 		Assert.False(ShopMenu.bFromEndScene);
 		NoErrors();
 	}
+
+	class GridListener : UILayoutListener {
+		public Vector2 first;
+		public float bar;
+		public override void OnGridLayoutUpdated(Object c, Vector2[] coor) { first = coor[0]; }
+		public override void OnGridScrollBarUpdated(Object c, bool show, float size, float pos) { bar = pos; }
+	}
+
+	// A grid of 4-unit cells from (-5, 2) with its listener, set up as ShopMenu sets up the inventory.
+	static GridListener Grid(int row, int col, float vrow, float vcol, bool scrollH) {
+		GameObject go = Make("Grid");
+		ScrollGridLayout grid = go.AddComponent<ScrollGridLayout>();
+		GridListener listener = go.AddComponent<GridListener>();
+		grid.Init(row, col, vrow, vcol, new Vector2(-5, 2), 4, 4, 0, 0);
+		grid.SetListener(listener);
+		grid.SetScrollVar(true, scrollH);
+		grid.SetScrollBarVar(true);
+		grid.Relayout();
+		Host.Step();
+		return listener;
+	}
+
+	static void DragX(float units) {
+		for (int i = 0; i <= 4; i++) {
+			Host.Mouse(new Vector3(240 + units * 4 * i, 160, 0), true);
+			Host.Step();
+		}
+		Host.Mouse(new Vector3(240 + units * 16, 160, 0), false);
+		Host.Run(1f);
+	}
+
+	[Fact]
+	public void GridsOfOtherShapesSnapAndMoveTheirBar() {
+		// Three columns, 2.5 in view: pulled past its start it snaps back to the first column.
+		GridListener h = Grid(1, 3, 1, 2.5f, true);
+		float bar = h.bar;
+		DragX(1);
+		Assert.Equal(-3f, h.first.x, 3);
+		// Scrolled to its end, the bar has gone its free travel: 10 less the thumb's 10 * 10 / 12.
+		DragX(-2);
+		Assert.Equal(-5f, h.first.x, 3);
+		Assert.Equal(10f / 6, Mathf.Abs(h.bar - bar), 3);
+		// Two rows, both in view: the bar stays at the top.
+		Assert.Equal(2f, Grid(2, 1, 2, 1, false).bar);
+		NoErrors();
+	}
 }

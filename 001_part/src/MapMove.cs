@@ -61,9 +61,7 @@ public class MapMove : MonoBehaviour {
             Debug.Log("mouse began......");
             touchBegin = true;
 			if (gesture != null) {
-				// Resets with the previous touch's start position, since touchBeginPos is set only
-				// after this call.
-				gesture.ResetGesture(touchBeginPos);
+				gesture.ResetGesture(touch.position);
 			}
 			touchBeginPos = touch.position;
             rotatingDir = 0;

@@ -250,11 +250,11 @@ public class AnimBody : MonoBehaviour {
     }
 
     /// <summary>
-    /// Replaces all channel flags with Scale, so other running channels stop advancing; their
-    /// elapse values stay as they were. It then pulses the uniform scale from 1 to intense.
+    /// Adds the Scale flag, so other running channels go on, and pulses the uniform scale from 1
+    /// to intense.
     /// </summary>
     public void Click(float intense) {
-        animType = BodyAnimType.Scale;
+        animType |= BodyAnimType.Scale;
         animPos = curPos;
         animScale = curScale;
         // 0.14 s BackAndForth pulse; Default wrap leaves the scale at the start value when the

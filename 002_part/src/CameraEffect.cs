@@ -35,6 +35,7 @@ public class CameraEffect : MonoBehaviour {
     Camera camera;
 
     bool pauseBackup = true;
+    bool paused;
 
     void Awake() {
         camera = GetComponent(typeof(Camera)) as Camera;
@@ -80,10 +81,9 @@ public class CameraEffect : MonoBehaviour {
         }
         // time slow motion update
         if (slowMotionTick >= 0) {
-            // Divides by timeScale so the slow-motion length is counted in real time. A timeScale
-            // of 0 would make this step infinite.
-            slowMotionTick += delta / Time.timeScale;
-            if (slowMotionTick >= slowMotionDuration) {
+            // slowMotionTick holds the real time it began, so the length is counted in real time,
+            // even at a timeScale of 0.
+            if (Time.realtimeSinceStartup - slowMotionTick >= slowMotionDuration) {
                 // Restores the time scale captured in Awake, not whatever it was when slow motion
                 // started.
                 Time.timeScale = originalMotionScale;
@@ -150,14 +150,17 @@ public class CameraEffect : MonoBehaviour {
     public Camera GetCamera() { return camera; }
 
     public void Pause() {
-        // Remembers the enabled state so Resume restores it instead of always enabling.
-        pauseBackup = enabled;
+        // Remembers the enabled state so Resume restores it instead of always enabling; a second
+        // Pause keeps what the first one saved.
+        if (!paused) pauseBackup = enabled;
+        paused = true;
         this.enabled = false;
         if (anim != null) {
             anim.enabled = false;
         }
     }
     public void Resume() {
+        paused = false;
         this.enabled = pauseBackup;
         if (anim != null) {
             anim.enabled = pauseBackup;
@@ -263,7 +266,7 @@ public class CameraEffect : MonoBehaviour {
     public void SlowMotion(float duration, float factor) {
         slowMotionDuration = duration;
         slowMotionScale = factor;
-        slowMotionTick = 0;
+        slowMotionTick = Time.realtimeSinceStartup;
     }
 
     public void SlowMotion(float duration) {
@@ -292,7 +295,8 @@ public class CameraEffect : MonoBehaviour {
         focusToZoom = orgFov / zoomScale;
         // The camera keeps its current world z, so only x and y change.
         focusToPos = new Vector3(focusPos.x, focusPos.y, transform.position.z);
-        focusToRotate = focusRotate;
+        // Taken in the 0-360 form that localEulerAngles reads back, so a negative angle can be reached.
+        focusToRotate = Quaternion.Euler(focusRotate).eulerAngles;
         focusToIntense = focusIntense;
     }
 }

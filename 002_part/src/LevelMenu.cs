@@ -234,9 +234,9 @@ public class LevelMenu : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
 
         Vector3 spos = camera.transform.position;
-        // A negative current index falls back to the first level. The camera target is then
-        // clamped to the same boundary that dragging uses.
-        GameObject cur = levels[Mathf.Max(0, GameData.GetInstance().GetCurLevelIdx())];
+        // A current index out of range falls back to the first or last level. The camera target is
+        // then clamped to the same boundary that dragging uses.
+        GameObject cur = levels[Mathf.Clamp(GameData.GetInstance().GetCurLevelIdx(), 0, levels.Length - 1)];
         float tposX;
         if (cur.transform.position.x < 0) {
             tposX = Mathf.Max(-cameraBoundary, cur.transform.position.x);

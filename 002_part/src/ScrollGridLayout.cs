@@ -183,11 +183,13 @@ public class ScrollGridLayout : MonoBehaviour {
 				? -(col - vcol) * (gridWidth + gridSpacingH)
 				: (row - vrow) * (gridHeight + gridSpacingV);
 			
-			// Maps scrollPos.y from 0 to the range onto the bar's free travel (scrollBarScrollSize
-			// minus scrollBarSize), moving the bar downward from its start.
-			scrollBarScrollPos = scrollBarStartPos -
-				(scrollPos.y - minScrollRange) *
-				(scrollBarScrollSize - scrollBarSize) / maxScrollRange;
+			// Maps the scroll position on the scroll axis from 0 to the range onto the bar's free
+			// travel (scrollBarScrollSize minus scrollBarSize), moving the bar from its start; with
+			// nothing to scroll (a zero range) the bar stays at its start.
+			if (maxScrollRange != 0)
+				scrollBarScrollPos = scrollBarStartPos -
+					((scrollH ? scrollPos.x : scrollPos.y) - minScrollRange) *
+					(scrollBarScrollSize - scrollBarSize) / maxScrollRange;
 			NotifyScrollBarUpdated ();
 		}
 	}
@@ -377,7 +379,7 @@ public class ScrollGridLayout : MonoBehaviour {
 	private void NotifyScrollBarUpdated () {
 		if (listener != null)
 			listener.OnGridScrollBarUpdated (
-			this, scrollBar, scrollBarSize, transform.position.y + scrollBarScrollPos);
+			this, scrollBar, scrollBarSize, (scrollH ? transform.position.x : transform.position.y) + scrollBarScrollPos);
 	}
 	
 	private int GetItemAt (Vector2 pos) {
@@ -417,8 +419,8 @@ public class ScrollGridLayout : MonoBehaviour {
 					CalItemSize (vcol, gridWidth, gridSpacingH) :
 					CalItemSize (vrow, gridHeight, gridSpacingV);
 		if (scrollH) {
-			if (Mathf.Abs (scroll.x) + viewLength > scrollableLength)
-				backToLastIfBeyondHalf = (Mathf.Abs (scroll.x) + viewLength - scrollableLength >
+			if (-scroll.x + viewLength > scrollableLength)
+				backToLastIfBeyondHalf = (-scroll.x + viewLength - scrollableLength >
 						(gridWidth + gridSpacingH) * 0.5f);
 			// Horizontal grid counts are negative because horizontal scrolling uses negative x.
 			if (backToLastIfBeyondHalf) gridNum = vcol - col;
@@ -431,8 +433,8 @@ public class ScrollGridLayout : MonoBehaviour {
 		
 			return new Vector2 (gridNum * (gridWidth + gridSpacingH), scroll.y);
 		} else {
-			if (Mathf.Abs (scroll.y) + viewLength > scrollableLength)
-				backToLastIfBeyondHalf = (Mathf.Abs (scroll.y) + viewLength - scrollableLength >
+			if (scroll.y + viewLength > scrollableLength)
+				backToLastIfBeyondHalf = (scroll.y + viewLength - scrollableLength >
 						(gridHeight + gridSpacingV) * 0.5f);
 			if (backToLastIfBeyondHalf) gridNum = row - vrow;
 			else {

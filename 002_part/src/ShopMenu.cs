@@ -195,6 +195,7 @@ public class ShopMenu : UILayoutListener {
 			LoadingScript.levelName = "cj";
 
 			Application.LoadLevel("Loading");
+			bFromEndScene = false;
 		}
 		
 		if (!topupInProcess) {
