@@ -33,13 +33,13 @@ public abstract class FoeTest : GameTest {
 		return box;
 	}
 
-	// Physics' part: a contact between layers that collide, or a trigger entered or left.
+	// Physics' part: a contact between layers that collide, or a trigger entered or left; none for a disabled collider.
 	protected static void Touch(Component receiver, Collider other, Vector3 normal) {
-		if (!Physics.IsLayerCollisionIgnored(receiver.gameObject.layer, other.gameObject.layer))
+		if (receiver.collider.enabled && !Physics.IsLayerCollisionIgnored(receiver.gameObject.layer, other.gameObject.layer))
 			receiver.gameObject.SendMessage("OnCollisionEnter", new Collision(other, normal));
 	}
 	protected static void Enter(Component receiver, Collider other, string message = "OnTriggerEnter") {
-		receiver.gameObject.SendMessage(message, other);
+		if (receiver.collider == null || receiver.collider.enabled) receiver.gameObject.SendMessage(message, other);
 	}
 	protected static readonly Vector3 fromAbove = -Vector3.up, fromSide = Vector3.right;
 
@@ -211,11 +211,13 @@ public class EnemyTests : FoeTest {
 	public void KindsHurtOnASideTouchAndDieToStompInvincibleJumpAttackOrFallingHit() {
 		MonoBehaviour[] foes = null;
 		Collider hurtHit = null;
-		Host.Build(() => {
+		// In the home screen "cj" too, the bug looks up the player.
+		Host.RegisterScene("cj", () => {
 			BuildPlayer();
 			foes = new MonoBehaviour[] { Foe<RockMonster>(3), Foe<EnemyBug>(3), Foe<EnemyCrab>(3), Foe<DesertMonster>(3),
 				Foe<EnemyWoodMoster>(-3), Foe<EnemyRobot>(3, 2), Foe<EnemySoftMonster>(-3) };
 		});
+		Host.Start("cj");
 		Begin();
 		hurtHit = GameObject.Find("HurtCollider/0").GetComponent<BoxCollider>();
 		int score = 0;
@@ -295,13 +297,22 @@ public class EnemyTests : FoeTest {
 		Assert.NotNull(GameObject.Find("bullet(Clone)"));
 		Enter(range, playerCol, "OnTriggerExit");
 		Assert.False(robot.attacking);
+		// The third player shot kills it; its corpse is shot, touched and fallen on to no effect.
+		Collider shot = Make("shot").AddComponent<BoxCollider>();
+		shot.tag = "PlayerBullet";
+		Host.Run(1.1f);
+		for (int i = 0; i < 4; i++) Touch(robot, shot, fromSide);
+		player.rigidbody.velocity = new Vector3(0, -6, 0);
+		Touch(robot, playerCol, fromSide);
+		Enter(robot, GameObject.Find("HurtCollider/0").GetComponent<BoxCollider>());
+		Assert.Equal(30, GameState.enemyScore);
+		Assert.Equal(Player.MAX_LIFE - 1, player.life);
 		NoErrors();
 	}
 
 	[Fact]
 	public void TreeMonsterSlamHurtsOnlyAGroundedPlayer() {
 		EnemyWoodMoster tree = null;
-		Collider ground = null;
 		Host.Build(() => {
 			BuildPlayer();
 			tree = Foe<EnemyWoodMoster>(15);
@@ -319,6 +330,11 @@ public class EnemyTests : FoeTest {
 		Host.Run(0.6f);
 		Host.SetGround(Wheel, ground);
 		Host.Run(1f);
+		Assert.Equal(Player.MAX_LIFE - 1, player.life);
+		// Stomped just before its next slam is due (13.5 s), it slams no more.
+		Host.Run(2.4f);
+		Touch(tree, playerCol, fromAbove);
+		Host.Run(1.4f);
 		Assert.Equal(Player.MAX_LIFE - 1, player.life);
 		NoErrors();
 	}
@@ -410,7 +426,8 @@ public class EnemyTests : FoeTest {
 		Begin();
 		Assert.Equal(EnemyEvilNewest.EvilStatus.Catch, evil.evilStatus);
 		Assert.False(fist.collider.enabled);
-		for (int i = 0; i < 120 && !fist.collider.enabled; i++) Host.Step();
+		// The hero stays in reach through the first swing (1 s): the foe swings again.
+		for (int i = 0; i < 60 || (i < 180 && !fist.collider.enabled); i++) Host.Step();
 		Enter(fist, playerCol);
 		Host.Step();
 		Assert.True(player.isCatched && player.transform.parent == evil.transform);

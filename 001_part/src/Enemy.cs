@@ -167,10 +167,8 @@ public class Enemy : MonoBehaviour
 	void OnDrawGizmosSelected()
 	{
 		Gizmos.color = Color.black;
-		// Each ray is half of MoveRange long, while SimpleMove turns at a full MoveRange each
-		// side, so the gizmo shows half the real span.
-		Gizmos.DrawRay(transform.position,Vector3.left * (float)MoveRange / 2);
-		Gizmos.DrawRay(transform.position,Vector3.right * (float)MoveRange / 2);
+		Gizmos.DrawRay(transform.position,Vector3.left * (float)MoveRange);
+		Gizmos.DrawRay(transform.position,Vector3.right * (float)MoveRange);
 	}
 
 	protected void EmitDeadParticle()

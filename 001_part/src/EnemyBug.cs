@@ -28,12 +28,7 @@ public class EnemyBug : Enemy
 		thisTransform = transform;
 		spawnPoint = thisTransform.position;
 
-		// In the level named cj, target is not looked up here and stays unset until something else
-		// assigns it.
-		if(Application.loadedLevelName != "cj")
-		{
-			target = GameObject.FindWithTag("Player").transform;
-		}
+		target = GameObject.FindWithTag("Player").transform;
 		move = animation["Bug_Move"];
 		dead = animation["Bug_Dead"];
 	

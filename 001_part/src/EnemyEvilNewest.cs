@@ -53,7 +53,7 @@ public class EnemyEvilNewest : MonoBehaviour {
         idle.wrapMode = WrapMode.Loop;
         outAnim.wrapMode = WrapMode.Once;
         // ClampForever keeps the attack state alive at its last frame, so normalizedTime keeps
-        // growing past 1 and the Catch exit test can read it.
+        // growing past 1 and Catch can read that the swing has ended.
         attack.wrapMode = WrapMode.ClampForever;
         // Hit colliders start off and are only switched on inside the attack window in Catch.
         foreach (var temp in attackCol)
@@ -119,14 +119,16 @@ public class EnemyEvilNewest : MonoBehaviour {
                 }
                 LookAtDirection();
 
-                if (!animation_my.IsPlaying(attack.name))
+                // The clamped clip plays on past its end, so a swing that has ended is rewound.
+                if (!animation_my.IsPlaying(attack.name) || attack.normalizedTime > 1)
                 {
+                    attack.normalizedTime = 0;
                     Attack();
                 }
                 if (Vector3.Distance(thisTransform.position, target.position)>8)
                 {
-                    // Leaves Catch only between swings: at 0 before the clip has run, or past 1
-                    // once the clamped clip has ended.
+                    // Leaves Catch only between swings, at 0: before the clip has run, or once
+                    // an ended swing has been rewound above.
                     if (attack.normalizedTime > 1||attack.normalizedTime==0)
                     {
                         evilStatus = EvilStatus.Follow;

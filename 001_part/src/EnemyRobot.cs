@@ -201,6 +201,7 @@ public class EnemyRobot : Enemy
               return;
             isDead = true;
             PlayDead();
+            collider.enabled = false;
             EmitDeadParticle();
             StartCoroutine(HideSelf());
             GameState.enemyScore += 30;
@@ -219,6 +220,7 @@ public class EnemyRobot : Enemy
                 isDead = true;
                 target.GetComponent<Player>().KillMonster();
                 PlayDead();
+                collider.enabled = false;
                 EmitDeadParticle();
                 StartCoroutine(HideSelf());
                 GameState.enemyScore += 30;
@@ -234,6 +236,7 @@ public class EnemyRobot : Enemy
                 isDead = true;
                 target.GetComponent<Player>().KillMonster();
                 PlayDead();
+                collider.enabled = false;
                 EmitDeadParticle();
                 StartCoroutine(HideSelf());
                 GameState.enemyScore += 30;
@@ -268,6 +271,7 @@ public class EnemyRobot : Enemy
                 isDead = true;
                 target.GetComponent<Player>().KillMonster();
                 PlayDead();
+                collider.enabled = false;
                 EmitDeadParticle();
                 StartCoroutine(HideSelf());
                 GameState.enemyScore += 30;

@@ -114,6 +114,7 @@ public class EnemyWoodMoster : MonoBehaviour
 			}
 			else if (col.contacts.Length > 0 && Vector3.Angle(col.contacts[0].normal, col.transform.up) > 120)
 			{
+				isDead = true;
 				player.KillMonster();
 				PlayDead();
 				setSelfFlikerNO();
@@ -124,8 +125,6 @@ public class EnemyWoodMoster : MonoBehaviour
 				{
 					temp.enabled = false;
 				}
-				// This branch does not set isDead, so Update keeps running attacks until the
-				// flicker coroutine destroys the object.
 				rigidbody.isKinematic =true;
 			}
 			else
@@ -146,6 +145,8 @@ public class EnemyWoodMoster : MonoBehaviour
 			rigidbody.velocity = tempvel;
 			return;
 		}
+		if (isDead)
+			return;
 		
 		// The dx ranges are one-sided: attacks fire only when the monster is 0 to 20 units to the
 		// right of the player. 10 to 20 gives the ground slam, 0 to 10 the close attack, and
