@@ -67,8 +67,8 @@ public class UVAnimation_my : MonoBehaviour
         // Advances one frame per fixed step; for example XTile = 4 gives x offsets 0, 0.25, 0.5,
         // 0.75.
         offset.x += xoffset;
-        // Repeated additions of 1/XTile need not sum exactly to 1, so the row ends half a step
-        // early.
+        // Repeated additions of 1/XTile need not sum exactly to 1, so the row ends once x is
+        // within half a step of 1.
         if (offset.x > 1 - xoffset / 2)
         {
             offset.y += yoffset;
