@@ -194,7 +194,7 @@ public class HomeMenuTests : GameTest {
 		LayoutMenu layout = null;
 		Host.Build(() => {
 			cam = OrthoCamera("Camera");
-			SoundManagerObject();
+			SoundManagerObject().GetComponent<AudioSource>().clip = new AudioClip();	// the menu music
 			menu = Make("Music Menu").AddComponent<MusicMenu>();
 			menu.transform.position = new Vector3(-10, -6, 5);
 			menu.ButtonBgTop = Make("Bg Top");
@@ -233,6 +233,8 @@ public class HomeMenuTests : GameTest {
 		Assert.True(menu.BgSoundButton.renderer.enabled && menu.SfxButton.renderer.enabled);
 		menu.gameObject.SendMessage("SetBgMusic");
 		Assert.False(GameObject.Find("SoundManager").GetComponent<AudioSource>().isPlaying);
+		menu.gameObject.SendMessage("SetBgMusic");
+		Assert.True(GameObject.Find("SoundManager").GetComponent<AudioSource>().isPlaying);
 		menu.gameObject.SendMessage("SetFxMusic");
 		Assert.True(SoundManager.sfSound);
 

@@ -151,9 +151,8 @@ public class MusicMenu : MonoBehaviour
 	//设置背景音乐
 	void SetBgMusic()
 	{
-		// Background music state is read from the SoundManager object's AudioSource, so a missing
-		// object throws here.
-		bool flag = GameObject.Find("SoundManager").GetComponent<AudioSource>().enabled;
+		// Background music state is read from the flag that SoundManager.SetBackSound keeps.
+		bool flag = SoundManager.bgSoundB;
 		SoundManager.SetBackSound(!flag);
 	}
 	
