@@ -39,16 +39,16 @@ public class AdManager : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		
-		string text = www.text;
-		Debug.Log("Ad Response: " + text);
+		string response = www.text;
+		Debug.Log("Ad Response: " + response);
 		
 		bool show = false;
 		
-		if(text != null) {
+		if(response != null) {
 			// Split() with no arguments splits on whitespace. Any "ad=1" token turns show on, and
 			// a later token never turns it off. A non-numeric value makes int.Parse throw, ending
 			// the coroutine before the adapter is told.
-			foreach (string line in text.Split()) {
+			foreach (string line in response.Split()) {
 				if (line.StartsWith("ad=")) {
 						int code = int.Parse(line.Substring(3, line.Length - 3));
 						if (code == 1) {
@@ -60,9 +60,9 @@ public class AdManager : MonoBehaviour {
 		
 		// The adapter is looked up on this same GameObject; without one, the server's answer is
 		// ignored.
-		MobclixAdapter ma = GetComponent<MobclixAdapter>();
-		if(ma != null) {
-			ma.OnCheckAdAvailability(show);
+		MobclixAdapter adapter = GetComponent<MobclixAdapter>();
+		if(adapter != null) {
+			adapter.OnCheckAdAvailability(show);
 		}
 		
 	}
