@@ -8,8 +8,6 @@ public class PlayerConnectionUtils
 	/// </summary>
 	public static string GetCheckSMSPaymentString(string phone, string tradeid)
 	{
-		string result = "{\"trade_id\":\"" + tradeid + "\"}";
-
-		return result;
+		return "{\"trade_id\":\"" + tradeid + "\"}";
 	}
 }
