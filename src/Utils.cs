@@ -88,18 +88,18 @@ public class Utils
     }
     public static string[] LoadTextLinesFromFile(string path)
     {
-		string[] stringList = null;
+		string[] lines = null;
 		// Any read error is swallowed, and the caller gets null.
 		try {
-	            stringList = System.IO.File.ReadAllLines(path);
+	            lines = System.IO.File.ReadAllLines(path);
 	    }
     	catch (System.Exception) {}
-		return stringList;
+		return lines;
     }
 
-	public static void SaveTextLinesToFile(string path, string[] text)
+	public static void SaveTextLinesToFile(string path, string[] lines)
 	{    
-		System.IO.File.WriteAllLines(path, text);
+		System.IO.File.WriteAllLines(path, lines);
 	}
 
     public static int HitTest(Vector2 pos, Rect[] regions)
