@@ -198,13 +198,13 @@ public class Utils
             }
         }
     }
-    public static void SetMaterialColor(Component go, string propertyName, Color c)
+    public static void SetMaterialColor(Component component, string propertyName, Color c)
     {
-        go.renderer.material.SetColor(propertyName, c);
+        component.renderer.material.SetColor(propertyName, c);
     }
-    public static void SetMaterialColor(Component go, Color c)
+    public static void SetMaterialColor(Component component, Color c)
     {
-        SetMaterialColor(go, "_Color", c);
+        SetMaterialColor(component, "_Color", c);
     }
     public static void SetFadeMaterial(Renderer renderer, Material[] fadeMtls, float f)
     {
