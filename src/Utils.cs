@@ -267,9 +267,9 @@ public class Utils
     /// entry and Length past the last. Example ascending {0,10,20}: v=15 gives 1, v=25 gives 3. An
     /// empty array throws.
     /// </summary>
-    public static int FindCoverRange(float[] sorted, float v, bool assend)
+    public static int FindCoverRange(float[] sorted, float v, bool ascending)
     {
-        if (assend)
+        if (ascending)
         {
             if (v < sorted[0])
             {
