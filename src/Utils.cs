@@ -501,8 +501,6 @@ public class Utils
     {
         if (strDocumentPath == null)
         {
-            string retDir = Application.persistentDataPath;
-
             // Computed once and kept with a trailing slash, so callers can append a file name
             // directly.
             strDocumentPath = Application.persistentDataPath +"/";
