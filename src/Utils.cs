@@ -524,10 +524,10 @@ public class Utils
         xmldoc.XmlResolver = null;
         xmldoc.LoadXml(content);
 
-        System.Xml.XmlNodeList nl = xmldoc.GetElementsByTagName("CountryName");
+        System.Xml.XmlNodeList countryNameList = xmldoc.GetElementsByTagName("CountryName");
         // Only the first matching element is used for each of the three slots. A missing tag
         // leaves that slot null.
-        foreach (System.Xml.XmlNode n in nl)
+        foreach (System.Xml.XmlNode n in countryNameList)
         {
             Debug.Log("CountryName = " + n.InnerText);
             locations[0] = n.InnerText;
@@ -542,8 +542,8 @@ public class Utils
             break;
         }
 
-        System.Xml.XmlNodeList localtyNameList = xmldoc.GetElementsByTagName("LocalityName");
-        foreach (System.Xml.XmlNode n in localtyNameList)
+        System.Xml.XmlNodeList localityNameList = xmldoc.GetElementsByTagName("LocalityName");
+        foreach (System.Xml.XmlNode n in localityNameList)
         {
             Debug.Log("LocalityName = " + n.InnerText);
             locations[2] = n.InnerText;
