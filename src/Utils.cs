@@ -571,11 +571,11 @@ public class Utils
     {
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            string unid = iPhoneSettings.uniqueIdentifier;
+            string deviceId = iPhoneSettings.uniqueIdentifier;
 
-            Debug.Log("iOS Device Id: " + unid);
+            Debug.Log("iOS Device Id: " + deviceId);
 
-            return unid;
+            return deviceId;
         }
         return "Unknown Device Id";
     }
