@@ -19,26 +19,26 @@ public class WWWConnection
 	/// </summary>
 	public static IEnumerator DoPostConnection(string url, string content, WWWListener listener, int wwwType)
 	{
-		byte[] contentB = new byte[1];
+		byte[] contentBytes = new byte[1];
 		WWW www = null;
 
 		if (content != null)
 		{
-			contentB = Encoding.UTF8.GetBytes(content);
+			contentBytes = Encoding.UTF8.GetBytes(content);
 
-			MemoryStream read_stream = new MemoryStream(contentB);
-			StreamReader sr = new StreamReader(read_stream, Encoding.ASCII);
+			MemoryStream readStream = new MemoryStream(contentBytes);
+			StreamReader sr = new StreamReader(readStream, Encoding.ASCII);
 			string line;
 			while ((line = sr.ReadLine()) != null)
 			{
 				Debug.Log(line);
 			}
 
-			www = new WWW(url, contentB);
+			www = new WWW(url, contentBytes);
 		}
 		else
 		{
-			// The initial one-byte contentB is unused on this path, because WWW(url) sends no
+			// The initial one-byte contentBytes is unused on this path, because WWW(url) sends no
 			// body.
 			www = new WWW(url);
 		}
