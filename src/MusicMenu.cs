@@ -152,8 +152,7 @@ public class MusicMenu : MonoBehaviour
 	void SetBgMusic()
 	{
 		// Background music state is read from the flag that SoundManager.SetBackSound keeps.
-		bool flag = SoundManager.bgSoundB;
-		SoundManager.SetBackSound(!flag);
+		SoundManager.SetBackSound(!SoundManager.bgSoundB);
 	}
 	
 	//设置音效
@@ -167,8 +166,7 @@ public class MusicMenu : MonoBehaviour
 	void onContinueBtnClick()
 	{
 		// Continue reloads the current level through the Loading scene.
-		string levelName = GameData.GetInstance().GetCurLevelInfo().GetLevelName();
-		LoadingScript.levelName = levelName;
+		LoadingScript.levelName = GameData.GetInstance().GetCurLevelInfo().GetLevelName();
 		Application.LoadLevel("Loading");
 	}
 	
