@@ -145,7 +145,7 @@ public class MapScroll : MonoBehaviour {
 					
 					Vector3 camPos = camera.transform.localPosition;
 					Vector3 pos = new Vector3(endTo, camPos.y, camPos.z);
-					iTween.MoveTo (camera.gameObject, iTween.Hash ("x", endTo, "time", (float)0.5, "delay", 0.0f));
+					iTween.MoveTo (camera.gameObject, iTween.Hash ("x", endTo, "time", 0.5f, "delay", 0.0f));
 				}
 			} else {
 				Ray ray = camera.ScreenPointToRay(Input.mousePosition);
@@ -193,8 +193,7 @@ public class MapScroll : MonoBehaviour {
 								}
 								hit.transform.gameObject.renderer.material.mainTexture = playTex;
 								
-								Vector3 size2 = new Vector3(0.24f, 2.886035f, 0.24f);
-								hit.transform.localScale = size2;
+								hit.transform.localScale = new Vector3(0.24f, 2.886035f, 0.24f);
 								hit.transform.gameObject.renderer.material.mainTexture = playTex;
 								
 								iTween.PunchScale(hit.transform.gameObject, iTween.Hash("x", 0.3f, "z", 0.3f, "time", 1f, "looptype", iTween.LoopType.loop));
@@ -205,8 +204,7 @@ public class MapScroll : MonoBehaviour {
 									int index = int.Parse(goName.Substring(5));
 									GameData.GetInstance().SetCurLevelIndex(index-1);
 									GameLevelInfo levelInfo = GameData.GetInstance().GetCurLevelInfo();
-									string levelName = string.Empty;
-									levelName = levelInfo.GetLevelName();
+									string levelName = levelInfo.GetLevelName();
 									Debug.Log("levelname = " + levelName);
 									LoadingScript.levelName = levelName;
 									Application.LoadLevel("Loading");
@@ -216,8 +214,7 @@ public class MapScroll : MonoBehaviour {
 									GameState.curLevel = index+15;
 									GameData.GetInstance().SetCurLevelIndex(index-1+15);
 									GameLevelInfo levelInfo = GameData.GetInstance().GetCurLevelInfo();
-									string levelName = string.Empty;
-									levelName = levelInfo.GetLevelName();
+									string levelName = levelInfo.GetLevelName();
 									Debug.Log("levelname = " + levelName);
 									LoadingScript.levelName = levelName;
 									Application.LoadLevel("Loading");
@@ -260,13 +257,13 @@ public class MapScroll : MonoBehaviour {
 	}
 	
 	Vector3 ClampScrollPos(Vector3 pos) {
-		Vector3 screenCPos = leftPosition;
-		Vector3 screenLPos = RightPosition;
+		Vector3 leftBound = leftPosition;
+		Vector3 rightBound = RightPosition;
 
-		if(pos.x < screenCPos.x) {
-			return new Vector3(screenCPos.x, pos.y, pos.z);
-		} else if(pos.x > screenLPos.x) {
-			return new Vector3(screenLPos.x, pos.y, pos.z);
+		if(pos.x < leftBound.x) {
+			return new Vector3(leftBound.x, pos.y, pos.z);
+		} else if(pos.x > rightBound.x) {
+			return new Vector3(rightBound.x, pos.y, pos.z);
 		} else {
 			return pos;
 		}
