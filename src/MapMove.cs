@@ -21,11 +21,11 @@ public class MapMove : MonoBehaviour {
     float rotatingTarget;
     int rotatingDir;
     Vector2 touchBeginPos;
-    Vector3 rotatingBeginAngle;
+    Vector3 rotatingBeginPos;
     public TouchGestureDetector gesture;
     public Vector3 originalLeftPoint;
     public Vector3 originalRightPoint;
-    int signe;
+    int dragSign;
     bool bComplete = false;
 
 
@@ -66,7 +66,7 @@ public class MapMove : MonoBehaviour {
 			touchBeginPos = touch.position;
             rotatingDir = 0;
             rotatingTarget = 0;
-            rotatingBeginAngle = camera.transform.position;
+            rotatingBeginPos = camera.transform.position;
         }
         else if (Input.touches[0].phase == TouchPhase.Moved && touchBegin) {
 			Debug.Log("mouse drag......");
@@ -80,25 +80,25 @@ public class MapMove : MonoBehaviour {
                 }
             }
             else if(rotatingDir == 1) {
-                Vector3 angle = camera.transform.position;
+                Vector3 targetPos = camera.transform.position;
                 // The camera moves opposite the finger, 0.05 units per pixel; a 200-pixel right
                 // swipe moves it 10 left of its start.
-                angle.x = rotatingBeginAngle.x - (currentTouchPos.x - touchBeginPos.x)
+                targetPos.x = rotatingBeginPos.x - (currentTouchPos.x - touchBeginPos.x)
                     * draggingScaleFactor;
-                if(angle.x < 0) {
-                    angle.x = 0;
+                if(targetPos.x < 0) {
+                    targetPos.x = 0;
                 }
-                if(angle.x >45f) {
-                    angle.x = 45f;
+                if(targetPos.x >45f) {
+                    targetPos.x = 45f;
                 }
                 // minRotatingAngleX is used here as the tween time in seconds.
-                iTween.MoveTo(camera, iTween.Hash("x", angle.x, "time", minRotatingAngleX, "easetype", iTween.EaseType.linear));
+                iTween.MoveTo(camera, iTween.Hash("x", targetPos.x, "time", minRotatingAngleX, "easetype", iTween.EaseType.linear));
             }
 			
 			if (gesture != null) {
 				gesture.RecordTouchPath(currentTouchPos);
 			}
-			signe = currentTouchPos.x - touchBeginPos.x > 0 ? 1 : -1;
+			dragSign = currentTouchPos.x - touchBeginPos.x > 0 ? 1 : -1;
         }
         else if (Input.touches[0].phase == TouchPhase.Ended ||
             Input.touches[0].phase == TouchPhase.Canceled){
@@ -114,7 +114,7 @@ public class MapMove : MonoBehaviour {
 				}
 			}
 
-            rotatingTarget = signe * Mathf.Abs(rotatingTarget);
+            rotatingTarget = dragSign * Mathf.Abs(rotatingTarget);
             rotatingDir = 0;
 			if (gesture != null) {
 				gesture.Reset();
