@@ -16,17 +16,17 @@ public class ReturnBtn : MonoBehaviour {
 		float screenHeight = camera.orthographicSize;
 		float screenWidth = ratio * screenHeight;
 	
-		Vector3 scoreLabelPos = gameObject.transform.position;
+		Vector3 pos = gameObject.transform.position;
 		// Puts the button's x at the view's half-width, i.e. the right edge when the camera is
 		// centred on zero.
-		scoreLabelPos.x = screenWidth;
-		scoreLabelPos.y = screenHeight * 0.1f;
-		gameObject.transform.position = scoreLabelPos;
+		pos.x = screenWidth;
+		pos.y = screenHeight * 0.1f;
+		gameObject.transform.position = pos;
 		
-		scoreLabelPos = fps.transform.position;
-		scoreLabelPos.x = 1.197917f;
-		scoreLabelPos.y = -screenHeight * 0.8f;
-		fps.transform.position = scoreLabelPos;
+		pos = fps.transform.position;
+		pos.x = 1.197917f;
+		pos.y = -screenHeight * 0.8f;
+		fps.transform.position = pos;
 	}
 	
 	void ReturnFun() {
