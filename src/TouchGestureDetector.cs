@@ -66,7 +66,7 @@ public class TouchGestureDetector : MonoBehaviour {
 		}
 		
 		float intense = 0;
-		bool broken = true;
+		bool keptMoving = true;
 		
 		int itemCount = touchGesturePath.Count;
 		if(itemCount > 0) {
@@ -88,12 +88,12 @@ public class TouchGestureDetector : MonoBehaviour {
 				// Both last two segments below 60% of the mean means the finger slowed before
 				// release; e.g. mean 1.0 with last steps 0.5 and 0.4 gives no fling.
 				if(Mathf.Abs(lastDeltaVal) < Mathf.Abs(intense * 0.6f) && Mathf.Abs(lastDeltaValSec) < Mathf.Abs(intense * 0.6f)) {
-					broken = false;
+					keptMoving = false;
 				}
 			}
 		}
 		
 		// Mean per-segment movement divided by frame time gives a speed along the gesture axis.
-		return broken ? (touchMoveBeginDir * intense / Time.deltaTime) : Vector2.zero;//如果在中间位置停顿，视为无滑动
+		return keptMoving ? (touchMoveBeginDir * intense / Time.deltaTime) : Vector2.zero;//如果在中间位置停顿，视为无滑动
 	}
 }
