@@ -173,8 +173,8 @@ public class LevelMenu : MonoBehaviour
                 // Dragging right moves the camera left. The camera starts where it was at press
                 // time and is offset by the drag distance, then clamped to the boundary.
                 scrollCurPos = ClampScrollPos(scrollStartPos - curPos + pressedPos);                                 
-                Vector3 retPos = camera.transform.localPosition;
-                camera.SetPos(new Vector3(scrollCurPos.x, retPos.y, retPos.z));
+                Vector3 camPos = camera.transform.localPosition;
+                camera.SetPos(new Vector3(scrollCurPos.x, camPos.y, camPos.z));
                 
                 if (gesture != null) {
                     gesture.RecordTouchPath(curPos);
@@ -303,8 +303,8 @@ public class LevelMenu : MonoBehaviour
                 // levelName holds the scene object name of the selected level, such as "Level 07",
                 // and it is parsed the same way as in TouchItem. Start does nothing until some
                 // level has been selected.
-                int n = int.Parse(levelName.Substring(6)) - 1;              
-                GameData.GetInstance().SetCurLevelIndex(n);
+                int levelIndex = int.Parse(levelName.Substring(6)) - 1;              
+                GameData.GetInstance().SetCurLevelIndex(levelIndex);
                 GameLevelInfo levelInfo = GameData.GetInstance().GetCurLevelInfo();
                 GameData.GetInstance().Save(null);
                 
