@@ -58,8 +58,7 @@ public class EaseMotionEffect {
 		// Here v is the starting slope, and a=2(1-v) makes the curve reach 1 at t=1. For v=0.5 and
 		// t=0.5 the result is 0.375.
 		float a=2*(1-v);
-		float result = v*t+0.5f*a*t*t;
-		return result;
+		return v*t+0.5f*a*t*t;
 	}
 	
 	public static float EaseOutElastic(float t,float b,float c,float a,float p)
@@ -99,7 +98,6 @@ public class EaseMotionEffect {
 	public static float Jump(float t,float speed,float gravity)
 	{
 		if(t<=0 || t>=1)return 0;
-		float d = speed*t+0.5f*gravity*t*t;
-		return d;
+		return speed*t+0.5f*gravity*t*t;
 	}
 }
