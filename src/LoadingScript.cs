@@ -41,17 +41,17 @@ public class LoadingScript : MonoBehaviour {
 
 	void Layout()
 	{
-		float tempSize = 10f;
-		// tempSize is used as half the visible height. At 16:9 the label sits at x≈15.78, y=-8.5.
+		float halfHeight = 10f;
+		// halfHeight is used as half the visible height. At 16:9 the label sits at x≈15.78, y=-8.5.
 		float aspect = (float)Screen.width / (float)Screen.height;
-		float tempWidth = tempSize * aspect;
+		float halfWidth = halfHeight * aspect;
 		Vector3 p = temp.gameObject.transform.position;
-		p.x = tempWidth - 2.0f;
-		p.y = -tempSize  + 1.5f;
+		p.x = halfWidth - 2.0f;
+		p.y = -halfHeight  + 1.5f;
 		temp.gameObject.transform.position = p;
 		p = tip.gameObject.transform.position;
 		p.x = 0.0f;
-		p.y = -tempSize * 0.6f;
+		p.y = -halfHeight * 0.6f;
 		tip.gameObject.transform.position = p;
 	}
 
