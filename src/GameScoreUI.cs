@@ -93,11 +93,11 @@ public class GameScoreUI : MonoBehaviour
 		}else
 		{
 			//calculate bonus diamonds
-			bool isBough = GameData.GetInstance().GetEquippedCloth()==0 ? true : false;
+			bool isBought = GameData.GetInstance().GetEquippedCloth()==EquipmentInfo.TYPE_CLOTH_CLOWN ? true : false;
 			diamondNum = curLevel.GetDiamondNum();
 			// With a bonus of 7 and the suit bought, 7 * 1.5 = 10.5 rounds to 10, since
 			// Mathf.RoundToInt rounds halves to the even number.
-			diamondBonus = Mathf.RoundToInt( GameData.GetInstance().GetCurLevelDiamondBonus()* (isBough? 1.5f:1f)); //1.5x bonus diamonds if hero's suit is bought
+			diamondBonus = Mathf.RoundToInt( GameData.GetInstance().GetCurLevelDiamondBonus()* (isBought? 1.5f:1f)); //1.5x bonus diamonds if hero's suit is bought
 		}
 		
 		starScore = curLevel.GetStarScore();
@@ -109,8 +109,8 @@ public class GameScoreUI : MonoBehaviour
 				
 		// The score total is rebuilt only when this level's best score changed. Start later checks
 		// IsLastScoreNewBest to decide on the Game Center update.
-		bool bestScore = curLevel.SetBestScore(score);
-		if( bestScore ){
+		bool isNewBest = curLevel.SetBestScore(score);
+		if( isNewBest ){
 			GameData.GetInstance().InitScoreTotal();
 		}
 		
