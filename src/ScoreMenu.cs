@@ -28,20 +28,20 @@ public class ScoreMenu : MonoBehaviour
 	void onNextBtnClick()
 	{
 		SoundManager.PlaySound("button");
-		int tempidx = GameData.GetInstance().GetCurLevelIdx();
+		int curLevelIdx = GameData.GetInstance().GetCurLevelIdx();
 		// After level index 29, the final scene runs only if every level has status 1; otherwise
 		// play advances normally.
-		if(tempidx == 29)
+		if(curLevelIdx == 29)
 		{
-			bool finallevel = true;
+			bool allLevelsDone = true;
 			for(int i=0;i<GameData.GetInstance().GetAllGameLevelInfos().Length;i++)
 			{
 				if(GameData.GetInstance().GetAllGameLevelInfos()[i].GetStatus() != 1)
 				{
-					 finallevel = false;
+					 allLevelsDone = false;
 				}
 			}
-			if(finallevel)
+			if(allLevelsDone)
 			{
 				LoadingScript.levelName="FinalScene";
 				Application.LoadLevel("Loading");
