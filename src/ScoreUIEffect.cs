@@ -25,14 +25,11 @@ public class ScoreUIEffect : MonoBehaviour {
     void Awake() {
         // The model is created fresh each time the screen wakes; the prefab path must exist under
         // Resources or the cast gets null and every later transform access throws.
-        GameObject tempPlayer = (GameObject)Instantiate(Resources.Load("Player/Samll/ComboSquirrel"));
-        PlayerGameObject = (GameObject)tempPlayer;
+        PlayerGameObject = (GameObject)Instantiate(Resources.Load("Player/Samll/ComboSquirrel"));
         // Fixed world position and uniform scale place the model for this screen's camera;
         // changing the camera setup means retuning both.
-        Vector3 tempVector = new Vector3(-0.1392438f,-0.2184948f,-1.523753f);
-        PlayerGameObject.transform.position = tempVector;
-        Vector3 playScale = new Vector3(0.2395095f,0.2395095f,0.2395095f);
-        PlayerGameObject.transform.localScale = playScale;
+        PlayerGameObject.transform.position = new Vector3(-0.1392438f,-0.2184948f,-1.523753f);
+        PlayerGameObject.transform.localScale = new Vector3(0.2395095f,0.2395095f,0.2395095f);
 
         // isEng is true when GetLang() returns 1, yet that case picks chTex, so the arrays are
         // used crosswise to their names.
@@ -73,26 +70,22 @@ public class ScoreUIEffect : MonoBehaviour {
                 child = PlayerGameObject.transform.GetChild(i).gameObject;
                 if (child.name.Equals("squrrel_body_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/flying squirre_body");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_body");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_head_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_hair_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_tail_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_joint"))
@@ -110,32 +103,27 @@ public class ScoreUIEffect : MonoBehaviour {
                 child = PlayerGameObject.transform.GetChild(i).gameObject;
                 if (child.name.Equals("squrrel_body_clown_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/flying squirre_body_clown");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_body_clown");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_head_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_hat_clown_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/flying squirre_hat_clown");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_hat_clown");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_tail_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_candy_clown_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/flying squirre_candy_clown");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_candy_clown");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_joint"))
@@ -151,26 +139,22 @@ public class ScoreUIEffect : MonoBehaviour {
                 child = PlayerGameObject.transform.GetChild(i).gameObject;
                 if (child.name.Equals("squrrel_body_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/flying squirre_body_india");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_body_india");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_head_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/flying squirre_1_head_india");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_1_head_india");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_india_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/flying squirre_hat_india");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_hat_india");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_tail_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_joint"))
@@ -186,26 +170,22 @@ public class ScoreUIEffect : MonoBehaviour {
                 child = PlayerGameObject.transform.GetChild(i).gameObject;
                 if (child.name.Equals("squrrel_body_robot_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/squrrel_body_robot");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/squrrel_body_robot");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_head_robot_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/squrrel_head_robot");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/squrrel_head_robot");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_light_robot_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/squrrel_light_robot");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/squrrel_light_robot");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_tail_robot_mo"))
                 {
-                    Texture tempTex = (Texture)Resources.Load("Player/Samll/squrrel_tail_robot");
-                    child.renderer.material.mainTexture = tempTex;
+                    child.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/squrrel_tail_robot");
                     child.SetActiveRecursively(true);
                 }
                 else if (child.name.Equals("squrrel_joint"))
