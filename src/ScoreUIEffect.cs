@@ -63,7 +63,7 @@ public class ScoreUIEffect : MonoBehaviour {
             child.SetActiveRecursively(false);
         }
         // -1 shows the plain outfit with the base body, head, hair and tail textures.
-        if (index == -1)
+        if (index == EquipmentInfo.TYPE_CLOTH_NORAML)
         {
             for (int i = 0; i < PlayerGameObject.transform.childCount; ++i)
             {
@@ -96,7 +96,7 @@ public class ScoreUIEffect : MonoBehaviour {
                 }
             }
         }
-        else if (index == 0)
+        else if (index == EquipmentInfo.TYPE_CLOTH_CLOWN)
         {
             for (int i = 0; i < PlayerGameObject.transform.childCount; ++i)
             {
@@ -132,7 +132,7 @@ public class ScoreUIEffect : MonoBehaviour {
                 }
             }
         }
-        else if (index == 1)
+        else if (index == EquipmentInfo.TYPE_CLOTH_COWBOY)
         {
             for (int i = 0; i < PlayerGameObject.transform.childCount; ++i)
             {
@@ -163,7 +163,7 @@ public class ScoreUIEffect : MonoBehaviour {
                 }
             }
         }
-        else if (index == 2)
+        else if (index == EquipmentInfo.TYPE_CLOTH_IRONMAN)
         {
             for (int i = 0; i < PlayerGameObject.transform.childCount; ++i)
             {
