@@ -31,9 +31,9 @@ public class ScoreUIEffect : MonoBehaviour {
         PlayerGameObject.transform.position = new Vector3(-0.1392438f,-0.2184948f,-1.523753f);
         PlayerGameObject.transform.localScale = new Vector3(0.2395095f,0.2395095f,0.2395095f);
 
-        // isEng is true when GetLang() returns 1, yet that case picks chTex, so the arrays are
-        // used crosswise to their names.
-        bool isEng = GameData.GetInstance().GetLang() == 1;
+        // isChinese is true when GetLang() returns 1, and that case picks chTex, as the arrays'
+        // names say.
+        bool isChinese = GameData.GetInstance().GetLang() == GameData.LANG_CHN;
 
 
         // The outfit is applied before the labels; neither step depends on the other.
@@ -42,7 +42,7 @@ public class ScoreUIEffect : MonoBehaviour {
             // transform.Find returns null for a missing child name, and the next line then throws,
             // stopping Awake partway.
             Transform child = transform.Find(labelName[i]);
-            child.renderer.material.mainTexture = isEng ? chTex[i] : engTex[i];
+            child.renderer.material.mainTexture = isChinese ? chTex[i] : engTex[i];
         }
     }
 
@@ -200,25 +200,25 @@ public class ScoreUIEffect : MonoBehaviour {
     /// with the screen aspect.
     /// </summary>
     void Layout() {
-        var _ScreenHeight = camera.orthographicSize;
-        var _ratio = (float)Screen.width / (float)Screen.height;
+        var halfHeight = camera.orthographicSize;
+        var aspect = (float)Screen.width / (float)Screen.height;
         // Half-width is aspect times orthographicSize; at 16:9 with size 10 it is about 17.8.
-        var _ScreenWidth = _ratio * _ScreenHeight;
+        var halfWidth = aspect * halfHeight;
 
         // Starts the left panel off past the left edge so its tween can slide it in.
-        var newX = camera.transform.position.x - _ScreenWidth * 0.4f - 10;
-        var newY = _ScreenHeight * 0.8f;
-        var tmp = leftupPart.transform.position;
+        var newX = camera.transform.position.x - halfWidth * 0.4f - 10;
+        var newY = halfHeight * 0.8f;
+        var pos = leftupPart.transform.position;
 
-        leftupPart.transform.position = new Vector3(newX, newY, tmp.z);
+        leftupPart.transform.position = new Vector3(newX, newY, pos.z);
 
         // The right panel starts off to the right; at half-width 17.8 it sits 0.8 * 17.8 + 10 ≈
         // 24.2 right of the camera centre.
-        newX = camera.transform.position.x + _ScreenWidth * 0.8f + 10;
-        newY = _ScreenHeight * 0.8f;
-        tmp = rightupPart.transform.position;
+        newX = camera.transform.position.x + halfWidth * 0.8f + 10;
+        newY = halfHeight * 0.8f;
+        pos = rightupPart.transform.position;
 
-        rightupPart.transform.position = new Vector3(newX, newY, tmp.z);
+        rightupPart.transform.position = new Vector3(newX, newY, pos.z);
 
     }
     // Use this for initialization
@@ -229,7 +229,7 @@ public class ScoreUIEffect : MonoBehaviour {
         iTween.MoveTo(leftupPart, iTween.Hash("x", leftupPart.transform.position.x + screenwidth + 20, "time", 1f, "delay", 1f));
         iTween.MoveTo(rightupPart, iTween.Hash("x", rightupPart.transform.position.x - 10, "time", 1f, "delay", 1f));
         // Label scale overrides apply only when the language value is 1.
-        if(GameData.GetInstance().GetLang() == 1) {
+        if(GameData.GetInstance().GetLang() == GameData.LANG_CHN) {
             for(int i = 0; i < scaleVector3.Length; i++) {
                 Transform child = transform.Find(labelName[i]);
                 child.localScale = scaleVector3[i];
