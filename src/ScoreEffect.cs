@@ -31,16 +31,16 @@ public class ScoreEffect : MonoBehaviour
 		StartCoroutine(scrollDigit(score));
 	}
 	
-	IEnumerator scrollDigit(int digit)
+	IEnumerator scrollDigit(int count)
 	{
 		bComplete = true;
 		
-		int uvx = 0;
+		int texIndex = 0;
 		// Steps through textures 0 to score-1, first after startTime then every 0.15s; score must
 		// not exceed numText.Length or indexing fails.
-		while(uvx < digit)
+		while(texIndex < count)
 		{
-			if(uvx == 0)
+			if(texIndex == 0)
 			{
 				yield return new WaitForSeconds(startTime);
 			}
@@ -49,8 +49,8 @@ public class ScoreEffect : MonoBehaviour
 				yield return new WaitForSeconds(0.15f);
 			}
 			
-			renderer.material.mainTexture = numText[uvx];
-			uvx++;
+			renderer.material.mainTexture = numText[texIndex];
+			texIndex++;
 		}
 	}
 	
@@ -58,13 +58,13 @@ public class ScoreEffect : MonoBehaviour
 	{
 		score = num;
 		
-		int scoreDigit = num.ToString().Length;
+		int digitCount = num.ToString().Length;
 		
-		numArray = new int[scoreDigit];
-		for(int i =0; i<scoreDigit; i++)
+		numArray = new int[digitCount];
+		for(int i =0; i<digitCount; i++)
 		{
 			// Place values one step high, for example 345 gives 1000, 100, 10.
-			numArray[i] = (int)Mathf.Pow(10, scoreDigit-i);
+			numArray[i] = (int)Mathf.Pow(10, digitCount-i);
 		}
 	}
 }
