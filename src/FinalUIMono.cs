@@ -94,15 +94,12 @@ public class FinalUIMono : MonoBehaviour {
 		Layout();
 		
 		
-		GameObject player = (GameObject)Resources.Load("Player/Samll/ComboSquirrel");
-		PlayerGameObject = (GameObject)Instantiate(player);
+		PlayerGameObject = (GameObject)Instantiate(Resources.Load("Player/Samll/ComboSquirrel"));
 		
-		Vector3 vector = new Vector3(-0.1392438f,-0.2184948f,-1.523753f);
-		PlayerGameObject.transform.position = vector;
+		PlayerGameObject.transform.position = new Vector3(-0.1392438f,-0.2184948f,-1.523753f);
 		
 		
-		Vector3 scaleVector = new Vector3(0.2395095f,0.2395095f,0.2395095f);
-		PlayerGameObject.transform.localScale = scaleVector;
+		PlayerGameObject.transform.localScale = new Vector3(0.2395095f,0.2395095f,0.2395095f);
 
 	
 		bool isCn = (GameData.GetInstance().GetLang() == 1);
@@ -187,26 +184,22 @@ public class FinalUIMono : MonoBehaviour {
 				// Child names must match the prefab exactly, since parts are picked by name.
 				if(go.name.Equals("squrrel_body_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/flying squirre_body");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_body");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_head_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_hair_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_tail_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_joint"))
@@ -223,32 +216,27 @@ public class FinalUIMono : MonoBehaviour {
 				go = PlayerGameObject.transform.GetChild(i).gameObject;
 				if(go.name.Equals("squrrel_body_clown_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/flying squirre_body_clown");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_body_clown");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_head_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_hat_clown_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/flying squirre_hat_clown");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_hat_clown");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_tail_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_candy_clown_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/flying squirre_candy_clown");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_candy_clown");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_joint"))
@@ -265,26 +253,22 @@ public class FinalUIMono : MonoBehaviour {
 				go = PlayerGameObject.transform.GetChild(i).gameObject;
 				if(go.name.Equals("squrrel_body_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/flying squirre_body_india");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_body_india");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_head_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/flying squirre_1_head_india");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_1_head_india");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_india_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/flying squirre_hat_india");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_hat_india");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_tail_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_joint"))
@@ -301,26 +285,22 @@ public class FinalUIMono : MonoBehaviour {
 				go = PlayerGameObject.transform.GetChild(i).gameObject;
 				if(go.name.Equals("squrrel_body_robot_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/squrrel_body_robot");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/squrrel_body_robot");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_head_robot_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/squrrel_head_robot");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/squrrel_head_robot");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_light_robot_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/squrrel_light_robot");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/squrrel_light_robot");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_tail_robot_mo"))
 				{
-					Texture tex = (Texture)Resources.Load("Player/Samll/squrrel_tail_robot");
-					go.renderer.material.mainTexture = tex;
+					go.renderer.material.mainTexture = (Texture)Resources.Load("Player/Samll/squrrel_tail_robot");
 					go.SetActiveRecursively(true);
 				}
 				else if(go.name.Equals("squrrel_joint"))
