@@ -176,7 +176,7 @@ public class FinalUIMono : MonoBehaviour {
 		}
 		
 		
-		if(cloth == -1)
+		if(cloth == EquipmentInfo.TYPE_CLOTH_NORAML)
 		{
 			for (int i=0;i<PlayerGameObject.transform.childCount;i++)
 			{
@@ -209,7 +209,7 @@ public class FinalUIMono : MonoBehaviour {
 			}
 
 		}
-		else if(cloth == 0)
+		else if(cloth == EquipmentInfo.TYPE_CLOTH_CLOWN)
 		{
 			for (int i=0;i<PlayerGameObject.transform.childCount;i++)
 			{
@@ -246,7 +246,7 @@ public class FinalUIMono : MonoBehaviour {
 			}
 			
 		}
-		else if(cloth == 1)
+		else if(cloth == EquipmentInfo.TYPE_CLOTH_COWBOY)
 		{
 			for (int i=0;i<PlayerGameObject.transform.childCount;i++)
 			{
@@ -278,7 +278,7 @@ public class FinalUIMono : MonoBehaviour {
 			}				
 			
 		}
-		else if(cloth == 2)
+		else if(cloth == EquipmentInfo.TYPE_CLOTH_IRONMAN)
 		{
 			for (int i=0;i<PlayerGameObject.transform.childCount;i++)
 			{
