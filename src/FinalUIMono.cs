@@ -102,7 +102,7 @@ public class FinalUIMono : MonoBehaviour {
 		PlayerGameObject.transform.localScale = new Vector3(0.2395095f,0.2395095f,0.2395095f);
 
 	
-		bool isCn = (GameData.GetInstance().GetLang() == 1);
+		bool isCn = (GameData.GetInstance().GetLang() == GameData.LANG_CHN);
 		
 		
 		// Needs PlayerGameObject, so it must follow the instantiation above.
@@ -115,7 +115,7 @@ public class FinalUIMono : MonoBehaviour {
 	/// </summary>
 	private void ChangeTex()
 	{
-		if(GameData.GetInstance().GetLang() == 1)//zh-cn
+		if(GameData.GetInstance().GetLang() == GameData.LANG_CHN)//zh-cn
 		{
 			scoreBoard.transform.localPosition = new Vector3(0,-2.228875f,22.24451f);
 			scoreBoard.transform.localScale = new Vector3(1.510417f,1f,1.083333f);
@@ -345,7 +345,7 @@ public class FinalUIMono : MonoBehaviour {
 			{
 				pos = diamondDigit[i].transform.position;
 				pos.x = camera.transform.position.x + 0.8f;
-				if(GameData.GetInstance().GetLang() == 1)
+				if(GameData.GetInstance().GetLang() == GameData.LANG_CHN)
 				{
 					pos.y = scoreBoard.transform.position.y + 0.6f;
 				}
@@ -373,7 +373,7 @@ public class FinalUIMono : MonoBehaviour {
 			{
 				pos = starDigit[i].transform.position;
 				pos.x = camera.transform.position.x + 0.8f;
-				if(GameData.GetInstance().GetLang() == 1)
+				if(GameData.GetInstance().GetLang() == GameData.LANG_CHN)
 				{
 					pos.y = scoreBoard.transform.position.y - 1.55f;
 				}
@@ -400,7 +400,7 @@ public class FinalUIMono : MonoBehaviour {
 			{
 				pos = scoreDigit[i].transform.position;
 				pos.x = camera.transform.position.x + 0.8f;
-				if(GameData.GetInstance().GetLang() == 1)
+				if(GameData.GetInstance().GetLang() == GameData.LANG_CHN)
 				{
 					pos.y = scoreBoard.transform.position.y - 3.65f;
 				}
@@ -472,11 +472,11 @@ public class FinalUIMono : MonoBehaviour {
 	private void AnimGlow()
 	{
 		float z = Random.Range(5f,6f);
-		float z1 = Random.Range(4f,5f);
-		float zA = Random.Range(3f,4f);
+		float fadeTime = Random.Range(4f,5f);
+		float zoomTime = Random.Range(3f,4f);
 		
-		glowAnim.Fade(0.4f,0.8f,z1,EaseMotionEffect.BackAndForth,0f,WrapMode.Loop);
-		glowAnim.Zoom(-1,0.8f,1f,zA,EaseMotionEffect.BackAndForth,0f,WrapMode.Loop);
+		glowAnim.Fade(0.4f,0.8f,fadeTime,EaseMotionEffect.BackAndForth,0f,WrapMode.Loop);
+		glowAnim.Zoom(-1,0.8f,1f,zoomTime,EaseMotionEffect.BackAndForth,0f,WrapMode.Loop);
 	}
 	#endregion
 	
