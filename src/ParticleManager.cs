@@ -15,16 +15,16 @@ public class ParticleManager : MonoBehaviour {
 	public MagnetMove magMove;
 	Transform player;
 	GameObject trail;
-	GameObject speedLinetemp;
+	GameObject speedLineCopy;
 	ParticleEmitter[] jumpUPBparticle2 = new ParticleEmitter[2];
 	// Use this for initialization
 	void Start () {
 		// Requires an object tagged Player at start.
 		player = GameObject.FindWithTag("Player").transform;
 		// Null entries are skipped; the rest start hidden.
-		foreach (GameObject obj in unactiveParticle) {
-			if(obj !=null)
-				obj.SetActiveRecursively(false);
+		foreach (GameObject particle in unactiveParticle) {
+			if(particle !=null)
+				particle.SetActiveRecursively(false);
 		}
 	}
 
@@ -47,8 +47,8 @@ public class ParticleManager : MonoBehaviour {
 		// entries.
 		if(particleArray[11]==null)
 		{
-			ParticleEmitter temp = ((ParticleEmitter)Instantiate(jumpUpBParticle[0],jumpUpBParticle[0].transform.position,jumpUpBParticle[0].transform.rotation));
-			particleArray[11] = temp.gameObject;
+			ParticleEmitter jumpEmitter = (ParticleEmitter)Instantiate(jumpUpBParticle[0],jumpUpBParticle[0].transform.position,jumpUpBParticle[0].transform.rotation);
+			particleArray[11] = jumpEmitter.gameObject;
 			particleArray[11].transform.parent = transform;
 			particleArray[11].particleEmitter.emit = isEmit;
 		}
@@ -59,8 +59,8 @@ public class ParticleManager : MonoBehaviour {
 		particleArray[11].transform.parent = transform;
 		particleArray[11].particleEmitter.emit = isEmit;
 		// Child emitters follow the same on or off state.
-		ParticleEmitter[] temp2 = particleArray[11].GetComponentsInChildren<ParticleEmitter>();
-		foreach (ParticleEmitter pe in temp2) {
+		ParticleEmitter[] childEmitters = particleArray[11].GetComponentsInChildren<ParticleEmitter>();
+		foreach (ParticleEmitter pe in childEmitters) {
 			pe.emit = isEmit;
 		}
 	}
@@ -69,16 +69,16 @@ public class ParticleManager : MonoBehaviour {
 		if(isEmit)
 		{
 			// Only one speed-line instance exists at a time.
-			if(speedLinetemp==null)
+			if(speedLineCopy==null)
 			{
-				speedLinetemp = (GameObject)Instantiate(speedLine,speedLine.transform.position,speedLine.transform.rotation);
-				speedLinetemp.transform.parent = speedLine.transform;
+				speedLineCopy = (GameObject)Instantiate(speedLine,speedLine.transform.position,speedLine.transform.rotation);
+				speedLineCopy.transform.parent = speedLine.transform;
 			}
 		}
 		else{
-			if(speedLinetemp !=null)
-				speedLinetemp.transform.parent = null;
-			speedLinetemp = null;
+			if(speedLineCopy !=null)
+				speedLineCopy.transform.parent = null;
+			speedLineCopy = null;
 		}
 	}
 	public void SetRuntoStop(bool isEmit)
