@@ -8,9 +8,9 @@ public class IslandChangeTex : MonoBehaviour
 	void Start () 
     {
         //得到当前关卡序号
-        int cur = GameData.GetInstance().GetCurLevelIdx();
+        int curLevelIdx = GameData.GetInstance().GetCurLevelIdx();
         //判断
-        if (cur < 15)       //场景1-15之前
+        if (curLevelIdx < 15)       //场景1-15之前
         {
             // The first three textures belong to early levels, the next three to later ones, so
             // tex needs six entries.
