@@ -11,12 +11,12 @@ public class ModleAnim : MonoBehaviour {
 
 	private IEnumerator ModleAnimation()
 	{
-		var time=Time.time;
-		while(Time.time-time<0.8f)
+		var startTime=Time.time;
+		while(Time.time-startTime<0.8f)
 		{
 			// The lerp factor is elapsed seconds, so scale reaches only 8 when the 0.8 s loop
 			// stops.
-			transform.localScale=Vector3.Lerp(Vector3.zero,new Vector3(10,10,10),Time.time-time);
+			transform.localScale=Vector3.Lerp(Vector3.zero,new Vector3(10,10,10),Time.time-startTime);
 			yield return 0;
 		}
 		Destroy(gameObject);
