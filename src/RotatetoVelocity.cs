@@ -17,8 +17,8 @@ public class RotatetoVelocity : MonoBehaviour {
 		if(GameObject.FindWithTag("Player").GetComponent<Rigidbody>().velocity.y < Vector3.right.y)
 			angle = -angle;
 
-		Quaternion temp = Quaternion.AngleAxis(angle,Vector3.forward);
-		transform.rotation = Quaternion.Lerp(transform.rotation,temp,Time.deltaTime * 5);
+		Quaternion targetRotation = Quaternion.AngleAxis(angle,Vector3.forward);
+		transform.rotation = Quaternion.Lerp(transform.rotation,targetRotation,Time.deltaTime * 5);
 	
 	}
 }
