@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Emit_My : MonoBehaviour {
 	public float time;
-	float times = 0;
+	float lastResetTime = 0;
 	Vector3 startPosition;
 	Color startColor;
 	// Use this for initialization
@@ -13,9 +13,9 @@ public class Emit_My : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(times < Time.time - time)
+		if(lastResetTime < Time.time - time)
 		{
-			times = Time.time;
+			lastResetTime = Time.time;
 			transform.GetComponent<SkinnedMeshRenderer>().material.SetColor("_TintColor",startColor);
 			transform.localPosition = startPosition;
 			transform.localRotation = Quaternion.Euler(new Vector3(0,Random.Range(0,360),270));
