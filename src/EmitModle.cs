@@ -2,19 +2,19 @@ using UnityEngine;
 
 public class EmitModle : MonoBehaviour {
 	public GameObject fastparticle;
-	float delay = .1f;
+	float lastSpawnTime = .1f;
 	// Use this for initialization
 	void Start () {
 	
 	}
 	
 	void FixedUpdate () {
-		// Spawns a child particle about every 0.2 s, since delay holds the last spawn time.
-		if(Time.time - .1f > delay)
+		// Spawns a child particle about every 0.2 s, since lastSpawnTime holds the last spawn time.
+		if(Time.time - .1f > lastSpawnTime)
 		{
-			GameObject temp = (GameObject)Instantiate(fastparticle,transform.position,transform.rotation);
-			temp.transform.parent = transform;
-			delay = Time.time ;
+			GameObject copy = (GameObject)Instantiate(fastparticle,transform.position,transform.rotation);
+			copy.transform.parent = transform;
+			lastSpawnTime = Time.time ;
 		}
 	}
 }
