@@ -45,7 +45,7 @@ public class PlatformBuilder : MonoBehaviour {
     {
         //每次生成平台后储存生成的新平台的值
         Vector3 curPoint = startPoint;
-        bool flag = true;
+        bool isFirst = true;
         Vector3 diff = Vector3.zero;
         switch (difficult)
         {
@@ -56,8 +56,8 @@ public class PlatformBuilder : MonoBehaviour {
                 while (curPoint.x + platformMinDis < endPoint.x - platformMinDis)
                 {
                     //先实例化平台
-                    GameObject temp = (GameObject)Instantiate(normalPlatform.gameObject);
-                    if (flag)
+                    GameObject platform = (GameObject)Instantiate(normalPlatform.gameObject);
+                    if (isFirst)
                     {
                         //随机偏移量
                         diff.x = platformMinDis + 7 * Random.Range(0, 2);
@@ -73,19 +73,19 @@ public class PlatformBuilder : MonoBehaviour {
                             diff.x = endPoint.x - platformMinDis - curPoint.x;
                         }
                     }
-                    temp.transform.position = curPoint + diff;
+                    platform.transform.position = curPoint + diff;
                     // Y is reset to the start height each time, while z carries over from the
                     // placed platform.
-                    curPoint = new Vector3(temp.transform.position.x, startPoint.y, temp.transform.position.z);
-                    flag = false;
+                    curPoint = new Vector3(platform.transform.position.x, startPoint.y, platform.transform.position.z);
+                    isFirst = false;
                 }
                 break;
 
             case 1:     //一般难度，生成方法。
                 while (curPoint.x + platformMinDis < endPoint.x - platformMinDis)
                 {
-                    GameObject temp = (GameObject)Instantiate(normalPlatform.gameObject);
-                    if (flag)
+                    GameObject platform = (GameObject)Instantiate(normalPlatform.gameObject);
+                    if (isFirst)
                     {
                         diff.x = platformMinDis + 7 * Random.Range(0, 3);
                     }
@@ -97,17 +97,17 @@ public class PlatformBuilder : MonoBehaviour {
                             diff.x = endPoint.x - platformMinDis - curPoint.x;
                         }
                     }
-                    temp.transform.position = curPoint + diff;
-                    curPoint = new Vector3(temp.transform.position.x, startPoint.y, temp.transform.position.z);
-                    flag = false;
+                    platform.transform.position = curPoint + diff;
+                    curPoint = new Vector3(platform.transform.position.x, startPoint.y, platform.transform.position.z);
+                    isFirst = false;
                 }
                 break;
 
             case 2:     //高级难度，生成方法。
                 while (curPoint.x + platformMinDis < endPoint.x - platformMinDis)
                 {
-                    GameObject temp = (GameObject)Instantiate(normalPlatform.gameObject);
-                    if (flag)
+                    GameObject platform = (GameObject)Instantiate(normalPlatform.gameObject);
+                    if (isFirst)
                     {
                         diff.x = platformMinDis + 7 * Random.Range(0, 2);
                     }
@@ -119,9 +119,9 @@ public class PlatformBuilder : MonoBehaviour {
                             diff.x = endPoint.x - platformMinDis - curPoint.x;
                         }
                     }
-                    temp.transform.position = curPoint + diff;
-                    curPoint = new Vector3(temp.transform.position.x, startPoint.y, temp.transform.position.z);
-                    flag = false;
+                    platform.transform.position = curPoint + diff;
+                    curPoint = new Vector3(platform.transform.position.x, startPoint.y, platform.transform.position.z);
+                    isFirst = false;
                 }
                 break;
         }
@@ -145,30 +145,30 @@ public class PlatformBuilder : MonoBehaviour {
                 // ints excludes the upper bound.
                 while (curPoint.x + islandMinDis + 13 < endPoint.x)
                 {
-                    GameObject temp = (GameObject)Instantiate(island.gameObject);
-                    temp.transform.position = curPoint + Vector3.right * Random.Range(islandMinDis, islandMinDis + 13)
+                    GameObject newIsland = (GameObject)Instantiate(island.gameObject);
+                    newIsland.transform.position = curPoint + Vector3.right * Random.Range(islandMinDis, islandMinDis + 13)
                                                         + Vector3.up * Random.Range(-4, 4);
-                    curPoint = temp.transform.position;
+                    curPoint = newIsland.transform.position;
                 }
                 break;
 
             case 1:
                 while (curPoint.x + islandMinDis + 20 < endPoint.x)
                 {
-                    GameObject temp = (GameObject)Instantiate(island.gameObject);
-                    temp.transform.position = curPoint + Vector3.right * Random.Range(islandMinDis, playerJumpDis)
+                    GameObject newIsland = (GameObject)Instantiate(island.gameObject);
+                    newIsland.transform.position = curPoint + Vector3.right * Random.Range(islandMinDis, playerJumpDis)
                                                         + Vector3.up * Random.Range(-4, 4);
-                    curPoint = temp.transform.position;
+                    curPoint = newIsland.transform.position;
                 }
                 break;
 
             case 2:     //高级难度，生成方法。
                 while (curPoint.x + islandMinDis + playerJumpDis < endPoint.x)
                 {
-                    GameObject temp = (GameObject)Instantiate(island.gameObject);
-                    temp.transform.position = curPoint + Vector3.right * Random.Range(islandMinDis, playerJumpDis+20)
+                    GameObject newIsland = (GameObject)Instantiate(island.gameObject);
+                    newIsland.transform.position = curPoint + Vector3.right * Random.Range(islandMinDis, playerJumpDis+20)
                                                         + Vector3.up * Random.Range(-4, 4);
-                    curPoint = temp.transform.position;
+                    curPoint = newIsland.transform.position;
                 }
                 break;
         }
