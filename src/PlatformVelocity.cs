@@ -11,10 +11,10 @@ public class PlatformVelocity : MonoBehaviour
     private Vector3 startPoint;
     private Vector3 endPoint;
     private Vector3 direction;
-    private Vector3 tempPosition = Vector3.zero;
+    private Vector3 lastPosition = Vector3.zero;
     private Vector3 nowPosition = Vector3.zero;
     private Transform thisTransform;
-    private float tempTime = 0f;
+    private float moveTime = 0f;
     private Vector3 initialPos;
     private Transform player;
     private Player playerTarget;
@@ -22,7 +22,7 @@ public class PlatformVelocity : MonoBehaviour
     {
         //初始化
         thisTransform = transform;
-        tempPosition = thisTransform.position;
+        lastPosition = thisTransform.position;
         nowPosition = thisTransform.position;
         //记录最初始坐标
         initialPos = thisTransform.position;
@@ -60,18 +60,18 @@ public class PlatformVelocity : MonoBehaviour
 
         if (!isStatic && startPointTran != null)
         {
-            tempTime += Time.deltaTime;
+            moveTime += Time.deltaTime;
             // Moves from start to end and back.
-            transform.position = startPoint + (endPoint - startPoint) * Mathf.PingPong(tempTime * speed, 1f);
+            transform.position = startPoint + (endPoint - startPoint) * Mathf.PingPong(moveTime * speed, 1f);
         }
 
         if (!isStatic || startPointTran == null)
         {
-            tempPosition = nowPosition;
+            lastPosition = nowPosition;
             nowPosition = thisTransform.position;
             // Velocity from the change since the last step, which is available to riders that read
             // selfVecocity.
-            selfVecocity = (nowPosition - tempPosition) / Time.fixedDeltaTime;
+            selfVecocity = (nowPosition - lastPosition) / Time.fixedDeltaTime;
         }
         
         //玩家死亡时回到起始位置
@@ -83,8 +83,8 @@ public class PlatformVelocity : MonoBehaviour
                 // jump.
                 transform.position = initialPos;
                 nowPosition = initialPos;
-                tempPosition = initialPos;
-                tempTime = 0;
+                lastPosition = initialPos;
+                moveTime = 0;
                 return;
             }
         }
@@ -92,6 +92,6 @@ public class PlatformVelocity : MonoBehaviour
     void ResetPosition()
     {
         thisTransform.position = initialPos;
-        tempTime = 0;
+        moveTime = 0;
     }
 }
