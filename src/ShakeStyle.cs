@@ -13,7 +13,7 @@ public class ShakeStyle : MonoBehaviour
     {
         // Shaking happens only when the touching object is above the platform, it is not already
         // shaking, and its layer is not 13.
-        if (col.collider.transform.position.y > transform.position.y && isShake == false && col.collider.gameObject.layer != 13)
+        if (col.collider.transform.position.y > transform.position.y && isShake == false && col.collider.gameObject.layer != Enemy.enemyLayer)
         {
             isShake = true;
             // The guard clears at 0.75 s, which equals the total length of the dip and the return.
