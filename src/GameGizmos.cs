@@ -18,8 +18,7 @@ public class GameGizmos : MonoBehaviour {
 	{
 		// Renames this object in the editor whenever it is selected, so the name always reads
 		// "InputandGizmos" after a selection.
-		string name = transform.name;
-		if(name !="InputandGizmos")
+		if(transform.name !="InputandGizmos")
 		{
 			transform.name = "InputandGizmos";
 		}
