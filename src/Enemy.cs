@@ -57,7 +57,7 @@ public class Enemy : MonoBehaviour
 	protected void AdjustToGravity()
 	{
 		//必须要离开身体IgnoreRaycast层~并移动位置发射射线，要不然会产生意想不到的问题
-		int tempMask = gameObject.layer;
+		int oldLayer = gameObject.layer;
 		// Layer 2 is the built-in Ignore Raycast layer, so the ray cannot hit this enemy's own
 		// colliders; the old layer is restored at the end.
 		gameObject.layer = 2;
@@ -72,8 +72,8 @@ public class Enemy : MonoBehaviour
 		// right and two units ahead in the move direction.
 		for(int i = 0; i < 1; i ++)
 		{
-			Vector3 randomDir = transform.position + transform.up +  Quaternion.AngleAxis(360 * i / 8, transform.up) * (transform.right * 0.5f) + selfDirection.normalized * 2f;
-			if(Physics.Raycast(randomDir, transform.up * -5, out hit, 5, groundLayers.value))
+			Vector3 rayOrigin = transform.position + transform.up +  Quaternion.AngleAxis(360 * i / 8, transform.up) * (transform.right * 0.5f) + selfDirection.normalized * 2f;
+			if(Physics.Raycast(rayOrigin, transform.up * -5, out hit, 5, groundLayers.value))
 			{
 				// Ground steeper than 60 degrees relative to the current up is ignored, so walls
 				// do not tilt the body.
@@ -87,17 +87,17 @@ public class Enemy : MonoBehaviour
 		averageUp = (startUp + averageUp).normalized;
 		startUp = (startUp + averageUp * rotationRatio).normalized;
 
-		float dotValue = Vector3.Angle(transform.up, startUp);
+		float angle = Vector3.Angle(transform.up, startUp);
 		
 		// Skips tiny rotations so the body does not jitter on flat ground.
-		if(dotValue > 0.01f)
+		if(angle > 0.01f)
 		{
 			Vector3 cross = Vector3.Cross(transform.up, startUp).normalized;
-			Quaternion rotation = Quaternion.AngleAxis(dotValue, cross);
+			Quaternion rotation = Quaternion.AngleAxis(angle, cross);
 			transform.rotation = rotation * transform.rotation;
 		}
 		//搞定之后teleport回去
-		gameObject.layer = tempMask;
+		gameObject.layer = oldLayer;
 	}
 	//简单的边缘巡逻
 	protected void SimpleMove()
@@ -167,8 +167,8 @@ public class Enemy : MonoBehaviour
 	void OnDrawGizmosSelected()
 	{
 		Gizmos.color = Color.black;
-		Gizmos.DrawRay(transform.position,Vector3.left * (float)MoveRange);
-		Gizmos.DrawRay(transform.position,Vector3.right * (float)MoveRange);
+		Gizmos.DrawRay(transform.position,Vector3.left * MoveRange);
+		Gizmos.DrawRay(transform.position,Vector3.right * MoveRange);
 	}
 
 	protected void EmitDeadParticle()
