@@ -101,9 +101,9 @@ public class DesertMonster : Enemy
 			{
 				isDead = true;
 				PlayDead();
-				foreach(Collider temp in selfCollider)
+				foreach(Collider bodyCollider in selfCollider)
 				{
-					temp.enabled = false;
+					bodyCollider.enabled = false;
 				}
 				EmitDeadParticle();
 				Destroy(rigidbody);
@@ -120,9 +120,9 @@ public class DesertMonster : Enemy
 				isDead = true;
 				target.GetComponent<Player>().KillMonster();
 				PlayDead();
-				foreach(Collider temp in selfCollider)
+				foreach(Collider bodyCollider in selfCollider)
 				{
-					temp.enabled = false;
+					bodyCollider.enabled = false;
 				}
 				EmitDeadParticle();					
 				Destroy(rigidbody);
@@ -156,15 +156,15 @@ public class DesertMonster : Enemy
 		yield return new WaitForSeconds(dead.length);
 		for(int i = 0; i < 5; i++)
 		{
-			foreach(SkinnedMeshRenderer temp in selfRenderer)
+			foreach(SkinnedMeshRenderer meshRenderer in selfRenderer)
 			{
 				if(i%2 == 0)
 				{
-					temp.enabled = false;
+					meshRenderer.enabled = false;
 				}
 				else
 				{
-					temp.enabled = true;
+					meshRenderer.enabled = true;
 				}
 			}
 			yield return new WaitForSeconds(0.1f);
@@ -181,9 +181,9 @@ public class DesertMonster : Enemy
 			{
 				isDead = true;
 				PlayDead();
-				foreach(Collider temp in selfCollider)
+				foreach(Collider bodyCollider in selfCollider)
 				{
-					temp.enabled = false;
+					bodyCollider.enabled = false;
 				}
 				EmitDeadParticle();
 				Destroy(rigidbody);

@@ -144,15 +144,15 @@ public class EnemyCrab : Enemy
 		yield return new WaitForSeconds(dead.length);
 		for(int i = 0; i < 5; i++)
 		{
-			foreach(SkinnedMeshRenderer temp in selfRenderer)
+			foreach(SkinnedMeshRenderer meshRenderer in selfRenderer)
 			{
 				if(i%2 == 0)
 				{
-					temp.enabled = false;
+					meshRenderer.enabled = false;
 				}
 				else
 				{
-					temp.enabled = true;
+					meshRenderer.enabled = true;
 				}
 			}
 			yield return new WaitForSeconds(0.1f);

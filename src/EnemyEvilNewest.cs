@@ -56,9 +56,9 @@ public class EnemyEvilNewest : MonoBehaviour {
         // growing past 1 and Catch can read that the swing has ended.
         attack.wrapMode = WrapMode.ClampForever;
         // Hit colliders start off and are only switched on inside the attack window in Catch.
-        foreach (var temp in attackCol)
+        foreach (var attackCollider in attackCol)
         {
-            temp.enabled = false;
+            attackCollider.enabled = false;
         }
         // Intro clip first, idle queued after it.
         OutAnim();
@@ -143,16 +143,16 @@ public class EnemyEvilNewest : MonoBehaviour {
                     // second block wins each frame.
                     if (attack.normalizedTime > 0.45f)
                     {
-                        foreach (var temp in attackCol)
+                        foreach (var attackCollider in attackCol)
                         {
-                            temp.enabled = true;
+                            attackCollider.enabled = true;
                         }
                     }
                     if (attack.normalizedTime > 0.6f)
                     {
-                        foreach (var temp in attackCol)
+                        foreach (var attackCollider in attackCol)
                         {
-                            temp.enabled = false;
+                            attackCollider.enabled = false;
                         }
                     }
                 }

@@ -40,9 +40,9 @@ public class EnemyGhost : Enemy
         // Fades every renderer toward transparent; about 3 units of lerp per second.
         if (dispear)
         {
-            foreach (var temp in selfRenderer)
+            foreach (var meshRenderer in selfRenderer)
             {
-                temp.material.color = Color.Lerp(temp.material.color, Color.clear, Time.deltaTime*3);
+                meshRenderer.material.color = Color.Lerp(meshRenderer.material.color, Color.clear, Time.deltaTime*3);
             }
         }
     }
@@ -94,9 +94,9 @@ public class EnemyGhost : Enemy
     IEnumerator rotateToTarget()
     {
         Instantiate(xiaoshi, xiaoshi.transform.position, Quaternion.identity);
-        foreach (var temp in selfRenderer)
+        foreach (var meshRenderer in selfRenderer)
         {
-            temp.enabled = false;
+            meshRenderer.enabled = false;
         }
         yield return new WaitForSeconds(0.5f);
         // Places the ghost 5 units behind the facing direction, e.g. direction.x 1 puts it 5 units
@@ -112,9 +112,9 @@ public class EnemyGhost : Enemy
         }
         Instantiate(chuxian, chuxian.transform.position, Quaternion.identity);
         SoundManager.PlayGhostDisplay();
-        foreach (var temp in selfRenderer)
+        foreach (var meshRenderer in selfRenderer)
         {
-            temp.enabled = true;
+            meshRenderer.enabled = true;
         }
         PlayAttack();
         yield return new WaitForSeconds(2);

@@ -42,13 +42,13 @@ public class EnemyRobot : Enemy
         {
             shootparticle_right_children[i] = shootparticle_right.transform.GetChild(i).GetComponent<ParticleEmitter>();
         }
-        foreach (var temp in shootparticle_left_children)
+        foreach (var emitter in shootparticle_left_children)
         {
-            temp.emit = false;
+            emitter.emit = false;
         }
-        foreach (var temp in shootparticle_right_children)
+        foreach (var emitter in shootparticle_right_children)
         {
-            temp.emit = false;
+            emitter.emit = false;
         }
         idle = selfAnimation["robot idle"];
         idle1 = selfAnimation["robot idle1"];
@@ -134,9 +134,9 @@ public class EnemyRobot : Enemy
 
     IEnumerator leftShoot()
     {
-        foreach (var temp in shootparticle_left_children)
+        foreach (var emitter in shootparticle_left_children)
         {
-            temp.emit = true;
+            emitter.emit = true;
         }
 
 
@@ -147,9 +147,9 @@ public class EnemyRobot : Enemy
         SoundManager.PlayRobotShoot();
         // Emission stays on for the emitter's maxEnergy, the longest particle lifetime.
         yield return new WaitForSeconds(shootparticle_left.maxEnergy);
-        foreach (var temp in shootparticle_left_children)
+        foreach (var emitter in shootparticle_left_children)
         {
-            temp.emit = false;
+            emitter.emit = false;
         }
     }
 
@@ -157,9 +157,9 @@ public class EnemyRobot : Enemy
     {
         // Right barrel fires half a second after the left.
         yield return new WaitForSeconds(0.5f);
-        foreach (var temp in shootparticle_right_children)
+        foreach (var emitter in shootparticle_right_children)
         {
-            temp.emit = true;
+            emitter.emit = true;
         }
 
 
@@ -168,9 +168,9 @@ public class EnemyRobot : Enemy
 
         SoundManager.PlayRobotShoot();
         yield return new WaitForSeconds(shootparticle_right.maxEnergy);
-        foreach (var temp in shootparticle_right_children)
+        foreach (var emitter in shootparticle_right_children)
         {
-            temp.emit = false;
+            emitter.emit = false;
         }
     }
 
@@ -255,7 +255,7 @@ public class EnemyRobot : Enemy
         yield return new WaitForSeconds(dead.length);
         // Destroy runs inside the loop; extra calls on the same object have no further effect, and
         // with no renderers the robot stays.
-        foreach (var temp in selfRenderer)
+        foreach (var meshRenderer in selfRenderer)
         {
             Destroy(gameObject);
         }

@@ -114,15 +114,15 @@ public class EnemySoftMonster : Enemy
         // is removed.
         for (int i = 0; i < 5; i++)
         {
-            foreach (var temp in selfRenderer)
+            foreach (var meshRenderer in selfRenderer)
             {
                 if (i % 2 == 0)
                 {
-                    temp.enabled = false;
+                    meshRenderer.enabled = false;
                 }
                 else
                 {
-                    temp.enabled = true;
+                    meshRenderer.enabled = true;
                 }
 
             }

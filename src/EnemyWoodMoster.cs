@@ -106,9 +106,9 @@ public class EnemyWoodMoster : MonoBehaviour
 				GameState.enemyScore+=30;
 				Instantiate(scorePre,transform.position,Quaternion.identity);
 				
-				foreach (Collider temp in selfCol)
+				foreach (Collider bodyCollider in selfCol)
 				{
-					temp.enabled = false;
+					bodyCollider.enabled = false;
 				}
 				rigidbody.useGravity = false;
 			}
@@ -121,9 +121,9 @@ public class EnemyWoodMoster : MonoBehaviour
 				GameState.enemyScore+=30;
 				Instantiate(scorePre,transform.position,Quaternion.identity);
 				
-				foreach (Collider temp in selfCol)
+				foreach (Collider bodyCollider in selfCol)
 				{
-					temp.enabled = false;
+					bodyCollider.enabled = false;
 				}
 				rigidbody.isKinematic =true;
 			}
@@ -140,9 +140,9 @@ public class EnemyWoodMoster : MonoBehaviour
 		// bounces up; a kinematic body skips this.
 		if (isDead && !rigidbody.isKinematic)
 		{
-			Vector3 tempvel = rigidbody.velocity;
-			tempvel.y = Mathf.Clamp(tempvel.y, float.NegativeInfinity, 0);
-			rigidbody.velocity = tempvel;
+			Vector3 vel = rigidbody.velocity;
+			vel.y = Mathf.Clamp(vel.y, float.NegativeInfinity, 0);
+			rigidbody.velocity = vel;
 			return;
 		}
 		if (isDead)
@@ -196,15 +196,15 @@ public class EnemyWoodMoster : MonoBehaviour
 		
 		for (int i=0; i<5; i++)
 		{
-			foreach (SkinnedMeshRenderer temp in selfRenderer)
+			foreach (SkinnedMeshRenderer meshRenderer in selfRenderer)
 			{
 				if (i % 2 == 0)
 				{
-					temp.enabled = false;
+					meshRenderer.enabled = false;
 				}
 				else
 				{
-					temp.enabled = true;
+					meshRenderer.enabled = true;
 				}
 			}
 			yield return new WaitForSeconds(.1f);
@@ -226,9 +226,9 @@ public class EnemyWoodMoster : MonoBehaviour
 				Instantiate(scorePre,transform.position,Quaternion.identity);
 				
 				setSelfFlikerNO();
-				foreach (Collider temp in selfCol)
+				foreach (Collider bodyCollider in selfCol)
 				{
-					temp.enabled = false;
+					bodyCollider.enabled = false;
 				}
 				rigidbody.useGravity =false;
 			}
