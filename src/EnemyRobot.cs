@@ -20,7 +20,7 @@ public class EnemyRobot : Enemy
     ParticleEmitter[] shootparticle_right_children;
 
     public bool attacking;
-    float timehaha;
+    float lastPauseTime;
     float shootTime;
 
     // Use this for initialization
@@ -80,10 +80,10 @@ public class EnemyRobot : Enemy
             }
             // Every 10 s it stops, plays a sound and the one-shot idle1 clip with idle queued
             // after.
-            if (Time.time>timehaha+10)
+            if (Time.time>lastPauseTime+10)
             {
                 SoundManager.PlayRobotSound();
-                timehaha = Time.time;
+                lastPauseTime = Time.time;
                 rigidbody.velocity = Vector3.zero;
                 PlayIdle1();
             }
@@ -121,7 +121,6 @@ public class EnemyRobot : Enemy
 
     void SelfLookAtTarget()
     {
-        Vector3 re = trueBody.localEulerAngles;
         if (target.transform.position.x>thisTransform.position.x)
         {
             trueBody.localEulerAngles = Vector3.Lerp(trueBody.localEulerAngles,Positive,Time.deltaTime*7);
@@ -140,9 +139,9 @@ public class EnemyRobot : Enemy
         }
 
 
-        GameObject bulletTemp=(GameObject)Instantiate(bullet, shootparticle_left.transform.position,shootparticle_left.transform.rotation);
+        GameObject firedBullet=(GameObject)Instantiate(bullet, shootparticle_left.transform.position,shootparticle_left.transform.rotation);
         // The robot's collider is passed to the bullet, which Bullet reads as colliderself.
-        bulletTemp.GetComponent<Bullet>().colliderself = collider;
+        firedBullet.GetComponent<Bullet>().colliderself = collider;
 
         SoundManager.PlayRobotShoot();
         // Emission stays on for the emitter's maxEnergy, the longest particle lifetime.
@@ -163,8 +162,8 @@ public class EnemyRobot : Enemy
         }
 
 
-        GameObject bulletTemp = (GameObject)Instantiate(bullet, shootparticle_right.transform.position, shootparticle_right.transform.rotation);
-        bulletTemp.GetComponent<Bullet>().colliderself = collider;
+        GameObject firedBullet = (GameObject)Instantiate(bullet, shootparticle_right.transform.position, shootparticle_right.transform.rotation);
+        firedBullet.GetComponent<Bullet>().colliderself = collider;
 
         SoundManager.PlayRobotShoot();
         yield return new WaitForSeconds(shootparticle_right.maxEnergy);
