@@ -49,7 +49,7 @@ public class EnemyWoodMoster : MonoBehaviour
 		player = GameObject.FindWithTag("Player").GetComponent<Player>();
 		thisTransform = transform;
 		// Layer 13 is set here in code, so whatever layer the prefab has is overridden.
-		gameObject.layer = 13;
+		gameObject.layer = Enemy.enemyLayer;
 		PlayIdle();
 		target = GameObject.FindWithTag("Player").GetComponent<Player>();
 		

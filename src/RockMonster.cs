@@ -176,7 +176,7 @@ public class RockMonster : Enemy
 	{
 		selfCollider.size = normalColliderSize;
 		selfCollider.center = ColliderCentre;
-		gameObject.layer = 13;
+		gameObject.layer = enemyLayer;
 		isDead = false;
 		rigidbody.isKinematic = false;
 		PlayReborn();

@@ -36,7 +36,7 @@ public class Thornball : MonoBehaviour
 		attackB.wrapMode = WrapMode.Once;
 		
 		player = GameObject.FindWithTag("Player").GetComponent<Player>();
-		gameObject.layer = 13;
+		gameObject.layer = Enemy.enemyLayer;
 		
 		// isStatic is read only in Start, so changing it later does not switch attack sets.
 		if (isStatic)
