@@ -91,17 +91,17 @@ public class Cannon : MonoBehaviour {
 	/// head 4. This needs at least five entries in playerHead; any other index enables no head.
 	/// </summary>
 	public void PlayJumpIn(int playerSuitIndex){
-		if (playerSuitIndex == -1) {
+		if (playerSuitIndex == EquipmentInfo.TYPE_CLOTH_NORAML) {
 			playerHead [0].enabled = true;
-		} else if (playerSuitIndex == 0) {
+		} else if (playerSuitIndex == EquipmentInfo.TYPE_CLOTH_CLOWN) {
 			playerHead [1].enabled = true;
 			playerHead [2].enabled = true;
 		}
-		else if (playerSuitIndex == 1) {
+		else if (playerSuitIndex == EquipmentInfo.TYPE_CLOTH_COWBOY) {
 			playerHead [1].enabled = true;
 			playerHead [3].enabled = true;
 		}
-		else if (playerSuitIndex == 2) {
+		else if (playerSuitIndex == EquipmentInfo.TYPE_CLOTH_IRONMAN) {
 			playerHead [4].enabled = true;
 		}
 		

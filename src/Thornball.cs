@@ -86,7 +86,7 @@ public class Thornball : MonoBehaviour
 		{
 			// Protected by wuding, ironCard or equipped cloth 2, the player takes no damage but is
 			// still pushed.
-			if (player.wuding || player.ironCard || GameData.GetInstance().GetEquippedCloth() == 2)
+			if (player.wuding || player.ironCard || GameData.GetInstance().GetEquippedCloth() == EquipmentInfo.TYPE_CLOTH_IRONMAN)
 			{
 				
 			}
