@@ -16,10 +16,10 @@ public class Cannon : MonoBehaviour {
 	public GameObject secondParticle;
 	public GameObject secondPartcile_1;
 	public GameObject thirdParticle;
-	private GameObject firstParticle2;
-	private GameObject secondParticle2;
-	private GameObject secondPartcile_12;
-	private GameObject secondPartcile_22;
+	private GameObject firstParticleCopy;
+	private GameObject secondParticleCopy;
+	private GameObject secondParticle_1Copy;
+	private GameObject secondParticle_2Copy;
 
 	public float shootTime=2.5f;
 
@@ -61,25 +61,25 @@ public class Cannon : MonoBehaviour {
 			// itself, so the stages play one after another.
 			switch(emitNum){
 			case 0:
-				firstParticle2=Instantiate(firstParticle,firstParticle.transform.position,Quaternion.identity)as GameObject;
+				firstParticleCopy=Instantiate(firstParticle,firstParticle.transform.position,Quaternion.identity)as GameObject;
 				emitNum++;
 				break;
 			case 1:
-				if(firstParticle2==null){
-					secondParticle2=Instantiate(secondParticle,secondParticle.transform.position,Quaternion.identity)as GameObject;
-					secondPartcile_12=Instantiate(secondPartcile_1,secondPartcile_1.transform.position,Quaternion.identity)as GameObject;
+				if(firstParticleCopy==null){
+					secondParticleCopy=Instantiate(secondParticle,secondParticle.transform.position,Quaternion.identity)as GameObject;
+					secondParticle_1Copy=Instantiate(secondPartcile_1,secondPartcile_1.transform.position,Quaternion.identity)as GameObject;
 					Instantiate(thirdParticle,thirdParticle.transform.position,Quaternion.identity);
 					emitNum++;
 				}
 				break;
 			case 2:{
-					if (secondParticle2 == null) {
+					if (secondParticleCopy == null) {
 						emitNum++;
 					}
 				}
 				break;
 			case 3:
-				if(secondPartcile_12==null||secondPartcile_22==null)
+				if(secondParticle_1Copy==null||secondParticle_2Copy==null)
 					emitNum++;
 				break;
 			}
@@ -123,12 +123,12 @@ public class Cannon : MonoBehaviour {
 	IEnumerator rotatetoAngle(Vector3 eulerAngles,float duration){
 		// Rotation waits for the jump-in clip to finish.
 		yield return new WaitForSeconds(jumpin.length);
-		float time =Time.time;
-		Vector3 eulerAngelsTime=cannonFort.localEulerAngles;
+		float startTime =Time.time;
+		Vector3 startAngles=cannonFort.localEulerAngles;
 		// The extra 0.05 s lets the lerp factor pass 1, so the barrel ends exactly on the target
 		// angle.
-		while(time+duration+0.05f>Time.time){
-			cannonFort.localEulerAngles=Vector3.Lerp(eulerAngelsTime,eulerAngles,(Time.time-time)/duration);
+		while(startTime+duration+0.05f>Time.time){
+			cannonFort.localEulerAngles=Vector3.Lerp(startAngles,eulerAngles,(Time.time-startTime)/duration);
 			yield return 0;
 		}
 		emitParticle=true;

@@ -16,10 +16,10 @@ public class CannonNew : MonoBehaviour {
 	public GameObject secondPartcile_1;
 	public GameObject secondPartcile_2;
 	public GameObject thirdParticle;
-	private GameObject firstParticle2;
-	private GameObject secondParticle2;
-	private GameObject secondPartcile_12;
-	private GameObject secondPartcile_22;
+	private GameObject firstParticleCopy;
+	private GameObject secondParticleCopy;
+	private GameObject secondParticle_1Copy;
+	private GameObject secondParticle_2Copy;
 
 	public float shootTime=2.5f;
 
@@ -50,29 +50,29 @@ public class CannonNew : MonoBehaviour {
 			// itself.
 			switch(emitNum){
 			case 0:
-				firstParticle2=Instantiate(firstParticle,firstParticle.transform.position,Quaternion.identity)as GameObject;
+				firstParticleCopy=Instantiate(firstParticle,firstParticle.transform.position,Quaternion.identity)as GameObject;
 				emitNum++;
 				break;
 			case 1:
-				if(firstParticle2==null){
-					secondParticle2=Instantiate(secondParticle,secondParticle.transform.position,Quaternion.identity)as GameObject;
-					secondPartcile_12=Instantiate(secondPartcile_1,secondPartcile_1.transform.position,Quaternion.identity)as GameObject;
+				if(firstParticleCopy==null){
+					secondParticleCopy=Instantiate(secondParticle,secondParticle.transform.position,Quaternion.identity)as GameObject;
+					secondParticle_1Copy=Instantiate(secondPartcile_1,secondPartcile_1.transform.position,Quaternion.identity)as GameObject;
 					// This second-stage effect is spawned together with the other second-stage
 					// effects.
-					secondPartcile_22=Instantiate(secondPartcile_2,secondPartcile_2.transform.position,Quaternion.identity)as GameObject;
+					secondParticle_2Copy=Instantiate(secondPartcile_2,secondPartcile_2.transform.position,Quaternion.identity)as GameObject;
 					Instantiate(thirdParticle,thirdParticle.transform.position,Quaternion.identity);
 					emitNum++;
 				}
 				break;
 			case 2:{
-					if (secondParticle2 == null) {
+					if (secondParticleCopy == null) {
 						emitNum++;
 					}
 				}
 				break;
 			case 3:
 				// The last stage advances as soon as either second-stage effect is gone.
-				if(secondPartcile_12==null||secondPartcile_22==null)
+				if(secondParticle_1Copy==null||secondParticle_2Copy==null)
 					emitNum++;
 				break;
 			}
@@ -98,11 +98,11 @@ public class CannonNew : MonoBehaviour {
 	IEnumerator rotatetoAngle(Vector3 eulerAngles,float duration){
 		// Rotation begins once the jump-in clip has finished.
 		yield return new WaitForSeconds(jumpin.length);
-		float time =Time.time;
-		Vector3 eulerAngelsTime=cannonFort.localEulerAngles;
+		float startTime =Time.time;
+		Vector3 startAngles=cannonFort.localEulerAngles;
 		// The extra 0.05 s lets the lerp factor reach 1, so the final angle is exact.
-		while(time+duration+0.05f>Time.time){
-			cannonFort.localEulerAngles=Vector3.Lerp(eulerAngelsTime,eulerAngles,(Time.time-time)/duration);
+		while(startTime+duration+0.05f>Time.time){
+			cannonFort.localEulerAngles=Vector3.Lerp(startAngles,eulerAngles,(Time.time-startTime)/duration);
 			yield return 0;
 		}
 		emitParticle=true;
