@@ -92,70 +92,70 @@ public class RollingMonoNew : MonoBehaviour
 			{
 				if(order[i] == 0)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
 				}
 				else if(order[i] == 1)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
 				}
 				else if(order[i] == 2)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
 				}
 				else if(order[i] == 3)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
 				}
 				else if(order[i] == 4)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
 				}
 				else if(order[i] == 5)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
 				}
 				else if(order[i] == 6)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
 				}
 				else if(order[i] == 7)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? wudiPrefab : enWudiPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
 				}
 			}
 			else
 			{
 				if(order[i] == 0)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
 				}
 				else if(order[i] == 1)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
 				}
 				else if(order[i] == 2)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
 				}
 				else if(order[i] == 3)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
 				}
 				else if(order[i] == 4)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? wudiPrefab : enWudiPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
 				}
 				else if(order[i] == 5)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
 				}
 				else if(order[i] == 6)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
 				}
 				else if(order[i] == 7)
 				{
-					giftArray[i] = Instantiate(lang == 1 ? wudiPrefab : enWudiPrefab) as GameObject;
+					giftArray[i] = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
 				}
 			}
 		}
@@ -312,70 +312,70 @@ public class RollingMonoNew : MonoBehaviour
                 {
                     if (order[selectIndex] == 0)
                     {
-                        go = Instantiate(lang == 1 ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 1)
                     {
-                        go = Instantiate(lang == 1 ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 2)
                     {
-                        go = Instantiate(lang == 1 ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 3)
                     {
-                        go = Instantiate(lang == 1 ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 4)
                     {
-                        go = Instantiate(lang == 1 ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 5)
                     {
-                        go = Instantiate(lang == 1 ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 6)
                     {
-                        go = Instantiate(lang == 1 ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 7)
                     {
-                        go = Instantiate(lang == 1 ? wudiPrefab : enWudiPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
                     }
                 }
                 else
                 {
                     if (order[selectIndex] == 0)
                     {
-                        go = Instantiate(lang == 1 ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 1)
                     {
-                        go = Instantiate(lang == 1 ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 2)
                     {
-                        go = Instantiate(lang == 1 ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 3)
                     {
-                        go = Instantiate(lang == 1 ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 4)
                     {
-                        go = Instantiate(lang == 1 ? wudiPrefab : enWudiPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 5)
                     {
-                        go = Instantiate(lang == 1 ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 6)
                     {
-                        go = Instantiate(lang == 1 ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 7)
                     {
-                        go = Instantiate(lang == 1 ? wudiPrefab : enWudiPrefab) as GameObject;
+                        go = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
                     }
                 }
 				// The copy starts exactly over the chosen slot, then shrinks, flies to the wheel
