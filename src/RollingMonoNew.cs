@@ -39,7 +39,7 @@ public class RollingMonoNew : MonoBehaviour
 	
 	float angularSum = 0;
 	
-    private WheelGameSteps scriptIndex;
+    private WheelGameSteps wheelStep;
 	
 	private int[] order;
 	
@@ -54,7 +54,7 @@ public class RollingMonoNew : MonoBehaviour
 
 	public static bool bShow = false;
 	
-	GameObject go;
+	GameObject prizeCopy;
 	
 	float time;
 
@@ -64,9 +64,9 @@ public class RollingMonoNew : MonoBehaviour
     {
         // A new System.Random seeded from the clock; two calls within the same tick can yield the
         // same speed.
-        System.Random rs = new System.Random();
-        angularSpeed = rs.Next(400,700);
-        scriptIndex = WheelGameSteps.Begin;
+        System.Random random = new System.Random();
+        angularSpeed = random.Next(400,700);
+        wheelStep = WheelGameSteps.Begin;
         iTween.Stop();
         iTween.ColorTo(mask,iTween.Hash("a", 0.6f, "time", 0.5f));
 
@@ -178,7 +178,7 @@ public class RollingMonoNew : MonoBehaviour
 		// Overrides any speed set earlier, in degrees per second, in the range 600 to 999.
 		angularSpeed = UnityEngine.Random.Range(600, 1000);
 		angularSum = 0;
-		scriptIndex = WheelGameSteps.Begin;
+		wheelStep = WheelGameSteps.Begin;
 		player = GameObject.FindWithTag("Player").GetComponent<Player>();
 		
 		iTween.Stop();
@@ -190,16 +190,16 @@ public class RollingMonoNew : MonoBehaviour
 	
 	int[] RandomPerm(int size)
 	{
-		float[] rv = new float[size];
-		int[] ri = new int[size];
+		float[] keys = new float[size];
+		int[] indices = new int[size];
 		int i;
 		for( i = 0; i<size; i++)
 		{
-			ri[i] = i;
-			rv[i] = UnityEngine.Random.value;
+			indices[i] = i;
+			keys[i] = UnityEngine.Random.value;
 		}
-		Array.Sort(rv, ri);
-		return ri;
+		Array.Sort(keys, indices);
+		return indices;
 	}
 	
 	void OnDrawGizmos()
@@ -223,39 +223,39 @@ public class RollingMonoNew : MonoBehaviour
 			return;
 		}
 		
-        switch(scriptIndex)
+        switch(wheelStep)
         {
 			case WheelGameSteps.Begin:
 			bShow = true;
-			float degreeAll = angularSpeed*Time.deltaTime;
-			angularSum += degreeAll;
+			float frameDegrees = angularSpeed*Time.deltaTime;
+			angularSum += frameDegrees;
 			if(angularSum >= 45)
 			{
 				// Crossing a 45-degree boundary trims this frame's step so the wheel lands exactly
 				// on the slot edge before the counter resets; the remainder of the frame's step is
 				// dropped.
-				degreeAll -= angularSum-45;
-				rollingplane.transform.RotateAround(giftGroup.transform.position, Vector3.forward, degreeAll);
-				giftGroup.transform.RotateAround(giftGroup.transform.position, Vector3.forward, degreeAll);
+				frameDegrees -= angularSum-45;
+				rollingplane.transform.RotateAround(giftGroup.transform.position, Vector3.forward, frameDegrees);
+				giftGroup.transform.RotateAround(giftGroup.transform.position, Vector3.forward, frameDegrees);
 				for(int i=0; i<giftArray.Length; i++)
 				{
-					angles[i] += degreeAll;
+					angles[i] += frameDegrees;
 				}
 				angularSum = 0;
 			}
 			else
 			{
-				rollingplane.transform.RotateAround(giftGroup.transform.position, Vector3.forward, degreeAll);
-				giftGroup.transform.RotateAround(giftGroup.transform.position, Vector3.forward, degreeAll);
+				rollingplane.transform.RotateAround(giftGroup.transform.position, Vector3.forward, frameDegrees);
+				giftGroup.transform.RotateAround(giftGroup.transform.position, Vector3.forward, frameDegrees);
 				for(int i=0; i<giftArray.Length; i++)
 				{
-					angles[i] += degreeAll;
+					angles[i] += frameDegrees;
 				}
 			}
 			// Full speed lasts 0.8s after the 1.1s wait, then slowdown begins.
 			if(Time.time - time - 1.1f > 0.8f)
 			{
-				scriptIndex = WheelGameSteps.SlowDown;
+				wheelStep = WheelGameSteps.SlowDown;
 			}
 			break;
 			
@@ -278,12 +278,12 @@ public class RollingMonoNew : MonoBehaviour
 			{
 				for(int i=0; i<giftArray.Length; i++)
 				{
-					Vector3 v = giftArray[i].transform.position - giftGroup.transform.position;
-					Vector2 v2 = new Vector2(v.x, v.y);
+					Vector3 offset = giftArray[i].transform.position - giftGroup.transform.position;
+					Vector2 offset2D = new Vector2(offset.x, offset.y);
 					// Signed angle from up; points on the left side are made negative, giving a
 					// range of -180 to 180.
-					float angle = Vector2.Angle(Vector2.up, v2);
-					if((v.x<0 && v.y>0) || (v.x<0 && v.y<0))
+					float angle = Vector2.Angle(Vector2.up, offset2D);
+					if((offset.x<0 && offset.y>0) || (offset.x<0 && offset.y<0))
 					{
 						angle = - angle;
 					}
@@ -297,7 +297,7 @@ public class RollingMonoNew : MonoBehaviour
 						break;
 					}
 				}
-				scriptIndex = WheelGameSteps.GameOver;
+				wheelStep = WheelGameSteps.GameOver;
 			}
 			break;
 			
@@ -312,85 +312,85 @@ public class RollingMonoNew : MonoBehaviour
                 {
                     if (order[selectIndex] == 0)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 1)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 2)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 3)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 4)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 5)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 6)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 7)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
                     }
                 }
                 else
                 {
                     if (order[selectIndex] == 0)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 1)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? unLuckyPrefab : enUnLuckPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 2)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? halfBloodPrefab : enHalfBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 3)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 4)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 5)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 6)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? fullBloddPrefab : enFullBloodPrefab) as GameObject;
                     }
                     else if (order[selectIndex] == 7)
                     {
-                        go = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
+                        prizeCopy = Instantiate(lang == GameData.LANG_CHN ? wudiPrefab : enWudiPrefab) as GameObject;
                     }
                 }
 				// The copy starts exactly over the chosen slot, then shrinks, flies to the wheel
 				// center and fades.
-				Vector3 poss = go.transform.position;
-				poss.x = giftArray[selectIndex].transform.position.x;
-				poss.y = giftArray[selectIndex].transform.position.y;
-				poss.z = giftArray[selectIndex].transform.position.z;
-				go.transform.position = poss;
-				go.transform.rotation = giftArray[selectIndex].transform.rotation;
+				Vector3 pos = prizeCopy.transform.position;
+				pos.x = giftArray[selectIndex].transform.position.x;
+				pos.y = giftArray[selectIndex].transform.position.y;
+				pos.z = giftArray[selectIndex].transform.position.z;
+				prizeCopy.transform.position = pos;
+				prizeCopy.transform.rotation = giftArray[selectIndex].transform.rotation;
 				
 				iTween.ColorTo(gameObject, iTween.Hash("a", 0, "time", 0.5f, "delay", 0f));
-				iTween.ScaleTo(go, iTween.Hash("x", 0.5611712f, "y", 0.5611712f, "z", 0.5611712f, "time", 0.5f, "delay", 0.2f));
-				iTween.MoveTo(go, iTween.Hash("x", gameObject.transform.position.x, "y", gameObject.transform.position.y, "time", 1, "delay", 0.7f));
-				iTween.ColorTo(go, iTween.Hash("a", 0, "time", 1f, "delay", 1f));				
+				iTween.ScaleTo(prizeCopy, iTween.Hash("x", 0.5611712f, "y", 0.5611712f, "z", 0.5611712f, "time", 0.5f, "delay", 0.2f));
+				iTween.MoveTo(prizeCopy, iTween.Hash("x", gameObject.transform.position.x, "y", gameObject.transform.position.y, "time", 1, "delay", 0.7f));
+				iTween.ColorTo(prizeCopy, iTween.Hash("a", 0, "time", 1f, "delay", 1f));				
 				iTween.ColorTo(mask, iTween.Hash("a", 0, "time", 0.2f, "delay", 1.5f));
 				
 				StartCoroutine(ExecuteAction());
@@ -464,7 +464,7 @@ public class RollingMonoNew : MonoBehaviour
 		
 		if (bOver) {
 			Destroy (gameObject);
-			Destroy (go);
+			Destroy (prizeCopy);
 		}
 
         // bShow is static, so other scripts see the wheel as closed only once this point is
