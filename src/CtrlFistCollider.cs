@@ -5,9 +5,9 @@ public class CtrlFistCollider : MonoBehaviour
     /// All of the colliders are switched together, on or off.
     /// </summary>
     public Collider[] cols;
-    public void SetFistCollider(bool b)
+    public void SetFistCollider(bool enable)
     {
-        foreach (Collider i in cols)
-            i.enabled = b;
+        foreach (Collider fistCollider in cols)
+            fistCollider.enabled = enable;
     }
 }
