@@ -55,7 +55,7 @@ public class GameData
 	
 	private EquipmentInfo[] allEquipments;
 	
-	private int[] euqipmentId 
+	private int[] equipmentId 
 	    = new int[]{1, 2, 3, 4, 5, 6};
 	private int[] equipmentType 
 				= new int[]{0, 101, 1, 103, 2, 102};
@@ -200,8 +200,7 @@ public class GameData
 	{
 		if (instance == null)
 		{
-			GameData data = new GameData();
-			instance = data;
+			instance = new GameData();
 			if (instance.Load())
 			{
 				instance.Save("GameData");
@@ -416,14 +415,14 @@ public class GameData
 				allEquipments[i] = goods;
 			}
 			//Load equippedCards array
-			for(int i=0; i<equipppedCards.Length; i++)
+			for(int i=0; i<equippedCards.Length; i++)
 			{
-				equipppedCards[i] = PlayerPrefs.GetInt("equippped card "+i,-1);
+				equippedCards[i] = PlayerPrefs.GetInt("equippped card "+i,-1);
 			}
 			//Load equippedCardNames array
-			for(int i=0; i<equipppedCardNames.Length; i++)
+			for(int i=0; i<equippedCardNames.Length; i++)
 			{
-				equipppedCardNames[i] = PlayerPrefs.GetString("equippped card "+i+" name","");
+				equippedCardNames[i] = PlayerPrefs.GetString("equippped card "+i+" name","");
 			}
 			
 			return true;
@@ -498,18 +497,18 @@ public class GameData
 				// Save equippedCards[]
 				if(type == null || type.Equals("GameData"))
 				{
-					for(int i=0; i<equipppedCards.Length; i++)
+					for(int i=0; i<equippedCards.Length; i++)
 					{
-						PlayerPrefs.SetInt("equippped card "+i,equipppedCards[i]);
+						PlayerPrefs.SetInt("equippped card "+i,equippedCards[i]);
 					}
 				}
 				
 				// Save equippedCardNames[]
 				if(type == null || type.Equals("GameData"))
 				{
-					for(int i=0; i<equipppedCardNames.Length; i++)
+					for(int i=0; i<equippedCardNames.Length; i++)
 					{
-						PlayerPrefs.SetString("equippped card "+i+" name",equipppedCardNames[i]);
+						PlayerPrefs.SetString("equippped card "+i+" name",equippedCardNames[i]);
 					}
 				}
 				
@@ -537,59 +536,59 @@ public class GameData
 		}
 	}
 	
-	private static int[] equipppedCards = new int[3];
-	private static string[] equipppedCardNames = new string[3];
+	private static int[] equippedCards = new int[3];
+	private static string[] equippedCardNames = new string[3];
 	public int GetEquippedCard(int arrayIdx) {
-		if(arrayIdx>=0 && equipppedCards.Length>arrayIdx) {
-			return equipppedCards[arrayIdx];
+		if(arrayIdx>=0 && equippedCards.Length>arrayIdx) {
+			return equippedCards[arrayIdx];
 		} else {
 			return -1;
 		}
 	}
 	public string GetEquippedCardName(int arrayIdx) {
-		if(arrayIdx>=0 && equipppedCardNames.Length>arrayIdx) {
-			return equipppedCardNames[arrayIdx];
+		if(arrayIdx>=0 && equippedCardNames.Length>arrayIdx) {
+			return equippedCardNames[arrayIdx];
 		} else {
 			return null;
 		}
 	}
 	public bool AddEquippedCard(int cardIdx, string name) {
 		Debug.Log("cardIdx = " + cardIdx);
-		for(int i=0; i<equipppedCards.Length; i++) {
-			if(equipppedCards[i]<=0) {
-				equipppedCards[i] = cardIdx;
-				equipppedCardNames[i] = name;
+		for(int i=0; i<equippedCards.Length; i++) {
+			if(equippedCards[i]<=0) {
+				equippedCards[i] = cardIdx;
+				equippedCardNames[i] = name;
 				return true;
 			}
 		}
 		return false; // no empty place for more card to equip
 	}
 	public void DelEquippedCard(int arrayIdx) {
-		if(arrayIdx>=0 && equipppedCards.Length>arrayIdx) {
-			equipppedCards[arrayIdx] = -1;
-			equipppedCardNames[arrayIdx] = null;
+		if(arrayIdx>=0 && equippedCards.Length>arrayIdx) {
+			equippedCards[arrayIdx] = -1;
+			equippedCardNames[arrayIdx] = null;
 			Save(null);
 		}
 	}
 	public void DelEmptyInEquippedCardArray()
 	{
-		for(int i=0; i<equipppedCards.Length-1; i++) {
-			for(int j=0; j<equipppedCards.Length-1; j++) {
-				if(equipppedCards[j]<0 && equipppedCards[j+1]>=0) {
-					int temp = equipppedCards[j];
-					equipppedCards[j] = equipppedCards[j+1];
-					equipppedCards[j+1] = temp;	
+		for(int i=0; i<equippedCards.Length-1; i++) {
+			for(int j=0; j<equippedCards.Length-1; j++) {
+				if(equippedCards[j]<0 && equippedCards[j+1]>=0) {
+					int temp = equippedCards[j];
+					equippedCards[j] = equippedCards[j+1];
+					equippedCards[j+1] = temp;	
 					
-					string tempStr = equipppedCardNames[j];
-					equipppedCardNames[j] = equipppedCardNames[j+1];
-					equipppedCardNames[j+1] = tempStr;
+					string tempStr = equippedCardNames[j];
+					equippedCardNames[j] = equippedCardNames[j+1];
+					equippedCardNames[j+1] = tempStr;
 				}
 			}
 		}
 	}
 	public int GetnEquippedCardsCount()
 	{
-		return GameData.equipppedCards.Length;
+		return GameData.equippedCards.Length;
 	}
 	public int GetDiamond()
 	{			
@@ -969,8 +968,8 @@ public class GameData
 	//Sets the country by inputting the country string.
 	//Stores locally if string is not equal to null.
 	private static string country = null;
-	public void SetCountry(string cou){
-		country = cou;
+	public void SetCountry(string countryStr){
+		country = countryStr;
 		if(country != null && PlayerPrefs.GetString("country",null) == null){ 
 			PlayerPrefs.SetString("country",country);
 		}
