@@ -248,73 +248,73 @@ public class GameData
 
 		allEquipments = new EquipmentInfo[14];
 		allEquipments[0]
-					= new EquipmentInfo(0, 0, 
+					= new EquipmentInfo(0, EquipmentInfo.TYPE_CLOTH_CLOWN, 
 				              !topupEnabled?equipNoneTopupPrice[0]:equipTopupPrice[0], 
 		                      "", ""
 					);	
 		
 		allEquipments[1]
-					= new EquipmentInfo(1, 101,
+					= new EquipmentInfo(1, EquipmentInfo.TYPE_ROLLINGPANE,
 			                    !topupEnabled?equipNoneTopupPrice[1]:equipTopupPrice[1],
 		                        "", "");
 				
 		allEquipments[2]
-					= new EquipmentInfo(2, 1, 
+					= new EquipmentInfo(2, EquipmentInfo.TYPE_CLOTH_COWBOY, 
 			                    !topupEnabled?equipNoneTopupPrice[2]:equipTopupPrice[2],
 		                        "", "");	
 		
 		allEquipments[3]
-					= new EquipmentInfo(3, 103,
+					= new EquipmentInfo(3, EquipmentInfo.TYPE_JUMPATTACK,
 			                    !topupEnabled?equipNoneTopupPrice[3]:equipTopupPrice[3],
 		                        "", "");	
 		
 		allEquipments[4]
-					= new EquipmentInfo(4, 2,
+					= new EquipmentInfo(4, EquipmentInfo.TYPE_CLOTH_IRONMAN,
 			                    !topupEnabled?equipNoneTopupPrice[4]:equipTopupPrice[4],
 		                        "", "");	
 		
 		allEquipments[5]
-					= new EquipmentInfo(5, 102,
+					= new EquipmentInfo(5, EquipmentInfo.TYPE_UNLOCKALLLEVEL,
 			                    !topupEnabled?equipNoneTopupPrice[5]:equipTopupPrice[5],
 		                        "", "");	
 		
 		allEquipments[6]
-					= new EquipmentInfo(6, 201,
+					= new EquipmentInfo(6, EquipmentInfo.TYPE_EXTRA_FULLBLOOD,
 			                    !topupEnabled?equipNoneTopupPrice[6]:equipTopupPrice[6],
 		                        "", "");	
 		
 		allEquipments[7]
-					= new EquipmentInfo(7, 202,
+					= new EquipmentInfo(7, EquipmentInfo.TYPE_EXTRA_HALFBLOOD,
 			                    !topupEnabled?equipNoneTopupPrice[7]:equipTopupPrice[7],
 		                        "", "");	
 		
 		allEquipments[8]
-					= new EquipmentInfo(8, 203,
+					= new EquipmentInfo(8, EquipmentInfo.TYPE_EXTRA_SPEEDUP,
 			                    !topupEnabled?equipNoneTopupPrice[8]:equipTopupPrice[8],
 		                        "", "");	
 		
 		allEquipments[9]
-					= new EquipmentInfo(9, 204,
+					= new EquipmentInfo(9, EquipmentInfo.TYPE_EXTRA_CITIE,
 			                    !topupEnabled?equipNoneTopupPrice[9]:equipTopupPrice[9],
 		                        "", "");	
 		
 		allEquipments[10]
-					= new EquipmentInfo(10, 205,
+					= new EquipmentInfo(10, EquipmentInfo.TYPE_EXTRA_TANHUA,
 			                    !topupEnabled?equipNoneTopupPrice[10]:equipTopupPrice[10],
 		                        "", "");	
 		
 		allEquipments[11]
-					= new EquipmentInfo(11, 206,
+					= new EquipmentInfo(11, EquipmentInfo.TYPE_EXTRA_WUDI,
 			                    !topupEnabled?equipNoneTopupPrice[11]:equipTopupPrice[11],
 		                        "", "");	
 		
 		allEquipments[12]
-					= new EquipmentInfo(12, 207,
+					= new EquipmentInfo(12, EquipmentInfo.TYPE_EXTRA_IRON,
 			                    !topupEnabled?equipNoneTopupPrice[12]:equipTopupPrice[12],
 		                        "", "");	
 		
 		allEquipments[13]
-					= new EquipmentInfo(13, 208,
+					= new EquipmentInfo(13, EquipmentInfo.TYPE_EXTRA_SCALE,
 			                    !topupEnabled?equipNoneTopupPrice[13]:equipTopupPrice[13],
 		                        "", "");			
 	}
@@ -779,19 +779,19 @@ public class GameData
 	
 	public int[] GetExclusiveItems(int type)
 	{
-		if (type == 0)
+		if (type == EquipmentInfo.TYPE_CLOTH_CLOWN)
 		{
-			return new int[] {GetShopItemIdByType(1), GetShopItemIdByType(2)};
+			return new int[] {GetShopItemIdByType(EquipmentInfo.TYPE_CLOTH_COWBOY), GetShopItemIdByType(EquipmentInfo.TYPE_CLOTH_IRONMAN)};
 		}
 		
-		if (type == 1)
+		if (type == EquipmentInfo.TYPE_CLOTH_COWBOY)
 		{
-			return new int[] {GetShopItemIdByType(0), GetShopItemIdByType(2)};
+			return new int[] {GetShopItemIdByType(EquipmentInfo.TYPE_CLOTH_CLOWN), GetShopItemIdByType(EquipmentInfo.TYPE_CLOTH_IRONMAN)};
 		}
 		
-		if (type == 2)
+		if (type == EquipmentInfo.TYPE_CLOTH_IRONMAN)
 		{
-			return new int[] {GetShopItemIdByType(0), GetShopItemIdByType(1)};
+			return new int[] {GetShopItemIdByType(EquipmentInfo.TYPE_CLOTH_CLOWN), GetShopItemIdByType(EquipmentInfo.TYPE_CLOTH_COWBOY)};
 		}
 		
 		return null;
@@ -805,15 +805,15 @@ public class GameData
 		{
 			if(allEquipments[i].IsCostume() && allEquipments[i].IsEquipped())
 			{
-				if (allEquipments[i].type == 0)
+				if (allEquipments[i].type == EquipmentInfo.TYPE_CLOTH_CLOWN)
 				{
 					suitId = 0;
 				}
-				else if(allEquipments[i].type == 1)
+				else if(allEquipments[i].type == EquipmentInfo.TYPE_CLOTH_COWBOY)
 				{
 					suitId = 1;
 				}
-				else if(allEquipments[i].type == 2)
+				else if(allEquipments[i].type == EquipmentInfo.TYPE_CLOTH_IRONMAN)
 				{
 					suitId = 2;
 				}
@@ -830,7 +830,7 @@ public class GameData
 		
 		for(int i = 0; i < allEquipments.Length; i++)
 		{
-			if(allEquipments[i].type == 101
+			if(allEquipments[i].type == EquipmentInfo.TYPE_ROLLINGPANE
 				&& allEquipments[i].IsObtained())
 			{
 				isEquipped = true;
@@ -845,7 +845,7 @@ public class GameData
 		
 		for(int i = 0; i < allEquipments.Length; i++)
 		{
-			if(allEquipments[i].type == 103
+			if(allEquipments[i].type == EquipmentInfo.TYPE_JUMPATTACK
 				&& allEquipments[i].IsObtained())
 			{
 				isEquipped = true;
@@ -861,7 +861,7 @@ public class GameData
 		
 		for(int i = 0; i < allEquipments.Length; i++)
 		{
-			if(allEquipments[i].type == 102
+			if(allEquipments[i].type == EquipmentInfo.TYPE_UNLOCKALLLEVEL
 				&& allEquipments[i].IsObtained())
 			{
 				isEquipped = true;
