@@ -254,11 +254,11 @@ public class ShopMenu : UILayoutListener {
 	public override void OnGridLayoutUpdated(Object c, Vector2[] coor) {
 		for (int i = 0; i < items.Length; i++) {
 			items[i].go.transform.localPosition = Vector3.zero;
-			Vector3 post = items[i].go.transform.position;
-			post.x = coor[i].x;
-			post.y = coor[i].y;
+			Vector3 pos = items[i].go.transform.position;
+			pos.x = coor[i].x;
+			pos.y = coor[i].y;
 			
-			items[i].go.transform.position = post;
+			items[i].go.transform.position = pos;
 		}
 		
 	}
@@ -432,8 +432,7 @@ public class ShopMenu : UILayoutListener {
 				if (info.item.IsObtained()) {
 					info.go.renderer.material.SetColor("_Emission", colorEnable);
 					// equipped label
-					bool bEquipped = info.item.IsEquipped();
-					if (bEquipped) {
+					if (info.item.IsEquipped()) {
 						label.gameObject.active = true;
 						label.Zoom(-1, 1, 1.1f, 1, EaseMotionEffect.BackAndForth, 0, WrapMode.Loop);
 					} else {
@@ -587,7 +586,7 @@ public class ShopMenu : UILayoutListener {
 			bFromEndScene = false;
 		} else if (id == KMenuContinue) {
 			SoundManager.PlaySound("button");
-			LoadingScript.levelName = LoadingScript.levelName 
+			LoadingScript.levelName 
 					= GameData.GetInstance().GetCurLevelInfo().GetLevelName();
 			Application.LoadLevel("Loading");
 			bFromEndScene = false;
