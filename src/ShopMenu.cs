@@ -70,7 +70,7 @@ public class ShopMenu : UILayoutListener {
 		itemTitle = GameObject.Find("/Item Title").GetComponent<AnimText>();
 		itemDesp = GameObject.Find("/Item Description").GetComponent<AnimText>();
 		
-		if (GameData.GetInstance().GetLang() == 0) {
+		if (GameData.GetInstance().GetLang() == GameData.LANG_ENG) {
 			itemTitle.transform.localScale = new Vector3(0.27f, 0.27f, 1);
 			itemDesp.transform.localScale = new Vector3(0.22f, 0.22f, 1);
 		} else {
@@ -329,16 +329,16 @@ public class ShopMenu : UILayoutListener {
 
 		for (int i = 0; i < allItems.Length; i++) {
 			if (allItems[i].name == null || allItems[i].name.Length == 0) {
-				allItems[i].name = (lang == 1) ? itemNameInChinese[i] : itemNameInEnglish[i];
+				allItems[i].name = (lang == GameData.LANG_CHN) ? itemNameInChinese[i] : itemNameInEnglish[i];
 			}
 			if (allItems[i].desp == null || allItems[i].desp.Length == 0) {
-				allItems[i].desp = (lang == 1) ? itemDespInChinese[i] : itemDespInEnglish[i];
+				allItems[i].desp = (lang == GameData.LANG_CHN) ? itemDespInChinese[i] : itemDespInEnglish[i];
 			}
 		}
 		
 		// setup topup button texture
 		if (btns[2] != null) {
-			btns[2].renderer.material.mainTexture = texTopupMultiLang[(lang == 1) ? 1 : 0];
+			btns[2].renderer.material.mainTexture = texTopupMultiLang[(lang == GameData.LANG_CHN) ? 1 : 0];
 		}
 		
 		GameData gd = GameData.GetInstance();
@@ -346,7 +346,7 @@ public class ShopMenu : UILayoutListener {
 		for (int i = 0; i < equippedCardsCount; i ++) {
 			int itemType = gd.GetEquippedCard(i);
 			if (itemType > 0) {
-				SetExtraItem (i, allItems [(itemType - 201 + 6)]);
+				SetExtraItem (i, allItems [(itemType - EquipmentInfo.TYPE_EXTRA_FULLBLOOD + 6)]);
 			}
 		}
 	}
@@ -380,7 +380,7 @@ public class ShopMenu : UILayoutListener {
 			AnimBody label = info.go.transform.Find("Equipped Label").GetComponent<AnimBody>();
 			
 			int lang = GameData.GetInstance().GetLang();
-			label.renderer.material.mainTexture = texEuquippedLableMultiLang[(lang == 1) ? 1 : 0];
+			label.renderer.material.mainTexture = texEuquippedLableMultiLang[(lang == GameData.LANG_CHN) ? 1 : 0];
 			
 			info.go.renderer.material.mainTexture = texInventoryItem[GetExtraTex(item)];
 			info.go.renderer.material.SetColor("_Emission", colorEnable);
@@ -396,21 +396,21 @@ public class ShopMenu : UILayoutListener {
 	
 	int GetExtraTex(EquipmentInfo info) {
 		int tex = 0;
-		if(info.type == 201)
+		if(info.type == EquipmentInfo.TYPE_EXTRA_FULLBLOOD)
 			tex = 6;
-		else if(info.type == 202)
+		else if(info.type == EquipmentInfo.TYPE_EXTRA_HALFBLOOD)
 			tex = 7;
-		else if(info.type == 203)
+		else if(info.type == EquipmentInfo.TYPE_EXTRA_SPEEDUP)
 			tex = 8;
-		else if(info.type == 204)
+		else if(info.type == EquipmentInfo.TYPE_EXTRA_CITIE)
 			tex = 9;
-		else if(info.type == 205)
+		else if(info.type == EquipmentInfo.TYPE_EXTRA_TANHUA)
 			tex = 10;
-		else if(info.type == 206)
+		else if(info.type == EquipmentInfo.TYPE_EXTRA_WUDI)
 			tex = 11;
-		else if(info.type == 207)
+		else if(info.type == EquipmentInfo.TYPE_EXTRA_IRON)
 			tex = 12;
-		else if(info.type == 208){
+		else if(info.type == EquipmentInfo.TYPE_EXTRA_SCALE){
 			tex = 13;
 		}
 		return tex;
@@ -426,7 +426,7 @@ public class ShopMenu : UILayoutListener {
 			AnimBody label = info.go.transform.Find("Equipped Label").GetComponent<AnimBody>();
 
 			int lang = GameData.GetInstance().GetLang();
-			label.renderer.material.mainTexture = texEuquippedLableMultiLang[(lang == 1) ? 1 : 0];
+			label.renderer.material.mainTexture = texEuquippedLableMultiLang[(lang == GameData.LANG_CHN) ? 1 : 0];
 			
 			if (idx <= 5) {
 				if (info.item.IsObtained()) {
@@ -455,7 +455,7 @@ public class ShopMenu : UILayoutListener {
 	
 	void UpdateEquippedLabel(EquipmentInfo item, GameObject go) {
 		if(item.id == 1 || item.id == 3 || item.id == 5) {
-			if (item.status == 2) {
+			if (item.status == EquipmentInfo.STATUS_EQUIPPED) {
 				go.active = true;
 				AnimBody equippedLabel = go.GetComponent<AnimBody>();
 				equippedLabel.Zoom(-1, 1, 1.1f, 1, EaseMotionEffect.BackAndForth, 0, WrapMode.Loop);
@@ -472,10 +472,10 @@ public class ShopMenu : UILayoutListener {
 		EquipmentInfo item = items[idx].item;
 		
 		itemTitle.AdvanceText(
-			(lang == 1) ? itemNameInChinese[idx] : itemNameInEnglish[idx], 1);
+			(lang == GameData.LANG_CHN) ? itemNameInChinese[idx] : itemNameInEnglish[idx], 1);
 		itemDesp.AdvanceText(
-			(lang == 1) ? itemDespInChinese[idx] : itemDespInEnglish[idx], 2);
-		itemPrice.AdvanceText(((lang == 1) ? itemPriceInChinese : itemPriceInEnglish) 
+			(lang == GameData.LANG_CHN) ? itemDespInChinese[idx] : itemDespInEnglish[idx], 2);
+		itemPrice.AdvanceText(((lang == GameData.LANG_CHN) ? itemPriceInChinese : itemPriceInEnglish) 
 			+ item.price, 1);
 		
 		int last = highlightItem;
@@ -536,7 +536,7 @@ public class ShopMenu : UILayoutListener {
 			if (info.IsObtained()) {
 				// put sold sign on button and dim it
 				btns[1].SetEnabled(false);
-				btns[1].renderer.material.mainTexture = texSoldMultiLang[(lang == 1) ? 1 : 0];
+				btns[1].renderer.material.mainTexture = texSoldMultiLang[(lang == GameData.LANG_CHN) ? 1 : 0];
 				btns[1].renderer.material.SetColor("_Emission", colorEnable);
 			} else {
 				// normal buy button logic.
@@ -544,7 +544,7 @@ public class ShopMenu : UILayoutListener {
 				
 				btns[1].SetEnabled(available);
 				
-				btns[1].renderer.material.mainTexture = texBuyMultiLang[(lang == 1) ? 1: 0];
+				btns[1].renderer.material.mainTexture = texBuyMultiLang[(lang == GameData.LANG_CHN) ? 1: 0];
 				btns[1].renderer.material.SetColor("_Emission", available ? colorEnable : colorDisable);
 			}
 		} else {
@@ -565,13 +565,13 @@ public class ShopMenu : UILayoutListener {
 
 				bool enough = ((info.price <= GameData.GetInstance().GetDiamond()) ? true : false);
 
-				btns[1].renderer.material.mainTexture = texBuyMultiLang[(lang == 1) ? 1 : 0];
+				btns[1].renderer.material.mainTexture = texBuyMultiLang[(lang == GameData.LANG_CHN) ? 1 : 0];
 				btns[1].renderer.material.SetColor("_Emission", enough ? colorEnable : colorDisable);
 			} else {
 				// extra area full or no enough money.
 				btns[1].SetEnabled(available);
 
-				btns[1].renderer.material.mainTexture = texBuyMultiLang[(lang == 1) ? 1 : 0];
+				btns[1].renderer.material.mainTexture = texBuyMultiLang[(lang == GameData.LANG_CHN) ? 1 : 0];
 				btns[1].renderer.material.SetColor("_Emission", colorDisable);
 			}
 		}
@@ -683,7 +683,7 @@ public class ShopMenu : UILayoutListener {
 
 			topupNotice.gameObject.active = true;
 			topupNotice.GetComponent<TextMesh>().text = 
-					GameData.GetInstance().GetLang() == 1 ?
+					GameData.GetInstance().GetLang() == GameData.LANG_CHN ?
 							topupNoticeInChinese : topupNoticeInEnglish;
 			
 			topupMask.Fade(0, 0.7f, 0.2f, EaseMotionEffect.Linear, 0, WrapMode.ClampForever);
