@@ -43,12 +43,12 @@ public class ScrollGridLayout : MonoBehaviour {
 		if (touchActionEnabled) {
 			if (Input.GetMouseButtonDown (0)) {
 			// Touch begin.pressed
-			float vewWidth = CalItemSize (vcol, gridWidth, gridSpacingH);
+			float viewWidth = CalItemSize (vcol, gridWidth, gridSpacingH);
 			float viewHeight = CalItemSize (vrow, gridHeight, gridSpacingV);
 			Rect viewRect = new Rect (
 				transform.position.x + gridTL.x, transform.position.y + gridTL.y - viewHeight,
-				vewWidth, viewHeight);
-			Vector2 touchPos = Utils.MapPoint ((Vector2) Input.mousePosition);
+				viewWidth, viewHeight);
+			Vector2 touchPos = Utils.MapPoint (Input.mousePosition);
 			
 			if (viewRect.Contains (touchPos)) {
 				// Touch within the containing rect, mark as pressed.
@@ -71,7 +71,7 @@ public class ScrollGridLayout : MonoBehaviour {
 			}
 		} else if (Input.GetMouseButton (0)) {
 			if (pressed) {
-				Vector2 curTouchPos = Utils.MapPoint ((Vector2) Input.mousePosition);
+				Vector2 curTouchPos = Utils.MapPoint (Input.mousePosition);
 				
 				if (scrollable) {
 				// Drag scroll.
@@ -126,27 +126,27 @@ public class ScrollGridLayout : MonoBehaviour {
 			}
 		} else if (Input.GetMouseButtonUp (0)) {
 			if (pressed) {
-				Vector2 curTouchPos = Utils.MapPoint ((Vector2) Input.mousePosition);
+				Vector2 curTouchPos = Utils.MapPoint (Input.mousePosition);
 				
 				// Any drag, or an unfinished alignment, turns the release into a snap instead of a
 				// click.
 				if (scrollDragged || targetScrollPos != scrollPos) { // Scroll realignment.
 					// Additional scroll on flying gesture.
-					Vector2 addinScroll = Vector2.zero;
+					Vector2 extraScroll = Vector2.zero;
 					if (gesture != null) {
 					Vector2 gestureIntense = gesture.GetFlyGestureIntense ();
 					// A flick above 20 units per second on the scroll axis adds two cells in its
 					// direction before snapping, e.g. cell 100 plus spacing 10 adds 220.
 					if (scrollH && Mathf.Abs (gestureIntense.x) > 20.0f) {
 						float offsetUnit = (gridWidth + gridSpacingH) * 2;
-						addinScroll = new Vector2 (gestureIntense.x < 0 ? -offsetUnit : offsetUnit, 0);
+						extraScroll = new Vector2 (gestureIntense.x < 0 ? -offsetUnit : offsetUnit, 0);
 					} else if (!scrollH && Mathf.Abs (gestureIntense.y) > 20.0f) {
 						float offsetUnit = (gridHeight + gridSpacingV) * 2;
-						addinScroll = new Vector2 (0, gestureIntense.y < 0 ? -offsetUnit : offsetUnit);
+						extraScroll = new Vector2 (0, gestureIntense.y < 0 ? -offsetUnit : offsetUnit);
 					}
 					}
 					
-					targetScrollPos = CalAlignedScrollPos (scrollPos + addinScroll);
+					targetScrollPos = CalAlignedScrollPos (scrollPos + extraScroll);
 					scrollToAlign = true;
 					NotifyScrollToAlign ();
 				} else { // Item click.
