@@ -27,8 +27,7 @@ public class AnimText : MonoBehaviour {
 
     void Update() {
         if (advTextIdx >= 0) {
-            float deltatime = Time.deltaTime;
-            advTextTick += deltatime;
+            advTextTick += Time.deltaTime;
             if (advTextTick >= advTextInterval) {
                 advTextTick = 0;
                 // Shows characters 0..advTextIdx. The index then jumps by advStep and is clamped
@@ -42,8 +41,7 @@ public class AnimText : MonoBehaviour {
             }
         }
         if (countNumberStepIdx >= 0) {
-            float deltatime = Time.deltaTime;
-            countNumberTick += deltatime;
+            countNumberTick += Time.deltaTime;
             if (countNumberTick >= countNumberInterval) {
                 countNumberTick = 0;
                 // Step k shows the value at k/step. With 0 to 100 in 4 steps this gives 25, 50,
