@@ -103,7 +103,7 @@ public class StartMenu : MonoBehaviour
             btns[8].SetId(KMenuAboutBack);
         }
 
-        if (GameData.GetInstance().GetLang() == 1)
+        if (GameData.GetInstance().GetLang() == GameData.LANG_CHN)
         {
             producerLabel.GetComponent<TextMesh>().text = creditCn[0];
             artistLabel.GetComponent<TextMesh>().text = creditCn[1];
@@ -194,7 +194,7 @@ public class StartMenu : MonoBehaviour
 
     void ChangeTexture()
     {
-        if (GameData.GetInstance().GetLang() == 1)
+        if (GameData.GetInstance().GetLang() == GameData.LANG_CHN)
         {
             title.renderer.material.mainTexture = tex[0];//chinese
             continueBtn.renderer.material.mainTexture = tex[2];//chinese
@@ -312,7 +312,7 @@ public class StartMenu : MonoBehaviour
         companyName.transform.position = pos;
 
         pos = producerLabel.transform.position;
-        if (GameData.GetInstance().GetLang() == 1)
+        if (GameData.GetInstance().GetLang() == GameData.LANG_CHN)
             pos.x = cx - sizeX * 0.65f;
         else
             pos.x = cx - sizeX * 0.75f;
@@ -345,7 +345,7 @@ public class StartMenu : MonoBehaviour
         testerLabel.transform.position = pos;
 
         pos = producerName.transform.position;
-        if ( GameData.GetInstance().GetLang()== 1)
+        if ( GameData.GetInstance().GetLang()== GameData.LANG_CHN)
             pos.x = cx - 0.20f * sizeX;
         else
             pos.x = cx + sizeX * 0.02f;
@@ -543,8 +543,7 @@ public class StartMenu : MonoBehaviour
         int id = btns[idx].GetId();
         if (id == KMenuContinue && !bShowAbout)	//continue
         {
-            String curLevelName = GameData.GetInstance().GetCurLevelInfo().GetLevelName();
-            LoadingScript.levelName = curLevelName;
+            LoadingScript.levelName = GameData.GetInstance().GetCurLevelInfo().GetLevelName();
             Application.LoadLevel("Loading");
         }
         else if (id == KMenuPlay && !bShowAbout)//play
@@ -632,9 +631,8 @@ public class StartMenu : MonoBehaviour
         bool isBgSoundOn= GameData.GetInstance().IsBgSoundEnable();
 
 		SoundManager.SetBackSound(!isBgSoundOn);
-        bool temp = !isBgSoundOn;
 
-        GameData.GetInstance().SetBgSound(temp ? 1 : 0);
+        GameData.GetInstance().SetBgSound(!isBgSoundOn ? 1 : 0);
         GameData.GetInstance().Save(null);
         
     }
@@ -645,9 +643,7 @@ public class StartMenu : MonoBehaviour
 		SoundManager.sfSound = !isFxOn;
         SoundManager.SetSfSound(SoundManager.sfSound);
 
-        bool temp = !isFxOn;
-
-        GameData.GetInstance().SetSfxSound(temp ? 1 : 0);
+        GameData.GetInstance().SetSfxSound(!isFxOn ? 1 : 0);
         GameData.GetInstance().Save(null);
     }
 
