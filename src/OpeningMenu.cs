@@ -13,18 +13,16 @@ public class OpeningMenu : MonoBehaviour {
 	{
 		// The path must exist under a Resources folder. Resources.Load returns null otherwise, and
 		// Instantiate then fails.
-		GameObject temp = (GameObject)Resources.Load("Player/Samll/ComboSquirrel");
-		PlayerGameObject = (GameObject)Instantiate(temp);
+		GameObject playerPrefab = (GameObject)Resources.Load("Player/Samll/ComboSquirrel");
+		PlayerGameObject = (GameObject)Instantiate(playerPrefab);
 		// The parent is set before a world position, so the model sits at this world point
 		// wherever the menu object is. The scale below is local, so the final size still depends
 		// on the parent's scale.
 		PlayerGameObject.transform.parent = transform;
 		
-		Vector3 temppos = new Vector3(-0.1170973f,-0.2002009f,-1.291996f);
-		PlayerGameObject.transform.position = temppos;
+		PlayerGameObject.transform.position = new Vector3(-0.1170973f,-0.2002009f,-1.291996f);
 		
-		Vector3 tempScale = new Vector3(0.3f,0.3f,0.3f);
-		PlayerGameObject.transform.localScale = tempScale;
+		PlayerGameObject.transform.localScale = new Vector3(0.3f,0.3f,0.3f);
 		
 		ChoosePlayerSuit();
 		
@@ -42,166 +40,166 @@ public class OpeningMenu : MonoBehaviour {
 
 	void ChoosePlayerSuit()
 	{
-		int currentWorld = GameData.GetInstance().GetEquippedCloth();
+		int equippedCloth = GameData.GetInstance().GetEquippedCloth();
 		
-		GameObject chooseGameObject = null;
+		GameObject part = null;
 		
 		// Hide every part first. Each outfit branch then re-enables only the parts it names. An
 		// equipped value other than -1, 0, 1 or 2 leaves the model fully hidden.
 		for(int i = 0; i < PlayerGameObject.transform.childCount; i++)
 		{
-			chooseGameObject = PlayerGameObject.transform.GetChild(i).gameObject;
-			chooseGameObject.SetActiveRecursively(false);
+			part = PlayerGameObject.transform.GetChild(i).gameObject;
+			part.SetActiveRecursively(false);
 		}
 		
 		// -1 is the default outfit, 0 clown, 1 Indian and 2 robot.
-		if(currentWorld == -1)
+		if(equippedCloth == -1)
 		{
 			for(int i = 0; i < PlayerGameObject.transform.childCount; i++)
 			{
-				chooseGameObject = PlayerGameObject.transform.GetChild(i).gameObject;
-				if(chooseGameObject.name.Equals("squrrel_body_mo"))
+				part = PlayerGameObject.transform.GetChild(i).gameObject;
+				if(part.name.Equals("squrrel_body_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/flying squirre_body");
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_body");
 					// renderer.material gives this renderer its own material instance, so the
 					// texture change does not alter the shared asset.
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_head_mo"))
+				else if(part.name.Equals("squrrel_head_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_hair_mo"))
+				else if(part.name.Equals("squrrel_hair_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_tail_mo"))
+				else if(part.name.Equals("squrrel_tail_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);	
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);	
 				}
-				else if(chooseGameObject.name.Equals("squrrel_joint"))
+				else if(part.name.Equals("squrrel_joint"))
 				{	
 					// The joint gets no texture, but it must be re-enabled because the loop above
 					// hid it.
-					chooseGameObject.SetActiveRecursively(true);	
+					part.SetActiveRecursively(true);	
 				}
 			}
 		}
-		else if(currentWorld == 0)
+		else if(equippedCloth == 0)
 		{
 			for(int i = 0; i < PlayerGameObject.transform.childCount; i++)
 			{
-				chooseGameObject = PlayerGameObject.transform.GetChild(i).gameObject;
-				if(chooseGameObject.name.Equals("squrrel_body_clown_mo"))
+				part = PlayerGameObject.transform.GetChild(i).gameObject;
+				if(part.name.Equals("squrrel_body_clown_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/flying squirre_body_clown");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_body_clown");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_head_mo"))
+				else if(part.name.Equals("squrrel_head_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_hat_clown_mo"))
+				else if(part.name.Equals("squrrel_hat_clown_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/flying squirre_hat_clown");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_hat_clown");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_tail_mo"))
+				else if(part.name.Equals("squrrel_tail_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);	
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);	
 				}
-				else if(chooseGameObject.name.Equals("squrrel_candy_clown_mo"))
+				else if(part.name.Equals("squrrel_candy_clown_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/flying squirre_candy_clown");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);	
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_candy_clown");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);	
 				}
-				else if(chooseGameObject.name.Equals("squrrel_joint"))
+				else if(part.name.Equals("squrrel_joint"))
 				{	
-					chooseGameObject.SetActiveRecursively(true);	
+					part.SetActiveRecursively(true);	
 				}
 			}
 		}
-		else if(currentWorld == 1)
+		else if(equippedCloth == 1)
 		{
 			for(int i = 0; i < PlayerGameObject.transform.childCount; i++)
 			{
-				chooseGameObject = PlayerGameObject.transform.GetChild(i).gameObject;
-				if(chooseGameObject.name.Equals("squrrel_body_mo"))
+				part = PlayerGameObject.transform.GetChild(i).gameObject;
+				if(part.name.Equals("squrrel_body_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/flying squirre_body_india");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_body_india");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_head_mo"))
+				else if(part.name.Equals("squrrel_head_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/flying squirre_1_head_india");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_1_head_india");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_india_mo"))
+				else if(part.name.Equals("squrrel_india_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/flying squirre_hat_india");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_hat_india");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_tail_mo"))
+				else if(part.name.Equals("squrrel_tail_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);	
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);	
 				}
-				else if(chooseGameObject.name.Equals("squrrel_joint"))
+				else if(part.name.Equals("squrrel_joint"))
 				{	
-					chooseGameObject.SetActiveRecursively(true);	
+					part.SetActiveRecursively(true);	
 				}
 			}
 		}
-		else if(currentWorld == 2)
+		else if(equippedCloth == 2)
 		{
 			for(int i = 0; i < PlayerGameObject.transform.childCount; i++)
 			{
-				chooseGameObject = PlayerGameObject.transform.GetChild(i).gameObject;
-				if(chooseGameObject.name.Equals("squrrel_body_robot_mo"))
+				part = PlayerGameObject.transform.GetChild(i).gameObject;
+				if(part.name.Equals("squrrel_body_robot_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/squrrel_body_robot");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/squrrel_body_robot");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_head_robot_mo"))
+				else if(part.name.Equals("squrrel_head_robot_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/squrrel_head_robot");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/squrrel_head_robot");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_light_robot_mo"))
+				else if(part.name.Equals("squrrel_light_robot_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/squrrel_light_robot");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/squrrel_light_robot");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);
 				}
-				else if(chooseGameObject.name.Equals("squrrel_tail_robot_mo"))
+				else if(part.name.Equals("squrrel_tail_robot_mo"))
 				{
-					Texture temp = (Texture)Resources.Load("Player/Samll/squrrel_tail_robot");
-					chooseGameObject.renderer.material.mainTexture = temp;
-					chooseGameObject.SetActiveRecursively(true);	
+					Texture texture = (Texture)Resources.Load("Player/Samll/squrrel_tail_robot");
+					part.renderer.material.mainTexture = texture;
+					part.SetActiveRecursively(true);	
 				}
-				else if(chooseGameObject.name.Equals("squrrel_joint"))
+				else if(part.name.Equals("squrrel_joint"))
 				{	
-					chooseGameObject.SetActiveRecursively(true);	
+					part.SetActiveRecursively(true);	
 				}
 			}
 		}	
