@@ -82,16 +82,16 @@ public class SoundManager : MonoBehaviour {
 	/// Effects also play through this source, so the music is stopped rather than the source
 	/// disabled, and effects go on when sfSound is true.
 	/// </summary>
-	public static void  SetBackSound(bool b){
-		bgSoundB = b;
-		if(b) music.Play(); else music.Stop();
+	public static void  SetBackSound(bool on){
+		bgSoundB = on;
+		if(on) music.Play(); else music.Stop();
 	} 
 	
 	/// <summary>
 	/// Only stores the flag; each effect method checks it when called.
 	/// </summary>
-	public static void  SetSfSound(bool b){
-		sfSound = b;
+	public static void  SetSfSound(bool on){
+		sfSound = on;
 	} 
 	
 	public static void PlayStartSceneMusic() 
