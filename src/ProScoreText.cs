@@ -33,18 +33,18 @@ public class ProScoreText : MonoBehaviour {
 		int strLen = str.Length;
 		
 		// Pads to four digits, so 16 becomes "0016". Values over 9999 are shown as they are.
-		int num = 4 - strLen;
+		int padCount = 4 - strLen;
 		
 		// 数字前补0操作
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < padCount; i++)
 		{
 			str = "0" + str;
 		}
 		
-		string num1 = str.Substring(0, 1);
-		string num2 = str.Substring(1, 1);
-		string num3 = str.Substring(2, 1);
-		string num4 = str.Substring(3, 1);
+		string digit1 = str.Substring(0, 1);
+		string digit2 = str.Substring(1, 1);
+		string digit3 = str.Substring(2, 1);
+		string digit4 = str.Substring(3, 1);
 		
 		// 拼凑最终的字符串
 		numTextmesh.text= str;
