@@ -37,33 +37,33 @@ public class TimeText : MonoBehaviour {
 		delta = t - startTime;
 
 		// Invariant culture keeps the dot as separator. 75.5 gives "75.50", which yields 01:15:50.
-		string str = delta.ToString("F2", CultureInfo.InvariantCulture);
+		string elapsedText = delta.ToString("F2", CultureInfo.InvariantCulture);
 	
 
-		int index = str.IndexOf ('.');
-		msString = str.Substring(index + 1); 
-		string secIndex = str.Substring(0,index);
+		int dotIndex = elapsedText.IndexOf ('.');
+		msString = elapsedText.Substring(dotIndex + 1); 
+		string secText = elapsedText.Substring(0,dotIndex);
 	
 
 		// Whole seconds; minutes are taken from them and wrap at 60, so after an hour the clock
 		// restarts from zero.
-		int m = int.Parse(secIndex);
+		int totalSec = int.Parse(secText);
 
-		secT = m;
-		if(m >= 60)
+		secT = totalSec;
+		if(totalSec >= 60)
 		{
-			secT = m % 60;
-			minT = m / 60;
+			secT = totalSec % 60;
+			minT = totalSec / 60;
 			secString = secT.ToString();
 			if(secT < 10)
 			{
 				secString = "0" + secT.ToString();
 			}
 		}
-		else if(m < 10)
+		else if(totalSec < 10)
 		{
 			// The string keeps the raw seconds text; 7 becomes "07".
-			secString = "0" + secIndex;
+			secString = "0" + secText;
 		}
 		else{
 			secString = secT.ToString();
@@ -87,14 +87,14 @@ public class TimeText : MonoBehaviour {
 		}
 
 		// Each digit is split out and parsed so the text is rebuilt as two digits per field.
-		int j = int.Parse(minString.Substring(0,1));
-		int k = int.Parse(minString.Substring(1));
-		int l = int.Parse(secString.Substring(0,1));
-		int a = int.Parse (secString.Substring(1));
-		int s = int.Parse (msString.Substring(0,1));
-		int d = int.Parse(msString.Substring(1));
+		int minTens = int.Parse(minString.Substring(0,1));
+		int minUnits = int.Parse(minString.Substring(1));
+		int secTens = int.Parse(secString.Substring(0,1));
+		int secUnits = int.Parse (secString.Substring(1));
+		int msTens = int.Parse (msString.Substring(0,1));
+		int msUnits = int.Parse(msString.Substring(1));
 
-		timeText.text = j + "" + k + ":" + l + "" + a + ":" + s + "" + d;
+		timeText.text = minTens + "" + minUnits + ":" + secTens + "" + secUnits + ":" + msTens + "" + msUnits;
 
 		}
 }
