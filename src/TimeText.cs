@@ -32,7 +32,7 @@ public class TimeText : MonoBehaviour {
 		
 		// Update is called once per frame
 		void Update () {
-		t = Time.time - 0;
+		t = Time.time;
 
 		delta = t - startTime;
 
