@@ -29,10 +29,10 @@ public class ProgressBar : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		GameObject push = GameObject.FindGameObjectWithTag("StartPoint");
-		GameObject end = GameObject.FindGameObjectWithTag("EndPointForProgress");
-		startPosInWorld = push.transform.position;
-		endPosInWorld = end.transform.position;
+		GameObject startPoint = GameObject.FindGameObjectWithTag("StartPoint");
+		GameObject endPoint = GameObject.FindGameObjectWithTag("EndPointForProgress");
+		startPosInWorld = startPoint.transform.position;
+		endPosInWorld = endPoint.transform.position;
 		
 		//orthographicSize 表示摄影机视角高度的一半，例如，视角高度为10个单位，则orthographicSize为5
 		screenHeight = camera.orthographicSize * 2;
