@@ -113,7 +113,7 @@ public class GameInfoMono : MonoBehaviour {
 	
 	void layout(){
 		// layout: progressbar position
-		float ratio = (float)Screen.width / (float)Screen.height;
+		float ratio = (float)Screen.width / Screen.height;
 		float screenheight = camera.orthographicSize;
 		float screenwidth = ratio * screenheight;
 		float offset = screenwidth * 0.15f;

@@ -36,7 +36,7 @@ public class ProgressBar : MonoBehaviour
 		
 		//orthographicSize 表示摄影机视角高度的一半，例如，视角高度为10个单位，则orthographicSize为5
 		screenHeight = camera.orthographicSize * 2;
-		ratio = (float)Screen.width / (float)Screen.height;
+		ratio = (float)Screen.width / Screen.height;
 		//自动匹配的场景宽度
 		screenWidth = ratio * screenHeight;
 		//根据进度条实际宽度和场景宽度的比率转换
