@@ -114,9 +114,9 @@ public class GameInfoMono : MonoBehaviour {
 	void layout(){
 		// layout: progressbar position
 		float ratio = (float)Screen.width / Screen.height;
-		float screenheight = camera.orthographicSize;
-		float screenwidth = ratio * screenheight;
-		float offset = screenwidth * 0.15f;
+		float halfHeight = camera.orthographicSize;
+		float halfWidth = ratio * halfHeight;
+		float offset = halfWidth * 0.15f;
 			
 		Vector3 scale = progressBar.transform.GetChild(0).localScale;
 		// The bar's first child is stretched in x by the aspect, then the whole scale is reduced
@@ -124,25 +124,25 @@ public class GameInfoMono : MonoBehaviour {
 		scale.x = ratio;
 		progressBar.transform.GetChild(0).localScale = scale*0.7f;
 		
-		Vector3 temp = progressBar.transform.position;
-		temp.x = camera.transform.position.x;
-		progressBar.transform.position = temp;
+		Vector3 pos = progressBar.transform.position;
+		pos.x = camera.transform.position.x;
+		progressBar.transform.position = pos;
 		
-		temp = lifePoint.transform.position;
-		temp.x = camera.transform.position.x - screenwidth*0.9f;
-		lifePoint.transform.position = temp;
+		pos = lifePoint.transform.position;
+		pos.x = camera.transform.position.x - halfWidth*0.9f;
+		lifePoint.transform.position = pos;
 		
-		temp = ClockIcon.transform.position;
-		temp.x = camera.transform.position.x - screenwidth*0.9f;
-		ClockIcon.transform.position = temp;
+		pos = ClockIcon.transform.position;
+		pos.x = camera.transform.position.x - halfWidth*0.9f;
+		ClockIcon.transform.position = pos;
 		
-		temp = gemIcon.transform.position;
-		temp.x = camera.transform.position.x+screenwidth*0.45f;
-		gemIcon.transform.position = temp;
+		pos = gemIcon.transform.position;
+		pos.x = camera.transform.position.x+halfWidth*0.45f;
+		gemIcon.transform.position = pos;
 		
-		temp = starIcon.transform.position;
-		temp.x = camera.transform.position.x+screenwidth*0.45f;
-		starIcon.transform.position = temp;
+		pos = starIcon.transform.position;
+		pos.x = camera.transform.position.x+halfWidth*0.45f;
+		starIcon.transform.position = pos;
 		
 	}
 	
@@ -184,9 +184,9 @@ public class GameInfoMono : MonoBehaviour {
 		// Life above 6 still shows only three hearts.
 		int fullBlood = player.life / 2;
 		int halfBlood = player.life % 2;
-		bool half = false;
+		bool hasHalf = false;
 		if(halfBlood != 0){
-			half = true;
+			hasHalf = true;
 		}
 		
 		// Each slot shows a full heart, a half heart or nothing, so the two arrays must keep the
@@ -195,7 +195,7 @@ public class GameInfoMono : MonoBehaviour {
 			if(i<fullBlood){
 				bloodGos[i].renderer.enabled = true;
 				halfBloodGos[i].renderer.enabled = false;
-			}else if(i ==fullBlood && half){
+			}else if(i ==fullBlood && hasHalf){
 				bloodGos[i].renderer.enabled = false;
 				halfBloodGos[i].renderer.enabled = true;
 			}else{
