@@ -20,9 +20,9 @@ public class PauseEffect : MonoBehaviour {
 		
 		// In the level scene the plane is first moved to a fixed depth before it fades.
 		if(Application.loadedLevelName.Equals("LevelScene")){
-			Vector3 temp = pausePlane.transform.position;
-			temp.z = 0.68363f;
-			pausePlane.transform.position = temp;
+			Vector3 pos = pausePlane.transform.position;
+			pos.z = 0.68363f;
+			pausePlane.transform.position = pos;
 		}
 		
 		// Fades to black at 80% opacity over one second; PauseLayerExit fades the same plane back
