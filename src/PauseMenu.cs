@@ -78,8 +78,8 @@ public class PauseMenu : MonoBehaviour
 		{
 			// realtimeSinceStartup is used because timeScale is 0 while paused; presses within 2 s
 			// of the last toggle, or of scene start, are ignored.
-			float t = Time.realtimeSinceStartup - pressedTime;
-			if (t<2)
+			float elapsed = Time.realtimeSinceStartup - pressedTime;
+			if (elapsed<2)
 			{
 				return;
 			}
