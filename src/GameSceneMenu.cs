@@ -44,9 +44,9 @@ public class GameSceneMenu : MonoBehaviour {
     public GameObject tipKnow;
     public GameObject mask;
 
-    GameObject time,progress,star,arrow,jump;
+    GameObject clockIcon,progressBar,starIcon,arrow,jump;
 
-    AnimBody labelTime, labelProgress,lableStar,labelArrow,labelJump,btnKnow;
+    AnimBody labelTime, labelProgress,labelStar,labelArrow,labelJump,btnKnow;
 	
 	private float startY;
 	private float endY;
@@ -140,9 +140,9 @@ public class GameSceneMenu : MonoBehaviour {
         // keeps a reloaded scene from stacking duplicates.
         if (bShowTips)
         {
-            time = GameObject.Find("/GUI/GameInfo/Time/ClockIcon");
-            progress = GameObject.Find("/GUI/GameInfo/ProgressBar");
-            star = GameObject.Find("/GUI/GameInfo/Star/StarIcon");
+            clockIcon = GameObject.Find("/GUI/GameInfo/Time/ClockIcon");
+            progressBar = GameObject.Find("/GUI/GameInfo/ProgressBar");
+            starIcon = GameObject.Find("/GUI/GameInfo/Star/StarIcon");
             int lang = GameData.GetInstance().GetLang();
             // Language 1 uses the plain prefabs, and every other value uses the "En" prefabs.
             // DismissTip checks both sets of names.
@@ -236,17 +236,17 @@ public class GameSceneMenu : MonoBehaviour {
             // starEx reveals them. Arrow and jump tips start 13 units below the arrow part, and
             // starEx slides them up 14.
             Vector3 pos = tipTimeLife.transform.position;
-            pos.x = time.transform.position.x + 1;
-            pos.y = time.transform.position.y - 10;
+            pos.x = clockIcon.transform.position.x + 1;
+            pos.y = clockIcon.transform.position.y - 10;
             tipTimeLife.transform.position = pos;
             tipTimeLife.SetActiveRecursively(false);
             pos = tipProgress.transform.position;
-            pos.x = progress.transform.position.x;
+            pos.x = progressBar.transform.position.x;
             pos.y = tipTimeLife.transform.position.y;
             tipProgress.transform.position = pos;
             tipProgress.SetActiveRecursively(false);
             pos = tipStarGem.transform.position;
-            pos.x = star.transform.position.x+ 1;
+            pos.x = starIcon.transform.position.x+ 1;
             pos.y = tipTimeLife.transform.position.y;
             tipStarGem.transform.position = pos;
             tipStarGem.SetActiveRecursively(false);
@@ -314,8 +314,8 @@ public class GameSceneMenu : MonoBehaviour {
                 Destroy(tipStarGem.gameObject);
             }
         }
-        lableStar = tipStarGem.GetComponent<AnimBody>();
-        lableStar.Zoom(-1, 0.5f, 1, 1.0f, EaseMotionEffect.Elastic, 0, WrapMode.Once);
+        labelStar = tipStarGem.GetComponent<AnimBody>();
+        labelStar.Zoom(-1, 0.5f, 1, 1.0f, EaseMotionEffect.Elastic, 0, WrapMode.Once);
         yield return new WaitForSeconds(0.2f);
         if (tipArrow != null)
         {
@@ -335,15 +335,15 @@ public class GameSceneMenu : MonoBehaviour {
     void LayoutTip()
     {
         Vector3 pos = tipTimeLife.transform.position;
-        pos.x = time.transform.position.x + 3;
-        pos.y = time.transform.position.y - 5;
+        pos.x = clockIcon.transform.position.x + 3;
+        pos.y = clockIcon.transform.position.y - 5;
         tipTimeLife.transform.position = pos;
         pos = tipProgress.transform.position;
-        pos.x = progress.transform.position.x;
+        pos.x = progressBar.transform.position.x;
         pos.y = tipTimeLife.transform.position.y + 0.5f;
         tipProgress.transform.position = pos;
         pos = tipStarGem.transform.position;
-        pos.x = star.transform.position.x+3;
+        pos.x = starIcon.transform.position.x+3;
         pos.y = tipTimeLife.transform.position.y;
         tipStarGem.transform.position = pos;
     }
