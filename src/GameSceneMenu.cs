@@ -444,8 +444,8 @@ public class GameSceneMenu : MonoBehaviour {
                 }
                 // Real time is used because the game clock stops during pause. Presses within 2 s
                 // of the last toggle are ignored.
-                float xx = Time.realtimeSinceStartup - pressedTime;
-                if (xx < 2)
+                float elapsed = Time.realtimeSinceStartup - pressedTime;
+                if (elapsed < 2)
                 {
                     return;
                 }
