@@ -146,7 +146,7 @@ public class GameSceneMenu : MonoBehaviour {
             int lang = GameData.GetInstance().GetLang();
             // Language 1 uses the plain prefabs, and every other value uses the "En" prefabs.
             // DismissTip checks both sets of names.
-            if (lang == 1)
+            if (lang == GameData.LANG_CHN)
             {
                 if (GameObject.Find("/GUI/TipArrow") == null)
                 {
@@ -400,7 +400,7 @@ public class GameSceneMenu : MonoBehaviour {
             if (gameData.GetEquippedCard(i) > 0)
             {
                 Debug.Log("gameData.GetEquippedCard (i) = " + gameData.GetEquippedCard(i));
-                equipBtns[i].transform.Find("Content").renderer.material.mainTexture = equipBtnTexs[gameData.GetEquippedCard(i) - 201];
+                equipBtns[i].transform.Find("Content").renderer.material.mainTexture = equipBtnTexs[gameData.GetEquippedCard(i) - EquipmentInfo.TYPE_EXTRA_FULLBLOOD];
             }
             else
             {
@@ -418,7 +418,7 @@ public class GameSceneMenu : MonoBehaviour {
         GameData gameData = GameData.GetInstance();
         if (gameData.GetEquippedCard(idx) > 0)
         {
-            equipBtns[idx].transform.Find("Content").renderer.material.mainTexture = equipBtnTexs[gameData.GetEquippedCard(idx) - 201];
+            equipBtns[idx].transform.Find("Content").renderer.material.mainTexture = equipBtnTexs[gameData.GetEquippedCard(idx) - EquipmentInfo.TYPE_EXTRA_FULLBLOOD];
         }
         else
         {
