@@ -128,7 +128,7 @@ public class AnimCtrl : MonoBehaviour
 	/// <summary>
 	/// Time.time when the last idle variant started; ResetAnim sets it back to 0.
 	/// </summary>
-	float time = 0f;
+	float lastIdleTime = 0f;
 		
 	
 	/// <summary>
@@ -152,7 +152,7 @@ public class AnimCtrl : MonoBehaviour
 	
 	public void ResetAnim(){
 		
-		time = 0f;
+		lastIdleTime = 0f;
 		
 		isB= false;
 	}
@@ -758,14 +758,14 @@ public class AnimCtrl : MonoBehaviour
 		
 		// A new variant plays at least 5 s after the previous one, and only once nothing is
 		// playing.
-		if(time+5f<Time.time)
+		if(lastIdleTime+5f<Time.time)
 		{
             if (!animation_my.isPlaying)
             {
                 animation_my.Play(idle[idleIndex].name);
                 // Cycles 1 to 5, then back to 0; for example, 5 goes to 0 and 0 goes to 1.
                 idleIndex = idleIndex > 4 ? 0 : (idleIndex + 1);
-                time = Time.time;
+                lastIdleTime = Time.time;
             }
 		}else{
 		    if(!animation_my.isPlaying)
