@@ -710,10 +710,10 @@ public class AnimCtrl : MonoBehaviour
 		
 	}
 	
-	IEnumerator stopParticle(float times)
+	IEnumerator stopParticle(float delay)
 	{
 	
-		yield return new WaitForSeconds(times);
+		yield return new WaitForSeconds(delay);
 		
 		player.particleManager.UnTrail();
 		
