@@ -250,17 +250,17 @@ public class Character : MonoBehaviour
 	{
 		isTurning = true;
 		
-		float timeTemp = Time.time;
+		float startTime = Time.time;
 		
-		Quaternion temp = RotateSelf();
+		Quaternion targetRotation = RotateSelf();
 		
-		Quaternion tempSelf = transform.rotation;
+		Quaternion startRotation = transform.rotation;
 
 	    // Runs for 0.25 s, but the lerp finishes at 0.2 s. The yaw is then snapped to exactly 175
 	    // degrees to remove drift.
-	    while (timeTemp + 0.25f > Time.time)
+	    while (startTime + 0.25f > Time.time)
 	    {
-	        transform.rotation = Quaternion.Lerp(tempSelf, temp, (Time.time - timeTemp) / 0.2f);
+	        transform.rotation = Quaternion.Lerp(startRotation, targetRotation, (Time.time - startTime) / 0.2f);
 
 	        yield return 0;
 	    }
@@ -279,15 +279,15 @@ public class Character : MonoBehaviour
     {
         isTurning = true;
 
-        float timeTemp = Time.time;
+        float startTime = Time.time;
 
-        Quaternion temp = RotateSelf();
+        Quaternion targetRotation = RotateSelf();
 
-        Quaternion tempSelf = transform.rotation;
+        Quaternion startRotation = transform.rotation;
 
-        while (timeTemp > Time.time - 0.25f)
+        while (startTime > Time.time - 0.25f)
         {
-            transform.rotation = Quaternion.Lerp(tempSelf, temp, (Time.time - timeTemp) / 0.2f);
+            transform.rotation = Quaternion.Lerp(startRotation, targetRotation, (Time.time - startTime) / 0.2f);
 
             yield return 0;
         }
@@ -338,9 +338,9 @@ public class Character : MonoBehaviour
 		
 		Ray ray2 = new Ray(this.probePoint[1].position,-transform.up);
 
-		bool b = false;
+		bool firstProbeHit = false;
 		
-		bool b2 = false;
+		bool secondProbeHit = false;
 		
 		RaycastHit hit ;
 		
@@ -350,7 +350,7 @@ public class Character : MonoBehaviour
 			
 			Debug.DrawLine(probePoint[0].position,hit.point,Color.black);
 
-		    b = true;
+		    firstProbeHit = true;
 			
 		}
 		
@@ -358,18 +358,18 @@ public class Character : MonoBehaviour
 			
 			Debug.DrawLine(probePoint[1].position,hit2.point,Color.black);
 			
-			b2 = true;
+			secondProbeHit = true;
 			
 		}
 		
-		if(b&& !b2)
+		if(firstProbeHit&& !secondProbeHit)
 		{
 				
         	characterproperty.playerZaxis -= Time.deltaTime * 35f* Mathf.Sign(characterproperty.speed);
 			
 		}
 
-        if (!b && b2)
+        if (!firstProbeHit && secondProbeHit)
 		{
 			
 			characterproperty.playerZaxis += Time.deltaTime * 35f* Mathf.Sign(characterproperty.speed);
