@@ -431,7 +431,7 @@ public class Player : Character
 		SoundManager.PlayBgSound();
 	}
 	
-	public bool ExecuteEquipCard(int idxInArray, int equipIdx)
+	public bool ExecuteEquipCard(int idxInArray, int cardType)
 	{	
 		// The analytics event is sent only for an index inside the equipped list. The clocks array
 		// below still needs idxInArray to be 0, 1 or 2.
@@ -439,7 +439,7 @@ public class Player : Character
 			SendUMengEvent(GameData.GetInstance().GetEquippedCardName(idxInArray));
 		}
 		// 无敌
-		if (equipIdx == 206 && !statusInfos[4].enable)
+		if (cardType == EquipmentInfo.TYPE_EXTRA_WUDI && !statusInfos[4].enable)
 		{
 			wuding = true;
 			wuditime = Time.time;
@@ -451,7 +451,7 @@ public class Player : Character
 			return true;
 		}
 		// 恢复卡
-		else if (equipIdx == 201)
+		else if (cardType == EquipmentInfo.TYPE_EXTRA_FULLBLOOD)
 		{	
 			life = MAX_LIFE;
 			GameData.GetInstance().DelEquippedCard(idxInArray);
@@ -459,7 +459,7 @@ public class Player : Character
 			return true;
 		}
 		// 恢复卡
-		else if (equipIdx == 202)
+		else if (cardType == EquipmentInfo.TYPE_EXTRA_HALFBLOOD)
 		{
 			// Heals 2 but never goes above 6. For example, life 5 becomes 6, and life 3 becomes 5.
 			if (life + 2 < 6)
@@ -475,7 +475,7 @@ public class Player : Character
 			return true;
 		}
 		// 速度翅膀
-		else if (equipIdx == 203 && !statusInfos[0].enable)
+		else if (cardType == EquipmentInfo.TYPE_EXTRA_SPEEDUP && !statusInfos[0].enable)
 		{
 			Winging = true;
 			characterproperty.normalMaxspeed = 50f;
@@ -490,7 +490,7 @@ public class Player : Character
 			return true;
 		}
 		// 磁吸符
-		else if(equipIdx == 204 && !statusInfos[5].enable)
+		else if(cardType == EquipmentInfo.TYPE_EXTRA_CITIE && !statusInfos[5].enable)
 		{
 			Magneting = true;
 			magnetTime = Time.time;
@@ -503,7 +503,7 @@ public class Player : Character
 			return true;
 		}
 		// 弹跳劲爆
-		else if (equipIdx == 205 && !statusInfos[1].enable)
+		else if (cardType == EquipmentInfo.TYPE_EXTRA_TANHUA && !statusInfos[1].enable)
 		{
 			characterproperty.jumpSpeed = jumpSpeed * 1.45f;
 			statusInfos[1].enable = true;
@@ -513,7 +513,7 @@ public class Player : Character
 			return true;	
 		}
 		// 蒜泥鼠
-		else if (equipIdx == 208 && !statusInfos[3].enable)
+		else if (cardType == EquipmentInfo.TYPE_EXTRA_SCALE && !statusInfos[3].enable)
 		{
 			transform.localScale = scale;
 			// The 1.2 boost applies only if jumpSpeed still has its base value. If the jump card's
@@ -529,7 +529,7 @@ public class Player : Character
 			return true;
 		}
 		// 钢铁U NA
-		else if (equipIdx == 207 && !statusInfos[2].enable)
+		else if (cardType == EquipmentInfo.TYPE_EXTRA_IRON && !statusInfos[2].enable)
 		{
 			ChoosePlayerSuit((int)ClothShopSC.ECs_Style.Style_Technical);
 			ironCard = true;
