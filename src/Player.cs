@@ -85,7 +85,7 @@ public class Player : Character
 	public float attackRate = 0.3f;
 	public float attackInvincible = 1.5f;
 	private float isnotGoundTime;
-	public int life = 6;
+	public int life = MAX_LIFE;
 	public Transform startPoint;
 	private Ray checkRay;
 	private RaycastHit checkhit;
@@ -462,13 +462,13 @@ public class Player : Character
 		else if (cardType == EquipmentInfo.TYPE_EXTRA_HALFBLOOD)
 		{
 			// Heals 2 but never goes above 6. For example, life 5 becomes 6, and life 3 becomes 5.
-			if (life + 2 < 6)
+			if (life + 2 < MAX_LIFE)
 			{
 				life += 2;
 			}
 			else
 			{
-				life = 6;
+				life = MAX_LIFE;
 			}
 			GameData.GetInstance().DelEquippedCard(idxInArray);
 			sceneMenu.UpdateEquipCardBtn(idxInArray);
