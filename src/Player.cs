@@ -419,7 +419,7 @@ public class Player : Character
 
 		normalShader = Shader.Find("Unlit/Texture");	// 发光
 		hurtShader = Shader.Find("Transparent/Diffuse");// 透明
-		Physics.IgnoreLayerCollision(9,13,false);
+		Physics.IgnoreLayerCollision(9,Enemy.enemyLayer,false);
 
 		life = MAX_LIFE;
 		hurtAttack.SetActiveRecursively(false);
@@ -688,7 +688,7 @@ public class Player : Character
 		}
 		particleManager.setFlyParticle(false);
 		cameraTrack.cameraattribute.normalTrack = true;
-		Physics.IgnoreLayerCollision(9,13,false);
+		Physics.IgnoreLayerCollision(9,Enemy.enemyLayer,false);
 	}
 	
 	/// <summary>
@@ -700,7 +700,7 @@ public class Player : Character
 		anim.animation_my.Stop();
 		anim.PlayStand();
 		playStatus = PlayerStatus.Run;
-		Physics.IgnoreLayerCollision(9,13,true);
+		Physics.IgnoreLayerCollision(9,Enemy.enemyLayer,true);
 		isHurt = true;
 		cameraTrack.enabled = true;
 		// Three seconds of the invulnerable, transparent state after revival. Layers 9 and 13 stop
@@ -1457,7 +1457,7 @@ public class Player : Character
 				}
 				// Layers 9 and 13 stop colliding during the 1.5 s hurt window. ResetHurt restores
 				// collisions only if the player is still alive.
-				Physics.IgnoreLayerCollision(9,13,true);
+				Physics.IgnoreLayerCollision(9,Enemy.enemyLayer,true);
 				isHurt = true;
 				
 				Invoke("SetHurtAttack",0.25f);
@@ -1487,7 +1487,7 @@ public class Player : Character
 		}
 		if(!isDead)
 		{
-			Physics.IgnoreLayerCollision(9,13,false);			//角色遇到中断后的复原行为
+			Physics.IgnoreLayerCollision(9,Enemy.enemyLayer,false);			//角色遇到中断后的复原行为
 			hurtAttack.SetActiveRecursively(false);
 		}
 	}

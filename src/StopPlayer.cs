@@ -20,7 +20,7 @@ public class StopPlayer : MonoBehaviour
 		if (	!col.CompareTag ("Enemy") 
 			&& col.gameObject.layer != 16 
 			&& !col.CompareTag("Gold")
-			&& col.gameObject.layer != 13 
+			&& col.gameObject.layer != Enemy.enemyLayer 
 			&& col.gameObject.layer != 18
 			)
 		{
