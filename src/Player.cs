@@ -586,12 +586,12 @@ public class Player : Character
 					// 9.4567 gives index 1 and "09:45", and 12.5 gives "12:50" because the single
 					// decimal digit is padded with "0". A value printed without a "." has index
 					// -1, so the clock keeps its previous text that frame.
-					string m = string.Empty + (statusInfos[i].duration - statusInfos[i].timeTick);
-					int index = m.IndexOf(".");
-					if(index > 0) {
-						bool flag = (index + 2 < m.Length);
-						clockTexts[statusInfos[i].idx].text = (index == 1 ? "0" : string.Empty) + 
-						m.Substring(0, index) + ":" + m.Substring(index + 1, (flag ? 2 : 1)) + (flag ? string.Empty : "0");
+					string remaining = string.Empty + (statusInfos[i].duration - statusInfos[i].timeTick);
+					int dotIndex = remaining.IndexOf(".");
+					if(dotIndex > 0) {
+						bool hasTwoDecimals = (dotIndex + 2 < remaining.Length);
+						clockTexts[statusInfos[i].idx].text = (dotIndex == 1 ? "0" : string.Empty) + 
+						remaining.Substring(0, dotIndex) + ":" + remaining.Substring(dotIndex + 1, (hasTwoDecimals ? 2 : 1)) + (hasTwoDecimals ? string.Empty : "0");
 					}
 					// When the time runs out, the effect for this slot is undone and the card is
 					// removed from the equipped list. Its clock is hidden and its button is
