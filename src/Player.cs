@@ -250,11 +250,11 @@ public class Player : Character
 	/// to the chosen style. squrrel_joint stays on for every listed style.
 	/// </summary>
 	private void ChoosePlayerSuit(int playerSuitIndex) {
-		GameObject temp = null;
+		GameObject child = null;
 		for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 		{
-			temp = PlayerGameObject.transform.GetChild(i).gameObject;
-			temp.SetActiveRecursively(false);
+			child = PlayerGameObject.transform.GetChild(i).gameObject;
+			child.SetActiveRecursively(false);
 		}
 		
 		// -1 selects the default costume. Any value other than the styles listed below leaves
@@ -263,34 +263,34 @@ public class Player : Character
 		{
 			for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 			{
-				temp = PlayerGameObject.transform.GetChild(i).gameObject;
-				if (temp.name.Equals("squrrel_body_mo"))
+				child = PlayerGameObject.transform.GetChild(i).gameObject;
+				if (child.name.Equals("squrrel_body_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/flying squirre_body");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_body");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_head_mo"))
+				else if (child.name.Equals("squrrel_head_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_hair_mo"))
+				else if (child.name.Equals("squrrel_hair_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_tail_mo"))
+				else if (child.name.Equals("squrrel_tail_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_joint"))
+				else if (child.name.Equals("squrrel_joint"))
 				{
-					temp.SetActiveRecursively(true);
+					child.SetActiveRecursively(true);
 				}
 			}
 		}
@@ -298,40 +298,40 @@ public class Player : Character
 		{
 			for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 			{
-				temp = PlayerGameObject.transform.GetChild(i).gameObject;
-				if (temp.name.Equals("squrrel_body_clown_mo"))
+				child = PlayerGameObject.transform.GetChild(i).gameObject;
+				if (child.name.Equals("squrrel_body_clown_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/flying squirre_body_clown");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_body_clown");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_head_mo"))
+				else if (child.name.Equals("squrrel_head_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/head/flying squirre head0");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_hat_clown_mo"))
+				else if (child.name.Equals("squrrel_hat_clown_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/flying squirre_hat_clown");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_hat_clown");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_tail_mo"))
+				else if (child.name.Equals("squrrel_tail_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_candy_clown_mo"))
+				else if (child.name.Equals("squrrel_candy_clown_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/flying squirre_candy_clown");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_candy_clown");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_joint"))
+				else if (child.name.Equals("squrrel_joint"))
 				{
-					temp.SetActiveRecursively(true);
+					child.SetActiveRecursively(true);
 				}
 			}
 		}
@@ -339,34 +339,34 @@ public class Player : Character
 		{
 			for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 			{
-				temp = PlayerGameObject.transform.GetChild(i).gameObject;
-				if (temp.name.Equals("squrrel_body_mo"))
+				child = PlayerGameObject.transform.GetChild(i).gameObject;
+				if (child.name.Equals("squrrel_body_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/flying squirre_body_india");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_body_india");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_head_mo"))
+				else if (child.name.Equals("squrrel_head_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/flying squirre_1_head_india");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_1_head_india");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_india_mo"))
+				else if (child.name.Equals("squrrel_india_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/flying squirre_hat_india");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_hat_india");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_tail_mo"))
+				else if (child.name.Equals("squrrel_tail_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/flying squirre_tail");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_joint"))
+				else if (child.name.Equals("squrrel_joint"))
 				{
-					temp.SetActiveRecursively(true);
+					child.SetActiveRecursively(true);
 				}
 			}
 		}
@@ -374,34 +374,34 @@ public class Player : Character
 		{
 			for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 			{
-				temp = PlayerGameObject.transform.GetChild(i).gameObject;
-				if (temp.name.Equals("squrrel_body_robot_mo"))
+				child = PlayerGameObject.transform.GetChild(i).gameObject;
+				if (child.name.Equals("squrrel_body_robot_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/squrrel_body_robot");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/squrrel_body_robot");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_head_robot_mo"))
+				else if (child.name.Equals("squrrel_head_robot_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/squrrel_head_robot");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/squrrel_head_robot");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_light_robot_mo"))
+				else if (child.name.Equals("squrrel_light_robot_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/squrrel_light_robot");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/squrrel_light_robot");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_tail_robot_mo"))
+				else if (child.name.Equals("squrrel_tail_robot_mo"))
 				{
-					Texture tempTexture = (Texture)Resources.Load("Player/Samll/squrrel_tail_robot");
-					temp.renderer.material.mainTexture = tempTexture;
-					temp.SetActiveRecursively(true);
+					Texture texture = (Texture)Resources.Load("Player/Samll/squrrel_tail_robot");
+					child.renderer.material.mainTexture = texture;
+					child.SetActiveRecursively(true);
 				}
-				else if (temp.name.Equals("squrrel_joint"))
+				else if (child.name.Equals("squrrel_joint"))
 				{
-					temp.SetActiveRecursively(true);
+					child.SetActiveRecursively(true);
 				}
 			}
 		}
@@ -1758,84 +1758,84 @@ public class Player : Character
 	/// </summary>
 	public void ShowStandExpression()
 	{
-		GameObject temp = null;
+		GameObject child = null;
 		for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 		{
-			temp = PlayerGameObject.transform.GetChild(i).gameObject;
-			if (temp.name.Equals("squrrel_head_mo"))
+			child = PlayerGameObject.transform.GetChild(i).gameObject;
+			if (child.name.Equals("squrrel_head_mo"))
 			{
-				Texture tempTexture = expressionNormal[0];
-				temp.renderer.material.mainTexture = tempTexture;
+				Texture texture = expressionNormal[0];
+				child.renderer.material.mainTexture = texture;
 			}
 		}
 	}
 	
 	public void showDeadExpression()
 	{
-		GameObject temp = null;
+		GameObject child = null;
 		for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 		{
-			temp = PlayerGameObject.transform.GetChild(i).gameObject;
-			if (temp.name.Equals("squrrel_head_mo"))
+			child = PlayerGameObject.transform.GetChild(i).gameObject;
+			if (child.name.Equals("squrrel_head_mo"))
 			{
-				Texture tempTexture = expressionNormal[1];
-				temp.renderer.material.mainTexture = tempTexture;
+				Texture texture = expressionNormal[1];
+				child.renderer.material.mainTexture = texture;
 			}
 		}
 	}
 	
 	public void showGainGoldExpression()
 	{
-		GameObject temp = null;
+		GameObject child = null;
 		for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 		{
-			temp = PlayerGameObject.transform.GetChild(i).gameObject;
-			if (temp.name.Equals("squrrel_head_mo"))
+			child = PlayerGameObject.transform.GetChild(i).gameObject;
+			if (child.name.Equals("squrrel_head_mo"))
 			{
-				Texture tempTexture = expressionNormal[2];
-				temp.renderer.material.mainTexture = tempTexture;
+				Texture texture = expressionNormal[2];
+				child.renderer.material.mainTexture = texture;
 			}
 		}
 	}
 	
 	public void showInjuredExpression()
 	{
-		GameObject temp = null;
+		GameObject child = null;
 		for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 		{
-			temp = PlayerGameObject.transform.GetChild(i).gameObject;
-			if (temp.name.Equals("squrrel_head_mo"))
+			child = PlayerGameObject.transform.GetChild(i).gameObject;
+			if (child.name.Equals("squrrel_head_mo"))
 			{
-				Texture tempTexture = expressionNormal[4];
-				temp.renderer.material.mainTexture = tempTexture;
+				Texture texture = expressionNormal[4];
+				child.renderer.material.mainTexture = texture;
 			}
 		}
 	}
 	
 	public void ShowFastRunExpression()
 	{
-		GameObject temp = null;
+		GameObject child = null;
 		for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 		{
-			temp = PlayerGameObject.transform.GetChild(i).gameObject;
-			if (temp.name.Equals("squrrel_head_mo"))
+			child = PlayerGameObject.transform.GetChild(i).gameObject;
+			if (child.name.Equals("squrrel_head_mo"))
 			{
-				Texture tempTexture = expressionNormal[5];
-				temp.renderer.material.mainTexture = tempTexture;
+				Texture texture = expressionNormal[5];
+				child.renderer.material.mainTexture = texture;
 			}
 		}
 	}
 	
 	public void ShowNormalExpression()
 	{
-		GameObject temp = null;
+		GameObject child = null;
 		for (int i = 0; i < PlayerGameObject.transform.childCount; i ++)
 		{
-			temp = PlayerGameObject.transform.GetChild(i).gameObject;
-			if (temp.name.Equals("squrrel_head_mo"))
+			child = PlayerGameObject.transform.GetChild(i).gameObject;
+			if (child.name.Equals("squrrel_head_mo"))
 			{
-				Texture tempTexture = expressionNormal[6];
-				temp.renderer.material.mainTexture = tempTexture;
+				Texture texture = expressionNormal[6];
+				child.renderer.material.mainTexture = texture;
 			}
 		}
 	}
