@@ -1371,14 +1371,14 @@ public class Player : Character
 	/// <summary>
 	/// 显示或隐藏自己
 	/// </summary>
-	public void HideSelf(bool isHide)
+	public void HideSelf(bool visible)
 	{
-		foreach(Renderer temp in selfRenderer)
+		foreach(Renderer part in selfRenderer)
 		{
-			if(temp.tag != "Winkers")
-				temp.enabled = isHide;
+			if(part.tag != "Winkers")
+				part.enabled = visible;
 			else
-				temp.gameObject.active = isHide;
+				part.gameObject.active = visible;
 		}
 	}
 	
@@ -1522,15 +1522,15 @@ public class Player : Character
 		// Twelve steps of 0.1 s alternate the two shaders, a flicker of about 1.2 s.
 		for(int i=0;i<12;i++)
 		{
-			foreach(SkinnedMeshRenderer temp in PlayerRenderer)
+			foreach(SkinnedMeshRenderer smr in PlayerRenderer)
 			{
 				if(i%2 == 0)
 				{
-					temp.material.shader = normalShader;
+					smr.material.shader = normalShader;
 				}
 				else
 				{
-					temp.material.shader = hurtShader;
+					smr.material.shader = hurtShader;
 				}
 			}
 			yield return new WaitForSeconds(0.1f);
