@@ -23,7 +23,7 @@ public class Player : Character
 	/// Layer mask for layer 8 only. CheckLowestPoint raycasts against it to find the ground under
 	/// the player.
 	/// </summary>
-	private const int layer = 1 << 8;
+	private const int groundLayerMask = 1 << 8;
 
 	public const int MAX_LIFE = 6;
 
@@ -84,7 +84,7 @@ public class Player : Character
 	public bool canJump = true;
 	public float attackRate = 0.3f;
 	public float attackInvincible = 1.5f;
-	private float isnotGoundTime;
+	private float airborneTime;
 	public int life = MAX_LIFE;
 	public Transform startPoint;
 	private Ray checkRay;
@@ -182,8 +182,8 @@ public class Player : Character
 		InitStatusInfos();
 
 		// ======== 加载角色模型
-		GameObject go = (GameObject)Resources.Load("Player/Samll/ComboSquirrel");
-		PlayerGameObject = (GameObject)Instantiate(go);
+		GameObject prefab = (GameObject)Resources.Load("Player/Samll/ComboSquirrel");
+		PlayerGameObject = (GameObject)Instantiate(prefab);
 		PlayerGameObject.transform.parent = transform;
 		PlayerGameObject.transform.position = small.position;
 		PlayerGameObject.transform.rotation = small.rotation;
@@ -886,7 +886,7 @@ public class Player : Character
 				}
 				// stopTime only grows while the player is stopped and fully grounded. idleIndex
 				// makes each idle animation at 3, 6 and 10 seconds play once.
-				if(characterproperty.speed == 0f && isnotGoundTime == 0f)
+				if(characterproperty.speed == 0f && airborneTime == 0f)
 				{
 					stopTime += Time.deltaTime;
 				}
@@ -937,8 +937,8 @@ public class Player : Character
 			//腾空：位于空中时，不会执行任何的动画
 			if(!isGrounded())
 			{
-				isnotGoundTime += Time.deltaTime;
-				if(isnotGoundTime > 0.05f)
+				airborneTime += Time.deltaTime;
+				if(airborneTime > 0.05f)
 				{
 					particleManager.RunParticle(false);
 				}
@@ -946,7 +946,7 @@ public class Player : Character
 			// 只有满足是地面且不是跳跃时可以执行restand，跳跃的下落情况中没有任何事件
 			if(isGrounded() && !isJumping)
 			{
-				isnotGoundTime = 0f;
+				airborneTime = 0f;
 				// && binds tighter than ||, so this reads: speed over the limit, or (limit above
 				// 20 and no speed card).
 				if(Mathf.Round(Mathf.Abs(characterproperty.speed)) > characterproperty.normalMaxspeed || characterproperty.normalMaxspeed > 20f && !speedCard)
@@ -1094,9 +1094,9 @@ public class Player : Character
 		{
 			hunluan = false;
 			particleManager.EmitHunluan(false);
-			VirtualKey t = virtualKeys.virtualKey[0];
+			VirtualKey leftKey = virtualKeys.virtualKey[0];
 			virtualKeys.virtualKey[0] = virtualKeys.virtualKey[1];
-			virtualKeys.virtualKey[1] = t;
+			virtualKeys.virtualKey[1] = leftKey;
 		}
 		if(Winging) {
 			if (wingTime + wingDuration < Time.time)
@@ -1272,7 +1272,7 @@ public class Player : Character
 		// down. This lets the camera floor follow the ground the player is heading onto.
 		checkRay = new Ray(transform.position + Vector3.up * 3 + new Vector3(3, 0, 0) * characterproperty.direction.x ,-Vector3.up);
 		//定义从玩家角色开始，向下延伸300未长度的rayhit值
-		if (Physics.Raycast(checkRay, out checkhit, 300, layer))
+		if (Physics.Raycast(checkRay, out checkhit, 300, groundLayerMask))
 		{
 			lastPoint = checkhit.point;
 			cameraTrack.cameraattribute.cameraMoveLimit.yMin = Mathf.Lerp(cameraTrack.cameraattribute.cameraMoveLimit.yMin, checkhit.point.y, Time.deltaTime * 10);
@@ -1333,7 +1333,7 @@ public class Player : Character
 	
 	void AdjustToGravity()
 	{
-		int buttleLayer = gameObject.layer;
+		int originalLayer = gameObject.layer;
 		// Layer 2 is Unity's Ignore Raycast layer. It keeps the player's own colliders out of the
 		// rays, and the original layer is restored at the end.
 		gameObject.layer = 2;
@@ -1365,7 +1365,7 @@ public class Player : Character
 			Quaternion rotation = Quaternion.AngleAxis(deltaAngle,axis);
 			transform.rotation = rotation * transform.rotation;
 		}
-		gameObject.layer = buttleLayer;
+		gameObject.layer = originalLayer;
 	}
 	
 	/// <summary>
@@ -1407,15 +1407,15 @@ public class Player : Character
 		float b = ((y0 - y2) * (x0 * x0 - x1 * x1) - (y0 - y1) * (x0 * x0 - x2 * x2)) / ((x0 - x2) * (x0 * x0 - x1 * x1) - (x0 - x1) * (x0 * x0 - x2 * x2));
 		float a = (y0 - y1 - b * (x0 - x1)) / (x0 * x0 - x1 * x1);
 		float c = y0 - a * x0 * x0 - b * x0;
-		float time = Time.time;
+		float startTime = Time.time;
 		// Runs 0.05 s past duration. Mathf.Lerp clamps its t value, so those last frames hold the
 		// end point.
-		while(time + duration+0.05f > Time.time)
+		while(startTime + duration+0.05f > Time.time)
        {
-			float xxx = Mathf.Lerp(start.x,end.x,(Time.time - time) / duration);
-			float zzz = Mathf.Lerp(start.z,end.z,(Time.time - time) / duration);
+			float x = Mathf.Lerp(start.x,end.x,(Time.time - startTime) / duration);
+			float z = Mathf.Lerp(start.z,end.z,(Time.time - startTime) / duration);
 			
-			tran.position = new Vector3(xxx,xxx * xxx * a + b * xxx + c,zzz);
+			tran.position = new Vector3(x,x * x * a + b * x + c,z);
 			yield return 0;
 		}
 	}
@@ -1512,9 +1512,9 @@ public class Player : Character
 	
 	public void SetFlipControl()
 	{
-		VirtualKey t = virtualKeys.virtualKey[0];
+		VirtualKey leftKey = virtualKeys.virtualKey[0];
 		virtualKeys.virtualKey[0] = virtualKeys.virtualKey[1];
-		virtualKeys.virtualKey[1] = t;
+		virtualKeys.virtualKey[1] = leftKey;
 	}
 	
 	IEnumerator setPlayerFliker()
