@@ -13,7 +13,7 @@ public class EyeAnim : MonoBehaviour {
 	public Texture[] eyes2; 
 	public Material[] eye;
 
-	private float times = 0f;
+	private float lastBlinkTime = 0f;
 
 	private int index;
 	void Start () {
@@ -95,10 +95,10 @@ public class EyeAnim : MonoBehaviour {
 	void Update () {
 		// The random interval is redrawn every frame, and Random.Range with ints returns 3 or 4,
 		// so a blink starts slightly over 3 seconds after the last one.
-		if(times + Random.Range(3,5) <Time.time)
+		if(lastBlinkTime + Random.Range(3,5) <Time.time)
 		{
 			StartCoroutine(Eye_Anim());
-			times = Time.time;
+			lastBlinkTime = Time.time;
 		}
 	}
 	/// <summary>
