@@ -10,13 +10,13 @@ public class Coin : MonoBehaviour
 	public GameObject[] particle;//粒子预设
 	public ProScoreText scoreScript;//分数脚本
 	public  GameObject[] scorePre = new GameObject[2];//分数预设
-	private Transform player;
+	private Transform playerTransform;
 	private bool isFollow;
-	private Player playerC;
+	private Player player;
 	void Start ()
 	{
-		player = GameObject.FindWithTag ("Player").transform;
-		playerC = GameObject.FindWithTag ("Player").GetComponent<Player> ();
+		playerTransform = GameObject.FindWithTag ("Player").transform;
+		player = GameObject.FindWithTag ("Player").GetComponent<Player> ();
 		// Loading here replaces whatever was assigned in the inspector.
 		scorePre [0] = (GameObject)Resources.Load("ScorePre_10");
 		scorePre [1] = (GameObject)Resources.Load("ScorePre_30");
@@ -44,7 +44,7 @@ public class Coin : MonoBehaviour
 				SoundManager.playGold ();
 				GameState.gemCount ++;//生成金币加1
 			}
-			playerC.showGainGoldExpression ();//播放喝彩表情
+			player.showGainGoldExpression ();//播放喝彩表情
 			Destroy (gameObject);
 		}
 	}
@@ -71,7 +71,7 @@ public class Coin : MonoBehaviour
 				SoundManager.playGold ();
 				GameState.gemCount ++;//生成金币加1
 			}
-			playerC.showGainGoldExpression ();//播放喝彩表情
+			player.showGainGoldExpression ();//播放喝彩表情
 			Destroy (gameObject);
 		}
 	}
@@ -81,7 +81,7 @@ public class Coin : MonoBehaviour
 		yield return new WaitForSeconds (1);
 		// Children are shown only within 100 units of the player; the check repeats every second
 		// by restarting itself.
-		if (Vector3.Distance (transform.position, player.position) < 100) {
+		if (Vector3.Distance (transform.position, playerTransform.position) < 100) {
 			for (int i=0; i<transform.childCount; i++) { 
 				transform.GetChild (i).gameObject.SetActiveRecursively (true);
 			}
@@ -104,11 +104,11 @@ public class Coin : MonoBehaviour
 
 	IEnumerator MoveToPlayer (Transform target)
 	{
-		float time = Time.time;
-		while (time + 1.5f> Time.time) {
+		float startTime = Time.time;
+		while (startTime + 1.5f> Time.time) {
 			// The factor rises from 0 to 1 over 1.5 s while the start point moves each frame, so
 			// the object closes in faster toward the end.
-			transform.position = Vector3.Slerp (transform.position, target.position, (Time.time - time) / 1.5f);
+			transform.position = Vector3.Slerp (transform.position, target.position, (Time.time - startTime) / 1.5f);
 			yield return 0;
 		}
 	}
