@@ -16,30 +16,30 @@ public class MagnetMove : MonoBehaviour {
 		thisTransform = transform;
 		sphereScale = thisTransform.localScale;
 	}
-	public void setEmit(bool isEmits)
+	public void setEmit(bool emit)
 	{
 		// The flag is set at once, while the coroutine's spawns happen over time.
-		StartCoroutine(setEmitXT(isEmits));
-		isEmit = isEmits;
+		StartCoroutine(setEmitXT(emit));
+		isEmit = emit;
 	}
-	IEnumerator setEmitXT(bool isEmits)
+	IEnumerator setEmitXT(bool emit)
 	{
-		if(isEmits)
+		if(emit)
 		{
-			ParticleEmitter temp = (ParticleEmitter)Instantiate(startParticle,startParticle.transform.position,Quaternion.identity);
-			temp.transform.parent = transform;
+			ParticleEmitter effect = (ParticleEmitter)Instantiate(startParticle,startParticle.transform.position,Quaternion.identity);
+			effect.transform.parent = transform;
 			// The centre effect waits for the start effect's longest particle life.
 			yield return new WaitForSeconds(startParticle.maxEnergy);
-			temp = (ParticleEmitter)Instantiate(centreParticle,centreParticle.transform.position,Quaternion.identity);
-			temp.transform.parent = transform;
+			effect = (ParticleEmitter)Instantiate(centreParticle,centreParticle.transform.position,Quaternion.identity);
+			effect.transform.parent = transform;
 		}
 		else 
 		{
 			// Needs at least two entries in magnetArray.
-			ParticleEmitter temp = (ParticleEmitter)Instantiate(endParticle,magnetArray[0].transform.position,Quaternion.identity);
-			temp.transform.parent = magnetArray[0].transform;
-			temp = (ParticleEmitter)Instantiate(endParticle,magnetArray[1].transform.position,Quaternion.identity);
-			temp.transform.parent = magnetArray[1].transform;
+			ParticleEmitter effect = (ParticleEmitter)Instantiate(endParticle,magnetArray[0].transform.position,Quaternion.identity);
+			effect.transform.parent = magnetArray[0].transform;
+			effect = (ParticleEmitter)Instantiate(endParticle,magnetArray[1].transform.position,Quaternion.identity);
+			effect.transform.parent = magnetArray[1].transform;
 		}
 	}
 }
