@@ -14,27 +14,27 @@ public class VirtualKeys : MonoBehaviour {
 
 	public List<VirtualKey> virtualKey = new List<VirtualKey>();
 
-	Vector3 factor = new Vector3(1.5f,0,0);
+	Vector3 jumpAreaMargin = new Vector3(1.5f,0,0);
 	void Start () 
 	{
 		// Projects the two corners of the renderer's bounds to screen space to build a hit
 		// rectangle.
-		Vector3 screenPoint  = GUICamera.WorldToScreenPoint(leftButton.bounds.center - (leftButton.bounds.extents));
-		Vector3 screenPoint2 = GUICamera.WorldToScreenPoint(leftButton.bounds.center + (leftButton.bounds.extents));
+		Vector3 lowerCorner = GUICamera.WorldToScreenPoint(leftButton.bounds.center - (leftButton.bounds.extents));
+		Vector3 upperCorner = GUICamera.WorldToScreenPoint(leftButton.bounds.center + (leftButton.bounds.extents));
 		// The rect is stored with y measured from the top of the screen, matching the flipped y in
 		// VirtualKey's checks.
-		virtualKey[0].keyArea = new Rect(screenPoint.x,(Screen.height - screenPoint2.y),screenPoint2.x - screenPoint.x,screenPoint2.y - screenPoint.y);
+		virtualKey[0].keyArea = new Rect(lowerCorner.x,(Screen.height - upperCorner.y),upperCorner.x - lowerCorner.x,upperCorner.y - lowerCorner.y);
 		
 		
-		screenPoint  = GUICamera.WorldToScreenPoint( rightButton.bounds.center - (rightButton.bounds.extents));
-		screenPoint2 = GUICamera.WorldToScreenPoint( rightButton.bounds.center + (rightButton.bounds.extents));
-		virtualKey[1].keyArea = new Rect(screenPoint.x,Screen.height - screenPoint2.y,screenPoint2.x - screenPoint.x,screenPoint2.y - screenPoint.y);
+		lowerCorner = GUICamera.WorldToScreenPoint( rightButton.bounds.center - (rightButton.bounds.extents));
+		upperCorner = GUICamera.WorldToScreenPoint( rightButton.bounds.center + (rightButton.bounds.extents));
+		virtualKey[1].keyArea = new Rect(lowerCorner.x,Screen.height - upperCorner.y,upperCorner.x - lowerCorner.x,upperCorner.y - lowerCorner.y);
 		
 		// The jump area is widened by 1.5 world units on each side in x before projection.
-		screenPoint  = GUICamera.WorldToScreenPoint(jumpButton.bounds.center - (jumpButton.bounds.extents) - factor);
-		screenPoint2 = GUICamera.WorldToScreenPoint(jumpButton.bounds.center + (jumpButton.bounds.extents) + factor);
+		lowerCorner = GUICamera.WorldToScreenPoint(jumpButton.bounds.center - (jumpButton.bounds.extents) - jumpAreaMargin);
+		upperCorner = GUICamera.WorldToScreenPoint(jumpButton.bounds.center + (jumpButton.bounds.extents) + jumpAreaMargin);
 		// Index 2 gets no area here, so the list needs at least four entries or this throws.
-		virtualKey[3].keyArea = new Rect(screenPoint.x,Screen.height - screenPoint2.y,screenPoint2.x - screenPoint.x,screenPoint2.y - screenPoint.y);
+		virtualKey[3].keyArea = new Rect(lowerCorner.x,Screen.height - upperCorner.y,upperCorner.x - lowerCorner.x,upperCorner.y - lowerCorner.y);
 		
 		
 		
