@@ -1563,11 +1563,11 @@ public class Player : Character
 			// Integer math gives angles of 0, 45, 90, 135 and 180 degrees: a half fan of five
 			// stars, 3 units out.
 			Vector3 position = transform.position + Vector3.up + Quaternion.AngleAxis(360 * i / 8, Vector3.forward) * Vector3.right * 3;
-			GameObject tempStar = (GameObject)Instantiate(attackedStar,position,Quaternion.identity);
-			tempStar.AddComponent<Rigidbody>();
-			tempStar.rigidbody.constraints = RigidbodyConstraints.None;
-			tempStar.rigidbody.useGravity = true;
-			tempStar.collider.isTrigger = false;
+			GameObject star = (GameObject)Instantiate(attackedStar,position,Quaternion.identity);
+			star.AddComponent<Rigidbody>();
+			star.rigidbody.constraints = RigidbodyConstraints.None;
+			star.rigidbody.useGravity = true;
+			star.collider.isTrigger = false;
 		}
 	}
 	
