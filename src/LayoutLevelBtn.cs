@@ -19,19 +19,19 @@ public class LayoutLevelBtn : MonoBehaviour {
 		float screenHeight = camera.orthographicSize;
 		float screenWidth = ratio * screenHeight;
 		
-		Vector3 temp = this.gameObject.transform.position;
+		Vector3 pos = this.gameObject.transform.position;
 		
 		// Uses world coordinates from the origin, so this assumes the camera is centred at x and y
 		// zero.
-		temp.x = screenWidth * 0.9f;
-		temp.y = screenHeight * 0.9f;
+		pos.x = screenWidth * 0.9f;
+		pos.y = screenHeight * 0.9f;
 		
-		this.gameObject.transform.position = temp;
+		this.gameObject.transform.position = pos;
 		
-		temp = fps.transform.position;
-		temp.x = 0;
-		temp.y = -screenHeight * 0.9f;
-		fps.transform.position = temp;
+		pos = fps.transform.position;
+		pos.x = 0;
+		pos.y = -screenHeight * 0.9f;
+		fps.transform.position = pos;
 	}
 	
 	// Update is called once per frame

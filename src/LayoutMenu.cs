@@ -38,68 +38,68 @@ public class LayoutMenu : MonoBehaviour {
 		float screenHeight = camera.orthographicSize;
 		float screenWidth = ratio * screenHeight;
 		
-		Vector3 temp = Vector3.zero;
+		Vector3 pos = Vector3.zero;
 		
 		if(mode == CONTINUE_ON){
-			temp = continueBtn.transform.position;
-			temp.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
-			temp.y = camera.transform.position.y - 0.1f*screenHeight;
-			continueBtn.transform.position = temp;
+			pos = continueBtn.transform.position;
+			pos.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
+			pos.y = camera.transform.position.y - 0.1f*screenHeight;
+			continueBtn.transform.position = pos;
 			continueBtn.renderer.enabled = true;
 			
-			temp = playBtn.transform.position;
-			temp.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
-			temp.y = camera.transform.position.y - 0.4f*screenHeight;
-			playBtn.transform.position = temp;
+			pos = playBtn.transform.position;
+			pos.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
+			pos.y = camera.transform.position.y - 0.4f*screenHeight;
+			playBtn.transform.position = pos;
 			playBtn.renderer.enabled = true;
 			
-			temp = storeBtn.transform.position;
-			temp.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
-			temp.y = camera.transform.position.y - 0.7f*screenHeight;
-			storeBtn.transform.position = temp;
+			pos = storeBtn.transform.position;
+			pos.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
+			pos.y = camera.transform.position.y - 0.7f*screenHeight;
+			storeBtn.transform.position = pos;
 			storeBtn.renderer.enabled = true;
 			
 		}else if(mode == CONTINUE_OFF){
-			temp = continueBtn.transform.position;
-			temp.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
-			temp.y = camera.transform.position.y - 0.1f*screenHeight;
-			continueBtn.transform.position = temp;
+			pos = continueBtn.transform.position;
+			pos.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
+			pos.y = camera.transform.position.y - 0.1f*screenHeight;
+			continueBtn.transform.position = pos;
 			continueBtn.renderer.enabled = false;
 			
-			temp = playBtn.transform.position;
-			temp.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
-			temp.y = camera.transform.position.y - 0.3f*screenHeight;
-			playBtn.transform.position = temp;
+			pos = playBtn.transform.position;
+			pos.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
+			pos.y = camera.transform.position.y - 0.3f*screenHeight;
+			playBtn.transform.position = pos;
 			playBtn.renderer.enabled = true;
 			
-			temp = storeBtn.transform.position;
-			temp.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
-			temp.y = camera.transform.position.y - 0.6f*screenHeight;
-			storeBtn.transform.position = temp;
+			pos = storeBtn.transform.position;
+			pos.x = camera.transform.position.x + screenWidth - 0.4f*screenWidth;
+			pos.y = camera.transform.position.y - 0.6f*screenHeight;
+			storeBtn.transform.position = pos;
 			storeBtn.renderer.enabled = true;
 		}
 		
-		temp = achieveBtn.transform.position;
-		temp.x = camera.transform.position.x - 0.75f * screenWidth;
-		temp.y = camera.transform.position.y - 0.7f * screenHeight;
-		achieveBtn.transform.position = temp;
+		pos = achieveBtn.transform.position;
+		pos.x = camera.transform.position.x - 0.75f * screenWidth;
+		pos.y = camera.transform.position.y - 0.7f * screenHeight;
+		achieveBtn.transform.position = pos;
 		
-		temp = musicBtn.transform.position;
+		pos = musicBtn.transform.position;
 		// Music and info buttons are spaced a fixed 2.8 units to the right of the previous button,
 		// not scaled by screen width.
-		temp.x = achieveBtn.transform.position.x + 2.8f;
-		temp.y = achieveBtn.transform.position.y;
-		musicBtn.transform.position = temp;
+		pos.x = achieveBtn.transform.position.x + 2.8f;
+		pos.y = achieveBtn.transform.position.y;
+		musicBtn.transform.position = pos;
 		
-		temp = infoBtn.transform.position;
-		temp.x = musicBtn.transform.position.x + 2.8f ;
-		temp.y = musicBtn.transform.position.y;
-		infoBtn.transform.position = temp;
+		pos = infoBtn.transform.position;
+		pos.x = musicBtn.transform.position.x + 2.8f ;
+		pos.y = musicBtn.transform.position.y;
+		infoBtn.transform.position = pos;
 		
-		temp = aboutBackBtn.transform.position;
-		temp.x = camera.transform.position.x + 0.8f*screenWidth;
-		temp.y = camera.transform.position.y - 0.75f*screenHeight;
-		aboutBackBtn.transform.position = temp;
+		pos = aboutBackBtn.transform.position;
+		pos.x = camera.transform.position.x + 0.8f*screenWidth;
+		pos.y = camera.transform.position.y - 0.75f*screenHeight;
+		aboutBackBtn.transform.position = pos;
 		
 		// Rotates the about mask 90 degrees on z each time the layout runs.
 		Vector3 aboutMaskAngle = aboutMask.transform.eulerAngles;

@@ -62,14 +62,14 @@ public class LayoutMono : MonoBehaviour {
 		pauselayer.transform.localPosition = new Vector3(temp_x,temp_y,temp_z);
 		
 		// layout arrowpart
-		Vector3 temp = arrowPart.transform.position;
-		temp.x = camera.transform.position.x - screenwidth*0.7f;
-		arrowPart.transform.position = temp;
+		Vector3 pos = arrowPart.transform.position;
+		pos.x = camera.transform.position.x - screenwidth*0.7f;
+		arrowPart.transform.position = pos;
 		
 		// layout jumpbutton
-		temp = jumpBtn.transform.position;
-		temp.x = camera.transform.position.x + screenwidth*0.7f;
-		jumpBtn.transform.position = temp;
+		pos = jumpBtn.transform.position;
+		pos.x = camera.transform.position.x + screenwidth*0.7f;
+		jumpBtn.transform.position = pos;
 	}
 	
 	// Update is called once per frame
